@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// An animated box; each call flips its open state.
+/// </summary>
+public class FlatTyreBox : MonoBehaviour
+{
+    public bool BoxOpen;
+    public RectTransform MyRectTransform;
+    public Animator MyAnimator;
+    public RectTransform ButtonArrowRectTransform;
+
+    public void OpenBox()
+    {
+        BoxOpen = !BoxOpen;
+        MyAnimator.SetBool("Show", BoxOpen);
+    }
+}

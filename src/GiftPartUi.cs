@@ -1,0 +1,121 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GiftPartUi : MonoBehaviour
+{
+    public int NumberOfGift;
+    public Text Title;
+    public Text Name;
+    public GameObject Used;
+    public GameObject Arrows;
+    public Image MyImg;
+    public Color ActiveColor;
+    public Color DeActive;
+    public Image Img;
+
+
+    public void Active(int n)
+    {
+        NumberOfGift = n;
+        Name.text = DataBase.Instance.FriendsGift[n].Name;
+        Img.sprite = DataBase.Instance.FriendsGift[n].Sprite;
+        string Address = string.Empty;
+        switch (n)
+        {
+            case 0:
+                Address = "ﻝﻭﺍ";
+                if (UserManager.Instance.Gift1State == 2)
+                {
+                    Used.SetActive(true);
+                    MyImg.color = DeActive;
+                    Arrows.SetActive(false);
+                }
+                else
+                {
+                    Used.SetActive(false);
+                    MyImg.color = ActiveColor;
+                    Arrows.SetActive(true);
+                }
+                break;
+            case 1:
+                Address = "ﻡﻭﺩ";
+                if (UserManager.Instance.Gift2State == 2)
+                {
+                    Used.SetActive(true);
+                    MyImg.color = DeActive;
+                    Arrows.SetActive(false);
+                }
+                else
+                {
+                    Used.SetActive(false);
+                    MyImg.color = ActiveColor;
+                    if (UserManager.Instance.Gift1State == 2)
+                    {
+                        Arrows.SetActive(true);
+                    }
+                    else
+                    {
+                        Arrows.SetActive(false);
+                    }
+                }
+                break;
+            case 2:
+                Address = "ﻡﻮﺳ";
+                if (UserManager.Instance.Gift3State == 2)
+                {
+                    Used.SetActive(true);
+                    MyImg.color = DeActive;
+                    Arrows.SetActive(false);
+                }
+                else
+                {
+                    Used.SetActive(false);
+                    MyImg.color = ActiveColor;
+                    if (UserManager.Instance.Gift2State == 2)
+                    {
+                        Arrows.SetActive(true);
+                    }
+                    else
+                    {
+                        Arrows.SetActive(false);
+                    }
+                }
+                break;
+            default:
+                break;
+        }
+
+        Title.text = Address + " ﻩﺰﯾﺎﺟ";
+    }
+
+    public void OnClick()
+    {
+        if (Used.activeSelf)
+        {
+            switch (NumberOfGift)
+            {
+                case 0:
+                    if (!string.IsNullOrEmpty(UserManager.Instance.Gift1NameFriend))
+                    {
+                        UserManager.Instance.ShowUserInformation(UserManager.Instance.Gift1NameFriend);
+                    }
+                    break;
+                case 1:
+                    if (!string.IsNullOrEmpty(UserManager.Instance.Gift2NameFriend))
+                    {
+                        UserManager.Instance.ShowUserInformation(UserManager.Instance.Gift2NameFriend);
+                    }
+                    break;
+                case 2:
+                    if (!string.IsNullOrEmpty(UserManager.Instance.Gift3NameFriend))
+                    {
+                        UserManager.Instance.ShowUserInformation(UserManager.Instance.Gift3NameFriend);
+                    }
+                    break;
+                default:
+                    break;
+            }
+        }
+
+    }
+}
