@@ -68,7 +68,7 @@ public class CalendarSystem : MonoBehaviour
                     // Only the latest callback is kept; a second call while a fetch is pending
                     // replaces the first one's callback.
                     _resultCatch = result;
-                    WorldTime.Instance.FetchUctTime(this.OnDone, OnError);
+                    VelmeRel.WorldTime.GetTime(this.OnDone, OnError);
                 }
                 else
                 {

@@ -1,12 +1,8 @@
 using System;
-using Pelvoria.Core;
 using System.Collections.Generic;
 
-using App42.DataBase.Doc.Inventory;
 using SytaVel;
 using Sirenix.OdinInspector;
-using Common = App42.DataBase.Doc.Inventory.Common;
-using Item = App42.DataBase.Doc.Inventory.Item;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-using CoreManager;
+using static CoreManager;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -70,17 +70,17 @@ public class EasterEggRewardUI : MonoBehaviour
         MyGift = eg;
         switch (eg.Type)
         {
-            case GiftBase.Coin:
+            case CoreManager.GiftBase.Coin:
                 ItemImage.sprite = CoinSprite;
                 ItemText.text = CoinText + " " + eg.Value;
                 break;
-            case GiftBase.RepairConsmer:
+            case CoreManager.GiftBase.RepairConsmer:
                 // The RepairConsumables enum value is the index, so both arrays need one entry per
                 // value, in enum order.
                 ItemImage.sprite = RepairConsumerSprite[(int)eg.RepairConsumables];
                 ItemText.text = TextRepairConsumer[(int)eg.RepairConsumables];
                 break;
-            case GiftBase.Decoration:
+            case CoreManager.GiftBase.Decoration:
                 switch (eg.DecorationGifted)
                 {
                     case DataBase.DecorationsType.ChairCover:
@@ -116,7 +116,7 @@ public class EasterEggRewardUI : MonoBehaviour
                         break;
                 }
                 break;
-            case GiftBase.Nothing:
+            case CoreManager.GiftBase.Nothing:
                 ItemImage.sprite = NothingSprite;
                 ItemText.text = NothingText;
                 break;

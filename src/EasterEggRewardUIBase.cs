@@ -1,4 +1,3 @@
-using CoreManager;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -40,7 +39,7 @@ public class EasterEggRewardUIBase : MonoBehaviour
     {
         EggShowCurrent = State.none;
         // One egg per entry in EasterEggNumber. Poses must hold at least that many values.
-        NumberOfEggs = CoreManager.CoreManager.Instance.EasterEggNumber.Count;
+        NumberOfEggs = CoreManager.Instance.EasterEggNumber.Count;
            if (NumberOfEggs % 2 == 0)
         {
             for (int i = 0; i < NumberOfEggs; i++)
@@ -90,7 +89,7 @@ public class EasterEggRewardUIBase : MonoBehaviour
             egg.MyRectTransform.SetSiblingIndex(7);
                 CorrectButtonObjTransform.SetAsLastSibling();
             // The gift is drawn from CoreManager at click time, not when the egg is created.
-            egg.Show(CoreManager.CoreManager.Instance.GetEasterGift());
+            egg.Show(CoreManager.Instance.GetEasterGift());
 
         }
 
@@ -102,7 +101,7 @@ public class EasterEggRewardUIBase : MonoBehaviour
     public void EndAnimation()
     {Debug.Log("end2");
         CorrectButtonObj.SetActive(true);
-        if (CurrentEgg.MyGift.Type != GiftBase.Nothing)
+        if (CurrentEgg.MyGift.Type != CoreManager.GiftBase.Nothing)
         {
             CorrectTextButton.text = "ﺖﻓﺎﯾﺭﺩ";
         }
@@ -116,13 +115,13 @@ public class EasterEggRewardUIBase : MonoBehaviour
     {
         switch (CurrentEgg.MyGift.Type)
         {
-            case GiftBase.Coin:
+            case CoreManager.GiftBase.Coin:
                 MainManager.Instance.Coin += CurrentEgg.MyGift.Value;
                 break;
-            case GiftBase.RepairConsmer:
+            case CoreManager.GiftBase.RepairConsmer:
                PlayerInformation.Instance.SetEasterEggConsumbaleNumber(CurrentEgg.MyGift.RepairConsumables, 1);
                 break;
-            case GiftBase.Decoration:
+            case CoreManager.GiftBase.Decoration:
                 // Grants the item right after the current one, then advances current, so the next
                 // gift of the same type is the one after it.
                 var d = DataBase.Instance.GetDecorationClass(CurrentEgg.MyGift.DecorationGifted);
@@ -163,7 +162,7 @@ public class EasterEggRewardUIBase : MonoBehaviour
                         break;
                 }
                 break;
-            case GiftBase.Nothing:
+            case CoreManager.GiftBase.Nothing:
                 break;
             default:
                 break;
@@ -181,7 +180,7 @@ public class EasterEggRewardUIBase : MonoBehaviour
         if (_corrected == NumberOfEggs)
         {
             Deactive();
-            CoreManager.CoreManager.Instance.GoGameOverStaff();
+            CoreManager.Instance.GoGameOverStaff();
         }
     }
 

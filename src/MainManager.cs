@@ -1,29 +1,13 @@
 using System;
 using System.Net;
 using UnityEngine;
-using MEC;
 using RTLService;
-using DG.Tweening;
-using UnityEngine.Advertisements;
-using RateDialogUI;
 using UnityEngine.UI;
-using HappyRateDialog;
-using CustomEvent;
 using UnityEngine.SceneManagement;
-using GoogleMobileAds;
-using GoogleMobileAds.Api;
-using ARWA.Ads;
-using UnityEngine.Analytics;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
-using Timba;
-using UnityEngine.Purchasing;
-using HandBrakeGame;
-using SoldatroGames.AccelStudioSpace;
-using SoldatroGames.SettingSpace;
 using VelmeRel;
+using SytaVel;
 using SoldatroGames;
-using VacuumShaders.CurvedWorld;
 
 public class MainManager : MonoBehaviour
 {
@@ -234,7 +218,7 @@ public class MainManager : MonoBehaviour
     private void LeagueSystem_OnPlayerWinInLeague(LeagueState State, int Rank)
     {
         Debug.Log("Win In League with rank :"+ Rank);
-        if (State == LeagueState.End)
+        if (State == LeagueState.Ended)
         {
             LeagueEnded = true;
             LeagueEndedRanking = Rank;

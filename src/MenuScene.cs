@@ -1,24 +1,11 @@
 using UnityEngine;
-using DG.Tweening;
 using System;
-using MEC;
 using System.Linq;
 using RTLService;
 using UnityEngine.UI;
-using UnityEngine.Advertisements;
-using RateDialogUI;
-using SimpleJSON;
-using DailyGift;
-using CustomEvent;
-using GestureInput;
-using GoogleMobileAds.Api;
-using ARWA.Ads;
-using Timba.Analytics;
 using SoldatroGames;
-using LeagueSpace;
-using DG.Tweening.Core;
-using ARWA.Events;
 using VelmeRel;
+using SytaVel;
 
 public class MenuScene : MonoBehaviour
 {
