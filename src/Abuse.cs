@@ -1,0 +1,7 @@
+public enum Abuse
+{
+    Overspeed,
+    Horn,
+    Stop,
+    Mooii
+}

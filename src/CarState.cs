@@ -1,0 +1,10 @@
+public enum CarState
+{
+    NoDriverInCar,
+    Starting,
+    Idle,
+    Braking,
+    SpeedUp,
+    DriverOut,
+    PassengerWithShipmentWaiting
+}

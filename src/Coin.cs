@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Coin : MonoBehaviour
+{
+    public void Deactive()
+    {
+        gameObject.SetActive(false);
+    }
+}

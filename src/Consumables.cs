@@ -1,0 +1,7 @@
+public enum Consumables
+{
+    Oil,
+    Pile,
+    Tire,
+    BreakePad
+}

@@ -1,0 +1,7 @@
+public enum ExitingMode
+{
+    Green,
+    Yellow,
+    Red,
+    OutOfLentgh
+}

@@ -1,0 +1,5 @@
+public enum GameOverHUDState
+{
+    Hide,
+    Show
+}

@@ -1,0 +1,10 @@
+// Order matters: GamePlayHUD.StatePanels is indexed by it.
+public enum GamePlayHUDState
+{
+    Start,
+    Normal,
+    DriverOut,
+    WaitForGetOutOrGo,
+    ShowedDontTouchable,
+    Hide
+}

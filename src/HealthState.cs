@@ -1,0 +1,6 @@
+public enum HealthState
+{
+    Normal,
+    HalfRuined,
+    Ruined
+}

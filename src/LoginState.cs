@@ -1,0 +1,5 @@
+public enum LoginState
+{
+    Offline,
+    Online
+}

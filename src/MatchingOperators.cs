@@ -1,0 +1,8 @@
+public enum MatchingOperators
+{
+    EqualTo,
+    MoreThan,
+    MoreThanOrEqualTo,
+    LessThan,
+    LessThanOrEqualTo
+}

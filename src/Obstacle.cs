@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Obstacle : EnvironmentObject
+{
+    public Animator MyAnimator;
+}

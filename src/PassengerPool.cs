@@ -1,0 +1,4 @@
+// A Pool whose prefabs are passengers.
+public class PassengerPool : Pool
+{
+}

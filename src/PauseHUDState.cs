@@ -1,0 +1,7 @@
+// Resume: playing, with the pause button shown; Pause: the pause page; Hide: neither.
+public enum PauseHUDState
+{
+    Resume,
+    Pause,
+    Hide
+}

@@ -1,0 +1,5 @@
+public enum PoliceCarState
+{
+    Detecting,
+    Gereftan
+}

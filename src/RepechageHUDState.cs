@@ -1,0 +1,5 @@
+public enum RepechageHUDState
+{
+    Hide,
+    Show
+}

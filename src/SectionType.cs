@@ -1,0 +1,11 @@
+public enum SectionType
+{
+    None,
+    JumpRoad,
+    NoOverSpeed,
+    NoHorn,
+    NoStop,
+    CrossRoad,
+    Alley,
+    EndTrip
+}

@@ -1,0 +1,6 @@
+public enum StatePassenger
+{
+    Normal,
+    InTaxi,
+    ReadyForEntering
+}

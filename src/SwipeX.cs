@@ -1,0 +1,5 @@
+public enum SwipeX
+{
+    Right,
+    Left
+}

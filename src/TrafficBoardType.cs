@@ -1,0 +1,7 @@
+public enum TrafficBoardType
+{
+    CrossRoad,
+    NoHorn,
+    OverSpeed,
+    NoPark
+}

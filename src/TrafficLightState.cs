@@ -1,0 +1,6 @@
+public enum TrafficLightState
+{
+    Green,
+    Yellow,
+    Red
+}

@@ -1,0 +1,8 @@
+public enum UIPanel
+{
+    LoginPage,
+    LogoPage,
+    FirstPage,
+    SelectCar,
+    SelectMap
+}

@@ -1,0 +1,8 @@
+namespace VelmeRel
+{
+    public enum Messages
+    {
+        CongratsOnSubscribe,
+        CannotConnectToServerToFetchTime
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine's LoadSceneMode: replace the scene or add to it.
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+}
