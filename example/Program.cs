@@ -1,10 +1,22 @@
 using System;
+using Servers;
 
-// The start: plays Unity's part (builds a scene, runs frames, reads commands). Filled in by issue 4.
-public static class Program
+namespace Example
 {
-    public static void Main(string[] args)
+    // dotnet run --project example -- <Scene>, then one command a line on standard input until its end (README.md).
+    public static class Program
     {
-        Console.WriteLine("usage: dotnet run --project example -- <Scene>");
+        public static void Main(string[] args)
+        {
+            Game.Start(args.Length > 0 ? args[0] : "Loader");
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                string output = Game.Command(line);
+                if (output.Length > 0)
+                    Console.WriteLine(output);
+            }
+            StandInServer.Stop();
+        }
     }
 }

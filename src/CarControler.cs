@@ -156,6 +156,16 @@ public class CarControler : MonoBehaviour
         if (OnAbuseProbabiltityEvent != null) OnAbuseProbabiltityEvent(a);
     }
 
+    // Running into a barricade wrecks the ride: CoreManager offers the second chance.
+    void OnTriggerEnter(Collider c)
+    {
+        if (c.GetComponent<BaricadeCollider>() != null && CoreManager.Instance.CurrentGameState == GameState.Play)
+        {
+            CoreManager.Instance.CarCrashed();
+            CoreManager.Instance.PlayerWasted();
+        }
+    }
+
     // Waiting passengers beside the stopped car walk to it while seats are free.
     void TakePassengers()
     {

@@ -19,6 +19,12 @@ public class CoinSystem : MonoBehaviour
         _refrence = this;
     }
 
+    // MainManager tells the new total after asking for the board, so the text follows the change itself.
+    void Start()
+    {
+        MainManager.Instance.ChangeCoin += c => CoinText.text = c.ToString();
+    }
+
     public void SetStateCoinBoard(bool show)
     {
         _boardShown = show;

@@ -73,7 +73,7 @@ public class DataBase : MonoBehaviour{
 
         public void LoadPrice()
         {
-
+            PriceDefault = PlayerData.GetInt(Name + "-Price", PriceDefault);
         }
 
 

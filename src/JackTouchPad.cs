@@ -48,6 +48,15 @@ public class JackTouchPad : MonoBehaviour
             OnChangeDegree(0, _degree);
     }
 
+    // A touch held while the pad is switched off ends there, as a release would.
+    void OnDisable()
+    {
+        if (!_touching)
+            return;
+        _touching = false;
+        FlatTire.Instance.UnSelect();
+    }
+
     private float PointerDegree()
     {
         Camera cam = InputManager.InputCamerasArr[0];

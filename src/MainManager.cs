@@ -399,7 +399,7 @@ public class MainManager : MonoBehaviour
         set
         {
             if (SceneLoader.Instance.AvailbeScene == Scenes.Map)
-                if (PlayerData.GetInt("Coin", 0) > Mathf.Max(0, value))
+                if (PlayerData.GetInt("Coin", 1000) > Mathf.Max(0, value))
                     CoinSystem.Instance.ShowGamePlayCoin();
 
             if (ChangeCoin != null)
@@ -455,7 +455,7 @@ public class MainManager : MonoBehaviour
 
     public void MeasureTime()
     {
-        Instance.TotalTimePlayed += (Time.time - lastGameOverTime);
+        Instance.TotalTimePlayed = PlayerData.GetFloat("TP", 0f) + (Time.time - lastGameOverTime);
         lastGameOverTime = Time.time;
     }
 

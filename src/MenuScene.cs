@@ -68,6 +68,8 @@ public class MenuScene : MonoBehaviour
     void OnDisable()
     {
         MainManager.Instance.OnEndLeague -= Instance_OnEndLeague;
+        FetchGifts.OnCollected -= FetchGifts_OnCollected;
+        UserManager.Instance.OnServerResponse -= Instance_OnServerResponse;
 
         Destroy(_refrence);
 

@@ -6,6 +6,17 @@ using UnityEngine;
 /// </summary>
 public class Rozname : MonoBehaviour
 {
+    public AgahiButton[] MyAgahis;
+
+    // One advert a used car; Start runs after DataBase has loaded the market.
+    void Start()
+    {
+        for (int i = 0; i < MyAgahis.Length && i < DataBase.Instance.SecondHandCars.Length; i++)
+        {
+            MyAgahis[i].Init(i, this);
+        }
+    }
+
     public void OnAgahiClick(int id)
     {
         DataBase.CarItem car = DataBase.Instance.SecondHandCars[id];
@@ -16,5 +27,7 @@ public class Rozname : MonoBehaviour
         }
         MainManager.Instance.Coin -= car.Price;
         DataBase.Instance.PurchasedSecondCar(id);
+        // Shows the advert as sold.
+        MyAgahis[id].Init(id, this);
     }
 }

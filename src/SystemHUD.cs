@@ -27,6 +27,17 @@ public class SystemHUD : MonoBehaviour
         set { QuestDonePanel.SetActive(value); }
     }
 
+    // The pause button and the pause page's resume button.
+    public void Pause_Click()
+    {
+        CoreManager.Instance.CurrentGameState = GameState.Pause;
+    }
+
+    public void Resume_Click()
+    {
+        CoreManager.Instance.CurrentGameState = GameState.Play;
+    }
+
     private PauseHUDState _pause;
     public PauseHUDState CurrentPauseHUDState
     {

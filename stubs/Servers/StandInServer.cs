@@ -203,14 +203,15 @@ namespace Servers
             return "{\"OptId\": \"" + pending.OptId + "\", \"sku\": \"" + sku + "\", \"status\": \"sent\"}";
         }
 
-        // A right code is "waiting" (the charge follows at consume); a wrong one asks to "retry".
+        // A right code is "waiting" (the charge follows at consume); a wrong one asks to "retry". The reply keeps the
+        // purchase reply's OptId field (a field follows it), since the next confirm reads the opt id from this reply.
         private static string ConfirmPurchase(string phone, string code, string optId)
         {
             Pending pending;
-            if (!_purchases.TryGetValue(phone, out pending) || pending.OptId != optId || pending.Code != code)
-                return "{\"status\": \"retry\", \"OptId\": \"" + optId + "\"}";
-            pending.Confirmed = true;
-            return "{\"status\": \"waiting\", \"OptId\": \"" + optId + "\"}";
+            bool right = _purchases.TryGetValue(phone, out pending) && pending.OptId == optId && pending.Code == code;
+            if (right)
+                pending.Confirmed = true;
+            return "{\"status\": \"" + (right ? "waiting" : "retry") + "\", \"OptId\": \"" + optId + "\", \"phone\": \"" + phone + "\"}";
         }
 
         private static string Consume(string phone, string optId)

@@ -20,7 +20,7 @@ namespace UnityEngine
             _routines.Push(routine);
         }
 
-        // Not before the next frame: null next frame, WaitForSeconds when its time has passed, WWW when it is done.
+        // Not before the next frame: null next frame, WaitForSeconds when its time has passed, WWW once done (waited for).
         internal bool Ready()
         {
             if (Host.frameCount <= _stepFrame)
@@ -33,7 +33,8 @@ namespace UnityEngine
             }
             if (_waitingFor is WWW)
             {
-                return ((WWW)_waitingFor).isDone;
+                ((WWW)_waitingFor).WaitDone();
+                return true;
             }
             return true;
         }

@@ -233,6 +233,7 @@ namespace UnityEngine
             _destroyQueue.Clear();
             _invokes.Clear();
             _coroutines.Clear();
+            Triggers.Clear();
             frameCount = 0;
             timeAccumulated = 0;
             Time.timeScale = 1f;
@@ -315,6 +316,7 @@ namespace UnityEngine
                     Lifecycle.Send(script, "Start");
                 }
             }
+            Triggers.Step();
             foreach (MonoBehaviour script in all)
             {
                 if (script.started && IsLive(script))

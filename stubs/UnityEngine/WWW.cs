@@ -19,6 +19,7 @@ namespace UnityEngine
         private string _text = "";
         private string _error;
         private volatile bool _isDone;
+        private Task _fetch;
 
         // Starts the request at once; a coroutine yielding this WWW resumes when it is done.
         public WWW(string url)
@@ -39,7 +40,17 @@ namespace UnityEngine
                 Finish("", "host not reachable");
                 return;
             }
-            Task.Run(() => Fetch(target));
+            _fetch = Task.Run(() => Fetch(target));
+        }
+
+        // Frames run faster than real time here: a frame waits for the reply (at most the timeout) so that a
+        // coroutine yielding this WWW resumes the next frame, as on a network faster than a frame.
+        internal void WaitDone()
+        {
+            if (_fetch != null)
+            {
+                _fetch.Wait();
+            }
         }
 
         public bool isDone

@@ -1,0 +1,35 @@
+namespace Example
+{
+    public static partial class Builders
+    {
+        // The ad test page: SceneController's buttons and AdTest's labels, on the managers' InterestialAdManager.
+        public static void AdTest()
+        {
+            SceneController controller = Game.Add<SceneController>("AdTest");
+            controller.manager = InterestialAdManager.Instance;
+            controller.resultText = Game.Text("Result", controller.gameObject);
+            controller.availableText = Game.Text("Available", controller.gameObject);
+            controller.testText = Game.Text("Test", controller.gameObject);
+            AdTest test = Game.Add<AdTest>(controller.gameObject);
+            test.Log = Game.Text("Log", controller.gameObject);
+            test.Av = Game.Text("AdAvailable", controller.gameObject);
+            test.FocousTest = Game.Text("Focus", controller.gameObject);
+
+            // The queued-audio tester (debug build): Q, W, E, R queue parts 0-3, T plays part 4 at once.
+            audioTest audio = Game.Add<audioTest>("AudioTest");
+            audio.MyPart = new[]
+            {
+                Part("Horn", -1f, "Horn"), Part("Hello", -1f, "Hello1", "Hello2"), Part("Late", 1f, "Late"),
+                Part("Bye", -1f, "Bye"), Part("Crash", -1f, "Crash")
+            };
+        }
+
+        static AudioManager.AudioPart Part(string name, float maxWait, params string[] clips)
+        {
+            return new AudioManager.AudioPart
+            {
+                Name = name, MaxWait = maxWait, Clip = System.Array.ConvertAll(clips, c => new UnityEngine.AudioClip { name = c, length = 1f })
+            };
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Example
+{
+    public static partial class Builders
+    {
+        // The store's manager; its coin shop is the managers' CoinStore (CoinSystem.ShowStore).
+        public static void Store()
+        {
+            StoreScene store = Game.Add<StoreScene>("Store");
+            Game.Text("StoreTitle", store.gameObject, "ﻩﺎﮕﺷﻭﺮﻓ");
+        }
+    }
+}

@@ -1,0 +1,151 @@
+using DgadUnity;
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Plugin = UnityEngine.AndroidJavaObject.AdadUnityPlugin;
+
+namespace Tests
+{
+    // Issue 5: video ads through the first ready network (AdTest scene), and the Adad banner (Menu).
+    public class AdTests : GameTest
+    {
+        static InterestialAdManager Ads
+        {
+            get { return InterestialAdManager.Instance; }
+        }
+
+        static string Text(string name)
+        {
+            return Game.Get<Text>(name).text;
+        }
+
+        static float WatchedAds()
+        {
+            return StatisticsData.Instance.GetValue(StatisticsData.SDType.WatchAdVideo);
+        }
+
+        // What the manager reports for one show, and from which network ("-" when nothing reported).
+        static string Show()
+        {
+            string got = "-";
+            Ads.ShowAd((r, s) => got = r + " " + s);
+            return got.Trim();
+        }
+
+        [Fact]
+        public void VideoAdJob_ShowsTheFirstReadyAdAndCountsIt()
+        {
+            Game.Start("AdTest", PrefsFolder);
+            Game.Command("click AdTest CheckButton_Click");
+            Assert.StartsWith("True at ", Text("Available"));
+            Game.Command("click AdTest ShowButton_Click");
+            Assert.StartsWith("Showed at ", Text("Result"));
+            Game.Command("click AdTest ShowAd");
+            Assert.Equal("Showed", Text("Log"));
+            Assert.Equal(2f, WatchedAds());
+            Assert.Equal("Ad Availbe =True", Text("AdAvailable"));
+
+            Host.SendApplicationFocus(true);
+            Host.SendApplicationFocus(false);
+            Host.SendApplicationFocus(true);
+            Host.RunFrames(1);
+            Assert.Equal(2, Text("Focus").Split(System.Environment.NewLine).Length - 1);
+            Game.Command("click AdTest Clear");
+            Assert.Equal(string.Empty, Text("Focus"));
+        }
+
+        [Fact]
+        public void BannerJob_CreatedAtStartAndSwitchedOffOnceAdsAreCleared()
+        {
+            Plugin.Instance.BannerCreated = Plugin.Instance.BannerEnabled = false;
+            Plugin.Instance.BannerPosition = null;
+            Game.Start("Menu", PrefsFolder);
+            Assert.True(Plugin.Instance.Initialized && Plugin.Instance.BannerEnabled);
+            Assert.Equal("center bottom", Plugin.Instance.BannerPosition);
+
+            // The studio's "no ads" gift, dialed on the menu's phone, buys AdsClear.
+            UserServer.Server.GiftCodes["777"] = new[] { -2, 0 };
+            Game.Get<SoldatroGames.Phone>("Phone").Dial("777");
+            Assert.True(DataBase.Instance.AdsClear.Purchased);
+            Game.Command("click MainManager RefreshAdad");
+            Assert.False(Plugin.Instance.BannerEnabled);
+        }
+
+        [Fact]
+        public void NetworkOrder_FollowsAdSystemsAndTheSavedDisableMask()
+        {
+            Game.Start("AdTest", PrefsFolder);
+            Assert.Equal("Showed tapsell", Show());
+            Ads.SetDisabledSystems(1);
+            Assert.Equal("Showed dgad", Show());
+            Ads.SetDisabledSystems(3);
+            Assert.Equal("Showed tapligh", Show());
+            Assert.Equal(3f, WatchedAds());
+
+            // The mask is kept: the next start restores it.
+            Game.Start("AdTest", PrefsFolder);
+            Assert.False(Ads.adSystems[0].IsEnabled || Ads.adSystems[1].IsEnabled);
+            Assert.Equal("Showed tapligh", Show());
+        }
+
+        [Fact]
+        public void NoReadyAd_ReportsFailedAtOnce_AndAdTestDoesNothing()
+        {
+            Game.Start("AdTest", PrefsFolder);
+            Ads.SetDisabledSystems(7);
+            Game.Command("click AdTest CheckButton_Click");
+            Assert.StartsWith("False at ", Text("Available"));
+            Assert.Equal("Failed", Show());
+            Assert.False(Ads.IsAdOnRunning);
+            Game.Command("click AdTest ShowAd");
+            Assert.Equal(string.Empty, Text("Log"));
+            Assert.Equal(0f, WatchedAds());
+        }
+
+        [Fact]
+        public void IsAdOnRunning_StaysOnWhileANetworkHoldsTheAd()
+        {
+            Game.Start("AdTest", PrefsFolder);
+            Ads.SetDisabledSystems(3);
+            bool runningInCallback = true;
+            // Closed early: Tapligh's switch reports nothing.
+            TaplighInterface.NextShowResult = AdResult.AD_VIDEO_CLOSED_ON_VIEW;
+            Ads.ShowAd((r, s) => runningInCallback = false);
+            Assert.True(Ads.IsAdOnRunning);
+            Assert.True(runningInCallback);
+
+            Ads.ShowAd((r, s) => runningInCallback = Ads.IsAdOnRunning);
+            Assert.False(Ads.IsAdOnRunning);
+            Assert.False(runningInCallback);
+        }
+
+        [Fact]
+        public void TapsellResults_MapToInstalledShowedOrCancelled_AndOnlyShownAdsCount()
+        {
+            Game.Start("AdTest", PrefsFolder);
+            Tapsell.NextShowResult = new TapsellAdFinishedResult { completed = true, rewarded = true };
+            Assert.Equal("Installed tapsell", Show());
+            Tapsell.NextShowResult = new TapsellAdFinishedResult { completed = true };
+            Assert.Equal("Showed tapsell", Show());
+            Tapsell.NextShowResult = new TapsellAdFinishedResult();
+            Assert.Equal("CancelledByUser tapsell", Show());
+            Ads.SetDisabledSystems(1);
+            Dgad.NextShowResult = Dgad.VideoResult.Cancelled;
+            Assert.Equal("CancelledByUser dgad", Show());
+            Assert.Equal(2f, WatchedAds());
+        }
+
+        [Fact]
+        public void TaplighResults_ClickOrFullViewShowed_ErrorsFailed()
+        {
+            Game.Start("AdTest", PrefsFolder);
+            Ads.SetDisabledSystems(3);
+            TaplighInterface.NextShowResult = AdResult.AD_CLICKED;
+            Assert.Equal("Showed tapligh", Show());
+            Assert.Equal("Showed tapligh", Show());
+            TaplighInterface.NextShowResult = AdResult.INTERNAL_ERROR;
+            Assert.Equal("Failed tapligh", Show());
+        }
+    }
+}

@@ -1,0 +1,293 @@
+using System.Collections.Generic;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // Issue 10: a ride on the Map, driven by the HUD's buttons and swipes. Sections on the map: NoHorn [0,250),
+    // Alley, NoOverSpeed [500,750), Alley, NoStop [1000,1250), Alley, then again.
+    public class RideTests : GameTest
+    {
+        CoreManager core;
+        CarControler car;
+
+        // A ride after the first game (no tutorial) on a road the test fills itself; the engine is started.
+        void StartRide()
+        {
+            PlayerData.SetFloat("SD" + StatisticsData.SDType.PlayCount, 1f);
+            Game.Start("Map", PrefsFolder);
+            core = CoreManager.Instance;
+            car = CarControler.Instance;
+            core.MyEnvironmentManager.MyMakers = new Maker[0];
+            foreach (GameObject go in Host.AllGameObjects())
+            {
+                EnvironmentObject o = go.GetComponent<EnvironmentObject>();
+                if (o != null && o.Active)
+                    o.Deactive();
+            }
+            Run("click GamePlayHUD GetInDriver_Up");
+            Run("wait 1.2");
+        }
+
+        static string Run(string command)
+        {
+            string output = Game.Command(command);
+            Assert.DoesNotContain("bad command", output);
+            return output;
+        }
+
+        // As the environment manager puts an object on the road.
+        static T Put<T>(string maker, int lane, float z) where T : EnvironmentObject
+        {
+            EnvironmentObject o = Game.Get<Maker>(maker).PutEnvironmentObject(lane, z);
+            EnvironmentAdmin.Instance.AddObject(o);
+            return (T)o;
+        }
+
+        void DriveTo(float z)
+        {
+            while (car.CarTransform.position.z < z)
+                Host.RunFrames(1);
+        }
+
+        void MoveCar(float z)
+        {
+            Vector3 p = car.CarTransform.position;
+            car.CarTransform.position = new Vector3(p.x, 0f, z);
+            Host.RunFrames(1);
+        }
+
+        // Stops beside a waiting passenger on the car's lane and lets it board.
+        Passenger Board(float z)
+        {
+            Passenger p = Put<Passenger>("PassengerMaker", car.MyLineController.CurrentLine, z);
+            DriveTo(z - 3f);
+            Run("click GamePlayHUD Brake_Down");
+            Run("wait 3");
+            Run("click GamePlayHUD Brake_Up");
+            return p;
+        }
+
+        [Fact]
+        public void ARidePicksUpAPassengerAndItPaysAtTheDoorItAskedFor()
+        {
+            StartRide();
+            NecessaryInfo.Instance.MinTripLength = NecessaryInfo.Instance.MaxTripLength = 100f;
+            Passenger p = Board(0f);
+            Assert.Equal(new[] { p }, car.MyPassengers);
+            Assert.True(Host.Find("Seat0").activeInHierarchy);
+
+            Run("click GamePlayHUD GasAcc_Down");
+            while (car.WantExitPassengers.Count == 0)
+                Host.RunFrames(1);
+            bool right = core.CurrentExitPlanRight;
+            Assert.True(Host.Find(right ? "ExitRight" : "ExitLeft").activeInHierarchy);
+            Assert.Equal(right, Host.Find("ArrowRight").activeInHierarchy);
+            for (int i = 0; right && i < 4; i++)
+            {
+                Run("mouse TouchPad down 100 900 0");
+                Run("mouse TouchPad up 900 900 0");
+            }
+            Assert.Equal(right ? 3 : 0, car.MyLineController.CurrentLine);
+            Run("click GamePlayHUD GasAcc_Up");
+            Run("click GamePlayHUD Brake_Down");
+            Run("wait 2");
+
+            Assert.Empty(car.MyPassengers);
+            Assert.Equal(1100, (int)MainManager.Instance.Coin);
+            Assert.Equal(100f, StatisticsData.Instance.GetValue(StatisticsData.SDType.TaxiFare));
+            Assert.False(Host.Find("ExitPlanView").activeSelf);
+            Assert.False(Host.Find("MirrorView").activeSelf);
+        }
+
+        [Fact]
+        public void TheFareFollowsTheBandSinceAskingScaledByCarAndMapOnce()
+        {
+            StartRide();
+            MainManager.Instance.CurrentMacth.Car.RatioCarForPassenger = 2f;
+            MainManager.Instance.CurrentMacth.CurrentMap.PassengerPriceRatio = 1.5f;
+            // Driven since asking: green under 30, yellow under 60, red under 90, nothing beyond.
+            float[] driven = { 10f, 40f, 70f, 100f };
+            int[] fares = { 300, 210, 120, 0 };
+            for (int i = 0; i < driven.Length; i++)
+            {
+                Passenger p = Put<Passenger>("PassengerMaker", 2, 100f + 20f * i);
+                p.TripLength = 100f;
+                p.AskToExitPosz = car.CarTransform.position.z - driven[i];
+                int before = MainManager.Instance.Coin;
+                p.PayMoney();
+                p.PayMoney();
+                Assert.Equal(fares[i], MainManager.Instance.Coin - before);
+            }
+        }
+
+        [Fact]
+        public void AnOffenceIsFinedOnceASectionAndOnlyInItsSection()
+        {
+            StartRide();
+            List<Abuse> fines = new List<Abuse>();
+            core.OnPlayerAbusedPoliceEvent += fines.Add;
+            Run("click GamePlayHUD Horn_Down");
+            Run("click GamePlayHUD Horn_Up");
+            foreach (float z in new[] { 10f, 20f, 260f, 1510f })
+            {
+                MoveCar(z);
+                Run("click GamePlayHUD Horn_Down");
+                Run("click GamePlayHUD Horn_Up");
+            }
+            Assert.Equal(new[] { Abuse.Horn, Abuse.Horn }, fines);
+
+            MoveCar(510f);
+            Run("click GamePlayHUD GasAcc_Down");
+            Run("wait 3");
+            Run("click GamePlayHUD GasAcc_Up");
+            MoveCar(1010f);
+            Run("click GamePlayHUD Brake_Down");
+            Run("wait 2");
+            Assert.Equal(new[] { Abuse.Horn, Abuse.Horn, Abuse.Overspeed, Abuse.Stop }, fines);
+        }
+
+        [Fact]
+        public void TheHudFollowsTheCarAndTheGameState()
+        {
+            StartRide();
+            var cases = new (CarState, GamePlayHUDState, string)[]
+            {
+                (CarState.NoDriverInCar, GamePlayHUDState.Start, "StartPanel"),
+                (CarState.Starting, GamePlayHUDState.Start, "StartPanel"),
+                (CarState.Idle, GamePlayHUDState.Normal, "DrivePanel"),
+                (CarState.Braking, GamePlayHUDState.Normal, "DrivePanel"),
+                (CarState.SpeedUp, GamePlayHUDState.Normal, "DrivePanel"),
+                (CarState.DriverOut, GamePlayHUDState.DriverOut, "DriverOutPanel"),
+                (CarState.PassengerWithShipmentWaiting, GamePlayHUDState.WaitForGetOutOrGo, "ShipmentPanel")
+            };
+            foreach (var (state, hud, panel) in cases)
+            {
+                car.CurrentCarState = state;
+                Host.RunFrames(1);
+                Assert.Equal(hud, core.MyGamePlayHUD.CurrentGamePlayHUDState);
+                Assert.True(Host.Find(panel).activeSelf);
+                Assert.True(Host.Find("PauseButton").activeSelf);
+            }
+
+            Run("click SystemHUD Pause_Click");
+            float t = Time.time;
+            Run("wait 1");
+            Assert.Equal(t, Time.time);
+            Assert.Equal(GamePlayHUDState.Hide, core.MyGamePlayHUD.CurrentGamePlayHUDState);
+            Assert.True(Host.Find("PausePage").activeSelf);
+            Run("click SystemHUD Resume_Click");
+            Assert.False(Host.Find("PausePage").activeSelf);
+            Assert.True(Time.time > t);
+        }
+
+        [Fact]
+        public void APassengerAsksToLeaveOnlyWhenTheRoadAllowsIt()
+        {
+            StartRide();
+            EnvironmentAdmin admin = core.MyEnvironmentAdmin;
+            admin.PoliceActivated = true;
+            admin.PoliceActiveObjectClass.CurrentPoliceCar = PoliceCarState.Gereftan;
+            Assert.True(core.CanPassengerAlertToExit());
+            admin.PoliceActiveObjectClass.CurrentPoliceCar = PoliceCarState.Detecting;
+            Assert.False(core.CanPassengerAlertToExit());
+            admin.PoliceActivated = false;
+            admin.AmblanceActive = true;
+            Assert.False(core.CanPassengerAlertToExit());
+
+            Passenger p = Board(0f);
+            admin.Sections[5].Type = SectionType.None;
+            p.TripLength = 0f;
+            Run("wait 1");
+            Assert.Equal(new[] { p }, core.PassengerWaitingForAlertExitList);
+            Assert.Empty(car.WantExitPassengers);
+            admin.Sections[5].Type = SectionType.Alley;
+            Run("wait 0.1");
+            Assert.Empty(core.PassengerWaitingForAlertExitList);
+            Assert.Equal(new[] { p }, car.WantExitPassengers);
+            Assert.True(Host.Find("ExitPlanView").activeSelf);
+        }
+
+        [Fact]
+        public void TheFeatureButtonsAskToBuyAndTheDriverGetsOutOnlyWhereAllowed()
+        {
+            StartRide();
+            Run("click GamePlayHUD Brake_Down");
+            Run("wait 1");
+            Run("click GamePlayHUD HandBrake_Up");
+            Assert.Equal(0, PurchaseQuestionGamePlayUi.WantId);
+            Run("click PurchaseQuestion Close_Click");
+            Run("click GamePlayHUD GetOutDriver_Up");
+            Assert.Equal(GameState.PurchaseQuestion, core.CurrentGameState);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal(1, PurchaseQuestionGamePlayUi.WantId);
+            MainManager.Instance.Coin = 5000;
+            Run("click PurchaseQuestion Buy_Click");
+            Assert.Equal(GameState.Play, core.CurrentGameState);
+            Assert.Equal(2000, (int)MainManager.Instance.Coin);
+
+            Run("click GamePlayHUD GetOutDriver_Up");
+            Assert.True(Host.Find("NotificationView").activeSelf);
+            Assert.NotEqual(CarState.DriverOut, car.CurrentCarState);
+            core.CurrentSectionType = SectionType.JumpRoad;
+            Assert.False(core.CanGetOutDriver());
+            EnvironmentAdmin.PoliceObject police = core.MyEnvironmentAdmin.PoliceActiveObjectClass;
+            core.MyEnvironmentAdmin.PoliceActivated = true;
+            police.CanDetect = true;
+            core.CurrentSectionType = SectionType.NoHorn;
+            Assert.False(core.CanGetOutDriver());
+            police.CanDetect = false;
+            Assert.False(core.CanGetOutDriver());
+            police.CurrentPoliceCar = PoliceCarState.Gereftan;
+            Assert.False(core.CanGetOutDriver());
+            core.MyEnvironmentAdmin.PoliceActivated = false;
+
+            MoveCar(10f);
+            Run("click GamePlayHUD GetOutDriver_Up");
+            Assert.Equal(CarState.DriverOut, car.CurrentCarState);
+            Assert.True(Host.Find("GetInButton").activeSelf);
+            Run("click GamePlayHUD GetInDriver_Up");
+            Assert.Equal(GamePlayHUDState.Normal, core.MyGamePlayHUD.CurrentGamePlayHUDState);
+        }
+
+        [Fact]
+        public void ACrashOffersTheSecondChanceAndTheEndGoesThroughEggsQuestsAndTheNewspaper()
+        {
+            StartRide();
+            Put<JumpRoad>("JumpRoadMaker", 1, 0f);
+            Passenger ahead = Put<Passenger>("PassengerMaker", 2, 60f);
+            DriveTo(4f);
+            Run("mouse TouchPad down 100 900 0");
+            Run("mouse TouchPad up 900 900 0");
+            Run("wait 3");
+            Assert.Equal(GameState.Repechage, core.CurrentGameState);
+            Assert.True(Host.Find("RepechagePage").activeSelf);
+            Run("click CoreManager TryAgain");
+            Assert.Equal(GameState.Play, core.CurrentGameState);
+            Assert.False(ahead.Active);
+
+            core.PlayerWasted();
+            core.AddEasterNumber(3);
+            Run("click CoreManager CheckEasterEggGiftAvailbe");
+            Assert.Equal(GameState.EasterEgg, core.CurrentGameState);
+            Assert.True(Host.Find("EasterEggView").activeSelf);
+
+            core.EasterEggNumber.Clear();
+            core.AddCoin(500);
+            Run("click CoreManager CheckEasterEggGiftAvailbe");
+            Assert.Equal(GameState.Quest, core.CurrentGameState);
+            Assert.True(Host.Find("QuestDonePanel").activeSelf);
+            Run("click CoreManager EndQuestDonePanel");
+            Assert.Equal(GameState.GameOver, core.CurrentGameState);
+            Assert.True(Host.Find("GameOverPage").activeSelf);
+
+            PlayerInformation.Instance.PlayerCar[0].IsAdvertised = true;
+            Run("click CoreManager EndQuestDonePanel");
+            Assert.Equal(GameState.Telegram, core.CurrentGameState);
+            Assert.True(Host.Find("TelegramPage").activeSelf);
+            Run("click CoreManager GoGameOverStaff2");
+            Assert.Equal(GameState.GameOver, core.CurrentGameState);
+        }
+    }
+}
