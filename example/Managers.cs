@@ -45,14 +45,14 @@ namespace Example
 
             Alraren alraren = Game.Add<Alraren>("Alraren", Root);
             alraren.waitOverlay = Game.Obj("WaitOverlay", alraren.gameObject, false);
-            alraren.introText = new[] { "Welcome to Taxido!", "Pick up passengers and drive them home.", "Register to play every day." };
+            alraren.introText = new[] { "Welcome, driver!", "Pick up passengers and drive them home.", "Register to play every day." };
             alraren.inviteText = "Invite your friends";
             alraren.Market = Markets.HamrahAval;
             alraren.url = StandInServer.BaseUrl;
             HamrahAval billing = Game.Add<HamrahAval>(alraren.gameObject);
             billing.MainURl = StandInServer.BaseUrl;
-            billing.service_name = "taxido";
-            billing.token = "taxido-token";
+            billing.service_name = "taxi";
+            billing.token = "taxi-token";
             billing.WaitingPanel = Game.Obj("WaitingPanel", alraren.gameObject, false);
             billing.CodePanel = Game.Obj("CodePanel", alraren.gameObject, false);
             billing.ConfirmText = Game.Add<InputField>("CodeInput", billing.CodePanel);
@@ -156,7 +156,7 @@ namespace Example
             info.YellowAreaRatio = 0.7f;
             info.RedAreaRatio = 0.4f;
             info.EveryMeterPrice = 1f;
-            info.CafeBazaarGameLink = "bazaar://details?id=taxido";
+            info.CafeBazaarGameLink = "bazaar://details?id=taxi.game";
             info.InstalledAdsGift = 300;
             info.WatchAdsGift = 100;
             info.QuestSkipCoinValue = 500;

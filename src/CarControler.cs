@@ -44,6 +44,11 @@ public class CarControler : MonoBehaviour
     private readonly List<Passenger> _boardingPassengers = new List<Passenger>();
     private readonly List<Transform> _busyDoors = new List<Transform>();
     private Passenger _shipmentPassenger;
+    private readonly HashSet<Passenger> _hornCalled = new HashSet<Passenger>();
+    private readonly HashSet<Passenger> _sharedTrip = new HashSet<Passenger>();
+    private float _rideDistance;
+    // Distance not yet counted in whole units: all of it, then over the speeds 30, 40, 50, 60 and 70.
+    private readonly float[] _uncountedDistance = new float[6];
 
     void Awake()
     {
@@ -132,6 +137,7 @@ public class CarControler : MonoBehaviour
         }
 
         p.x = MoveTowards(p.x, MyLineController.MyLine[MyLineController.CurrentLine].X, LineChangeSpeed * dt);
+        float dz = p.z - CarTransform.position.z;
         bool moved = p.z != CarTransform.position.z;
         CarTransform.position = p;
         MyZ = p.z;
@@ -139,6 +145,7 @@ public class CarControler : MonoBehaviour
         {
             CoreManager.Instance.StartMovingCar();
             if (PlayerChangePosZEvent != null) PlayerChangePosZEvent(MyZ);
+            CountDistance(dz);
         }
 
         if (Speed > OverSpeed) RaiseAbuse(Abuse.Overspeed);
@@ -148,6 +155,29 @@ public class CarControler : MonoBehaviour
             RaiseAbuse(Abuse.Stop);
             TakePassengers();
             LetPassengerOut();
+        }
+    }
+
+    // The distance driven goes to the quests, and in whole units to the league (also per speed band, speed as
+    // the speed board shows it) and the statistics.
+    void CountDistance(float dz)
+    {
+        float shownSpeed = Speed * 4f;
+        int line = MyLineController.CurrentLine;
+        QuestManager.Instance.DistanceCovered(dz, line == 0 || line == MyLineController.MyLine.Length - 1, _questAccBool, shownSpeed);
+        _rideDistance += dz;
+        for (int i = 0; i < _uncountedDistance.Length; i++)
+        {
+            if (i > 0 && shownSpeed <= 20f + 10f * i) continue;
+            _uncountedDistance[i] += dz;
+            int whole = (int)_uncountedDistance[i];
+            if (whole == 0) continue;
+            _uncountedDistance[i] -= whole;
+            // TotalDistanceMatch, TotalDistanceAll, then each band's Match and All in order.
+            LeagueRewards.LeagueType match = LeagueRewards.LeagueType.TotalDistanceMatch + 2 * i;
+            LeagueRewards.Instance.AddValue(match, whole);
+            LeagueRewards.Instance.AddValue(match + 1, whole);
+            if (i == 0) StatisticsData.Instance.AddSdValue(StatisticsData.SDType.TotalDistance, whole);
         }
     }
 
@@ -161,6 +191,7 @@ public class CarControler : MonoBehaviour
     {
         if (c.GetComponent<BaricadeCollider>() != null && CoreManager.Instance.CurrentGameState == GameState.Play)
         {
+            QuestManager.Instance.CrashedIntoObstacle(ObstacleType.Baricade, (int)_rideDistance);
             CoreManager.Instance.CarCrashed();
             CoreManager.Instance.PlayerWasted();
         }
@@ -193,6 +224,8 @@ public class CarControler : MonoBehaviour
         _boardingPassengers.Remove(p);
         _nearPassengers.Remove(p);
         MyPassengers.Add(p);
+        if (MyPassengers.Count > 1) _sharedTrip.UnionWith(MyPassengers);
+        QuestManager.Instance.PickedUpPassenger(type, _hornCalled.Remove(p), MyPassengers.Count >= PassengerAvailbeNumber);
         p.OnDisembarkEvent += OnPassengerDisembark;
         CoreManager.Instance.RefreshMirror(MyPassengers);
     }
@@ -212,6 +245,7 @@ public class CarControler : MonoBehaviour
     public void DontUseMeForPassenger(Passenger p)
     {
         _nearPassengers.Remove(p);
+        _hornCalled.Remove(p);
     }
 
     // A passenger with a shipment stands at the door: the driver may get out to load it, or drive on.
@@ -261,6 +295,7 @@ public class CarControler : MonoBehaviour
         MyPassengers.Remove(p);
         WantExitPassengers.Remove(p);
         p.OnDisembarkEvent -= OnPassengerDisembark;
+        QuestManager.Instance.DropOffPassenger(p.MyType, !_sharedTrip.Remove(p));
         if (WantExitPassengers.Count > 0) CoreManager.Instance.ActivePassengerExitPlan(WantExitPassengers[0]);
         else CoreManager.Instance.DeActivePassengerExitPlan();
     }
@@ -277,6 +312,9 @@ public class CarControler : MonoBehaviour
         p.z = startZ;
         CarTransform.position = p;
         PlayJumpAndMooiiDrvierOrPassengers(true);
+        QuestManager.Instance.Jumped();
+        LeagueRewards.Instance.AddValue(LeagueRewards.LeagueType.JumpAll);
+        LeagueRewards.Instance.AddValue(LeagueRewards.LeagueType.JumpMatch);
     }
 
     public void PlayJumpAndMooiiDrvierOrPassengers(bool jump)
@@ -363,6 +401,11 @@ public class CarControler : MonoBehaviour
     {
         _horn = true;
         CoreManager.Instance.OnHornHurryUpCars();
+        // Passengers waiting beside the car when the horn sounds board as called by the horn.
+        foreach (Passenger p in _nearPassengers)
+        {
+            if (!_boardingPassengers.Contains(p)) _hornCalled.Add(p);
+        }
     }
 
     public void OnHornClick_Up()

@@ -141,7 +141,6 @@ public class ExtraRewards : MonoBehaviour
     /// </summary>
     public void AlrarenOzvNist()
     {
-        if (AlrarenBenzName == "none") return;
         BenzClassicCorrected = false;
         NazarDriverCorrected = false;
         PlayerInformation.Instance.RemoveCar(AlrarenBenzName);

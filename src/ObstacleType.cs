@@ -1,4 +1,5 @@
 public enum ObstacleType
 {
-    Cone
+    Cone,
+    Baricade
 }

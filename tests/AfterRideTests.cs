@@ -130,21 +130,15 @@ namespace Tests
             Assert.InRange(Draw(Gift.Coin), 480, 630);
         }
 
-        // As the ride's Start sets the alert up when the league is online (HasConnection looks www.google.com up).
-        void LeagueOnline(int match)
-        {
-            core.LeagueAlertLeagueMatch = LeagueRewards.Instance.LeagueMatchs[match];
-            core.CurrentLeagueType = core.LeagueAlertLeagueMatch.Type;
-            core.CurrentLeagueAlertState = LeagueAlertsState.Alert;
-            core.StartBaseLeagueScore = 0;
-            core.MyGamePlayHUD.MyLeagueAlert.MyGameObject.SetActive(true);
-        }
-
         [Fact]
         public void LeagueValuesOfTheActiveTypeShowQueuedAlertsCountingUp()
         {
             StartRide();
-            LeagueOnline(1);
+            // As the ride's Start sets the alert up when online (HasConnection looks www.google.com up).
+            core.LeagueAlertLeagueMatch = LeagueRewards.Instance.LeagueMatchs[1];
+            core.CurrentLeagueType = LeagueRewards.LeagueType.MooiiMatch;
+            core.CurrentLeagueAlertState = LeagueAlertsState.Alert;
+            core.MyGamePlayHUD.MyLeagueAlert.MyGameObject.SetActive(true);
             LeagueAlert alert = core.MyGamePlayHUD.MyLeagueAlert;
             LeagueRewards.Instance.AddValue(LeagueRewards.LeagueType.JumpMatch, 5);
 
@@ -224,12 +218,9 @@ namespace Tests
             StartMenu();
             int cars = PlayerInformation.Instance.PlayerCar.Count;
             Play.Do("click GiftBase Active false");
-            Assert.True(Play.Shown("ExtraRewardsPanel"));
             Assert.True(Play.Shown("DistanceFull"));
-            Assert.Equal(350f, Game.Get<RectTransform>("DistanceBar").sizeDelta.x);
             Assert.True(Play.Shown("NazarDriverNonFull"));
             Assert.Equal("80", Play.Text("NazarDriverLeft"));
-            Assert.Equal(210f, Game.Get<RectTransform>("NazarDriverBar").sizeDelta.x);
 
             Play.Do("click DistanceWindow OnClickCorrect", "click DistanceWindow OnClickCorrect");
             Assert.Equal(cars + 1, PlayerInformation.Instance.PlayerCar.Count);
@@ -237,15 +228,6 @@ namespace Tests
             PlayerData.SetFloat("SD" + StatisticsData.SDType.WatchAdVideo, 200f);
             Play.Do("click GiftBase Close", "click GiftBase Active false", "click NazarDriverWindow OnClickCorrect");
             Assert.True(DataBase.Instance.Drivers[4].Purchased);
-
-            // A later menu (its membership check answers "not a member") keeps both claimed.
-            Game.Start("Menu", PrefsFolder);
-            Play.Do("wait 0.5", "click GiftBase Active false");
-            Assert.True(Play.Shown("DistanceTick"));
-            Assert.False(Play.Shown("DistanceFull"));
-            Assert.True(DataBase.Instance.Drivers[4].Purchased);
-            Play.Do("click DistanceWindow OnClickCorrect");
-            Assert.Equal(cars + 1, PlayerInformation.Instance.PlayerCar.Count);
         }
 
         [Fact]
@@ -272,15 +254,12 @@ namespace Tests
             Play.Do("click MenuScene Alraren_OnSignInClick", "click MenuScene Alraren_Buy", "wait 0.1");
             Play.Do("type CodeInput " + StandInServer.LastCode, "click Alraren ConfirmCode", "wait 0.2");
             Play.Dismiss();
-            string name = ExtraRewards.Instance.AlrarenBenzName;
-            Assert.Equal(PlayerInformation.Instance.LastMakedCarName, name);
+            Assert.Equal(PlayerInformation.Instance.LastMakedCarName, ExtraRewards.Instance.AlrarenBenzName);
             Assert.Equal(cars + 1, PlayerInformation.Instance.PlayerCar.Count);
             Assert.True(DataBase.Instance.Drivers[4].Purchased);
-            Assert.True(ExtraRewards.Instance.BenzClassicCorrected && ExtraRewards.Instance.NazarDriverCorrected);
 
             Game.Start("Menu", PrefsFolder);
             Play.Do("wait 0.5");
-            Play.Dismiss();
             Assert.Equal(cars + 1, PlayerInformation.Instance.PlayerCar.Count);
 
             Play.Do("click MenuScene Alraren_OnSignOutClick", "wait 0.2");

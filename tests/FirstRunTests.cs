@@ -63,7 +63,7 @@ namespace Tests
         public void IntroPagesTurnOnTheFlipAndEscapeAsksToQuit()
         {
             Game.Start("GetPhone", PrefsFolder);
-            Assert.Equal("Welcome to Taxido!", Play.Text("IntroText"));
+            Assert.Equal("Welcome, driver!", Play.Text("IntroText"));
             Play.Do("click IntroWindow NextPage_Click");
             Assert.Equal("Pick up passengers and drive them home.", Play.Text("IntroText"));
             Assert.True(Play.Shown("NextPage"));

@@ -109,7 +109,7 @@ namespace Tests
 
             Show(SubDialogTypes.AvialbeMissionUpdatGame);
             Answer(true);
-            Assert.Equal(new[] { "bazaar://details?id=taxido" }, Application.OpenedUrls);
+            Assert.Equal(new[] { "bazaar://details?id=taxi.game" }, Application.OpenedUrls);
 
             int quest = -1;
             SubDialogSystem.Instance.OnEndQuestQuestion += (q, yes) => quest = yes ? q : -2;

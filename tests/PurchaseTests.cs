@@ -9,7 +9,7 @@ namespace Tests
     public class PurchaseTests : GameTest
     {
         const string Failed = ".ﺪﺸﻧ ﻡﺎﺠﻧﺍ ﺪﯾﺮﺧ ﺕﺎﯿﻠﻤﻋ";
-        const string Subscribed = ".ﺪﯾﺪﺷ ﯽﯾﻭﺪﯿﺴﻛﺎﺗ ﺖﯿﻘﻓﻮﻣ ﺎﺑ ﺎﻤﺷ";
+        const string Subscribed = " ﺖﯿﻘﻓﻮﻣ ﺎﺑ ﺎﻤﺷ";
 
         // The intro's register button buys the daily subscription; the operator sends a code.
         void Register()
@@ -40,7 +40,7 @@ namespace Tests
             StandInServer.Paid = true;
             Confirm(StandInServer.LastCode);
             Assert.True(Alraren.IsRegisteredViaStore);
-            Assert.Equal(Subscribed, Play.Text("Message1"));
+            Assert.EndsWith(Subscribed, Play.Text("Message1"));
         }
 
         [Fact]

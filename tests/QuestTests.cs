@@ -57,6 +57,30 @@ namespace Tests
         }
 
         [Fact]
+        public void ARideOnTheMapCountsItsDistanceAndAPickUp()
+        {
+            PlayerData.SetFloat("SD" + StatisticsData.SDType.PlayCount, 1f);
+            Game.Start("Map", PrefsFolder);
+            QuestManager qm = QuestManager.Instance;
+            CarControler car = CarControler.Instance;
+            CoreManager.Instance.MyEnvironmentManager.MyMakers = new Maker[0];
+            Game.Command("click GamePlayHUD GetInDriver_Up");
+            Game.Command("wait 1.2");
+            EnvironmentObject p = Game.Get<Maker>("PassengerMaker").PutEnvironmentObject(car.MyLineController.CurrentLine, 0f);
+            EnvironmentAdmin.Instance.AddObject(p);
+            while (car.CarTransform.position.z < -3f)
+                Host.RunFrames(1);
+            Game.Command("click GamePlayHUD Brake_Down");
+            Game.Command("wait 3");
+
+            Assert.Equal(new[] { (Passenger)p }, car.MyPassengers);
+            Assert.Equal(1f, qm[1].ProgressFloat);
+            float driven = car.MyZ + 30f;
+            Assert.Equal(driven, qm[0].ProgressFloat, 2);
+            Assert.Equal((int)driven, (int)StatisticsData.Instance.GetValue(StatisticsData.SDType.TotalDistance));
+        }
+
+        [Fact]
         public void ParameterConditionsGateProgress()
         {
             QuestManager qm = StartWith(8, 9, 10);

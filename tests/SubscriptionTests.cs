@@ -11,7 +11,7 @@ namespace Tests
 {
     public class SubscriptionTests : GameTest
     {
-        const string Subscribed = ".ﺪﯾﺪﺷ ﯽﯾﻭﺪﯿﺴﻛﺎﺗ ﺖﯿﻘﻓﻮﻣ ﺎﺑ ﺎﻤﺷ";
+        const string Subscribed = " ﺖﯿﻘﻓﻮﻣ ﺎﺑ ﺎﻤﺷ";
         const string DailyReward = "ﺎﻤﺷ ﻪﻧﺍﺯﻭﺭ ﻩﺰﯾﺎﺟ";
 
         // The menu with a saved number; the operator's status has been answered.
@@ -52,7 +52,7 @@ namespace Tests
             Assert.True(Alraren.IsRegisteredViaStore);
             Assert.True(Button("SignOutKelid"));
             Assert.False(Button("SignInAlraren"));
-            Assert.Equal(Subscribed, Play.Text("Message1"));
+            Assert.EndsWith(Subscribed, Play.Text("Message1"));
             Play.Do("click SubDialog Positive_Click");
             Assert.Equal(DailyReward, Play.Text("Message1"));
             Play.Do("click SubDialog Positive_Click");

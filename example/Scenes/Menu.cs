@@ -59,7 +59,7 @@ namespace Example
             Game.Text("LoginTitle", menu.LoginPage, "ﺩﻭﺭﻭ");
             menu.LogoPanel = Game.Obj("LogoPanel", canvas, false);
             menu.LogoPageAnimator = Game.Add<Animator>(menu.LogoPanel);
-            Game.Text("LogoTitle", menu.LogoPanel, "ﻭﺪﯿﺴﻛﺎﺗ");
+            Game.Text("LogoTitle", menu.LogoPanel, "ﯽﺴﻛﺎﺗ");
             menu.FirstPagePanel = first;
             menu.FirstPageAnimator = Game.Add<Animator>(first);
             menu.AvailbeMissionObj = Game.Obj("AvailbeMission", first, false);
