@@ -186,7 +186,8 @@ public class CarControler : MonoBehaviour
         if (OnAbuseProbabiltityEvent != null) OnAbuseProbabiltityEvent(a);
     }
 
-    // Running into a barricade wrecks the ride: CoreManager offers the second chance.
+    // Running into a barricade wrecks the ride: CoreManager offers the second chance. Driving over a bump (or its
+    // empty block) goes to CoreManager.
     void OnTriggerEnter(Collider c)
     {
         if (c.GetComponent<BaricadeCollider>() != null && CoreManager.Instance.CurrentGameState == GameState.Play)
@@ -195,6 +196,8 @@ public class CarControler : MonoBehaviour
             CoreManager.Instance.CarCrashed();
             CoreManager.Instance.PlayerWasted();
         }
+        Obstacle o = c.GetComponent<Obstacle>();
+        if (o != null && (o.Type == ObstacleType.SpeedBump || o.Type == ObstacleType.EmptyBump)) CoreManager.Instance.CarOnBump(o.Type == ObstacleType.EmptyBump);
     }
 
     // Waiting passengers beside the stopped car walk to it while seats are free.

@@ -3,4 +3,5 @@ using UnityEngine;
 public class Obstacle : EnvironmentObject
 {
     public Animator MyAnimator;
+    public ObstacleType Type;
 }

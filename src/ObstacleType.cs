@@ -1,5 +1,7 @@
 public enum ObstacleType
 {
     Cone,
-    Baricade
+    Baricade,
+    SpeedBump,
+    EmptyBump
 }

@@ -252,6 +252,33 @@ namespace Tests
         }
 
         [Fact]
+        public void ANearMissPaysOnceABumpUsesATyreAndAnEmptyBumpOnlyNotifies()
+        {
+            StartRide();
+            int coins = MainManager.Instance.Coin;
+            Put<ObstacleCar>("ObstacleCarMaker", 1, -20f);
+            Put<ObstacleCar>("ObstacleCarMaker", 2, -20f);
+            Run("click GamePlayHUD GasAcc_Down");
+            for (int i = 0; i < 500 && MainManager.Instance.Coin == coins; i++)
+                Host.RunFrames(1);
+            Assert.True(Host.Find("MooiiRight").activeSelf);
+            DriveTo(10f);
+            Assert.Equal(coins + NecessaryInfo.Instance.mooiiCoinValue, (int)MainManager.Instance.Coin);
+
+            DataBase.CarItem match = MainManager.Instance.CurrentMacth.Car;
+            float tyre = match.TireValue;
+            Put<Obstacle>("BumpMaker", 0, 30f).Type = ObstacleType.SpeedBump;
+            DriveTo(40f);
+            Assert.Equal(tyre - 1f, match.TireValue);
+            Assert.False(Host.Find("BumpSign").activeSelf);
+            Put<Obstacle>("BumpMaker", 0, 60f).Type = ObstacleType.EmptyBump;
+            DriveTo(70f);
+            Assert.Equal(tyre - 1f, match.TireValue);
+            Assert.True(Host.Find("BumpSign").activeSelf);
+            Assert.Equal(coins + NecessaryInfo.Instance.mooiiCoinValue, (int)MainManager.Instance.Coin);
+        }
+
+        [Fact]
         public void ACrashOffersTheSecondChanceAndTheEndGoesThroughEggsQuestsAndTheNewspaper()
         {
             StartRide();

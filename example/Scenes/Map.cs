@@ -55,10 +55,20 @@ namespace Example
             passerMaker.PasserPool = passers;
             Maker jumpMaker = Game.Add<Maker>("JumpRoadMaker", road);
             jumpMaker.Pool = jumps;
+            Pool cars = Game.Add<Pool>("ObstacleCars", road);
+            cars.Prefabs = new EnvironmentObject[] { RideObstacleCar() };
+            cars.Count = 4;
+            Maker carMaker = Game.Add<Maker>("ObstacleCarMaker", road);
+            carMaker.Pool = cars;
+            Pool bumps = Game.Add<Pool>("Bumps", road);
+            bumps.Prefabs = new EnvironmentObject[] { RideBump("SpeedBump", ObstacleType.SpeedBump), RideBump("EmptyBump", ObstacleType.EmptyBump) };
+            bumps.Count = 4;
+            Maker bumpMaker = Game.Add<Maker>("BumpMaker", road);
+            bumpMaker.Pool = bumps;
 
             EnvironmentManager environment = Game.Add<EnvironmentManager>("Environment", road);
             environment.MyLineManager = lanes;
-            environment.MyMakers = new[] { passengerMaker, passengerMaker, passerMaker, jumpMaker };
+            environment.MyMakers = new[] { passengerMaker, passengerMaker, passerMaker, jumpMaker, carMaker, bumpMaker };
             EnvironmentAdmin admin = Game.Add<EnvironmentAdmin>("EnvironmentAdmin", road);
             // Sections of 250 along the road: a rule section, then an alley, in turn.
             SectionType[] kinds = { SectionType.NoHorn, SectionType.Alley, SectionType.NoOverSpeed, SectionType.Alley, SectionType.NoStop, SectionType.Alley };
@@ -389,6 +399,28 @@ namespace Example
             Game.Add<BaricadeCollider>(baricade.gameObject).MyBaricade = baricade;
             baricade.gameObject.AddComponent<BoxCollider>().size = new Vector3(LaneWidth, 1f, 1f);
             return road;
+        }
+
+        // A slow car in its lane (slower than the taxi's normal speed, so the taxi overtakes it).
+        static ObstacleCar RideObstacleCar()
+        {
+            GameObject go = Host.Prefab(new GameObject("ObstacleCar"));
+            ObstacleCar c = Game.Add<ObstacleCar>(go);
+            c.MyTransform = go.transform;
+            c.Speed = 3f;
+            c.HurrySpeed = 6f;
+            return c;
+        }
+
+        // A bump across a lane (or its empty block) that the taxi drives over.
+        static Obstacle RideBump(string name, ObstacleType type)
+        {
+            GameObject go = Host.Prefab(new GameObject(name));
+            Obstacle o = Game.Add<Obstacle>(go);
+            o.MyTransform = go.transform;
+            o.Type = type;
+            go.AddComponent<BoxCollider>().size = new Vector3(LaneWidth, 1f, 1f);
+            return o;
         }
 
         static Transform RideAt(GameObject go, float x, float z)
