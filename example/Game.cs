@@ -15,12 +15,10 @@ namespace Example
     // Plays Unity's part: starts the servers, builds the managers and a scene, runs frames and the commands.
     public static class Game
     {
-        public static void Start(string scene, string prefsFolder = null)
+        public static void Start(string scene)
         {
             Host.Reset();
             ClearStaticEvents();
-            if (prefsFolder != null)
-                PlayerPrefs.Folder = prefsFolder;
             StandInServer.Start();
             StandInServer.RegisterHosts();
             Application.version = "125";

@@ -17,15 +17,12 @@ public class CameraSystem : MonoBehaviour
 
     void Start()
     {
-        Vector3 c = CameraTransfrom.position;
-        Vector3 car = CarControler.Instance.CarTransform.position;
-        _offset = new Vector3(c.x - car.x, c.y - car.y, c.z - car.z);
+        _offset = CameraTransfrom.position - CarControler.Instance.CarTransform.position;
     }
 
     void LateUpdate()
     {
-        Vector3 car = CarControler.Instance.CarTransform.position;
-        Vector3 target = new Vector3(car.x + _offset.x, car.y + _offset.y, car.z + _offset.z);
-        CameraTransfrom.position = Vector3.Lerp(CameraTransfrom.position, target, System.Math.Min(1f, FollowSpeed * _speed * Time.deltaTime));
+        Vector3 target = CarControler.Instance.CarTransform.position + _offset;
+        CameraTransfrom.position = Vector3.Lerp(CameraTransfrom.position, target, FollowSpeed * _speed * Time.deltaTime);
     }
 }

@@ -53,14 +53,12 @@ public class CarControler : MonoBehaviour
     void Awake()
     {
         _refrence = this;
-        MyPassengers = new List<Passenger>();
-        WantExitPassengers = new List<Passenger>();
     }
 
     // Puts the match car's model (a prefab with its CarModel) in the taxi and takes its limits.
     public void SetCarDetails(GameObject prefab)
     {
-        Transform model = Instantiate(prefab).GetComponent<CarModel>().transform;
+        Transform model = Instantiate(prefab).transform;
         model.parent = ModelParent;
         model.localPosition = new Vector3(0f, 0f, 0f);
         AgainInit();

@@ -10,11 +10,6 @@ public class EnvironmentObject : MonoBehaviour
 
     private const float FreeBehindDistance = 20f;
 
-    protected void Awake()
-    {
-        if (MyTransform == null) MyTransform = transform;
-    }
-
     public virtual void Activate(int lineNumber, float z, LineManager lineManager)
     {
         MyLineManager = lineManager;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The game's league rules: the matches of a league (one active per week), the rewards, and the
-/// values the ride counts for each LeagueType.
+/// values the ride reports for each LeagueType.
 /// </summary>
 public class LeagueRewards : MonoBehaviour
 {
@@ -59,8 +59,6 @@ public class LeagueRewards : MonoBehaviour
 
     public event Action<LeagueType, int> OnAddValue;
 
-    private int[] values = new int[Enum.GetValues(typeof(LeagueType)).Length];
-
     void Awake()
     {
         _refrence = this;
@@ -68,7 +66,6 @@ public class LeagueRewards : MonoBehaviour
 
     public void AddValue(LeagueType type, int value = 1)
     {
-        values[(int)type] += value;
         if (OnAddValue != null)
             OnAddValue(type, value);
     }

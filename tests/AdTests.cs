@@ -1,7 +1,6 @@
 using DgadUnity;
 using Example;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Plugin = UnityEngine.AndroidJavaObject.AdadUnityPlugin;
 
@@ -13,11 +12,6 @@ namespace Tests
         static InterestialAdManager Ads
         {
             get { return InterestialAdManager.Instance; }
-        }
-
-        static string Text(string name)
-        {
-            return Game.Get<Text>(name).text;
         }
 
         static float WatchedAds()
@@ -36,23 +30,23 @@ namespace Tests
         [Fact]
         public void VideoAdJob_ShowsTheFirstReadyAdAndCountsIt()
         {
-            Game.Start("AdTest", PrefsFolder);
+            Game.Start("AdTest");
             Game.Command("click AdTest CheckButton_Click");
-            Assert.StartsWith("True at ", Text("Available"));
+            Assert.StartsWith("True at ", Play.Text("Available"));
             Game.Command("click AdTest ShowButton_Click");
-            Assert.StartsWith("Showed at ", Text("Result"));
+            Assert.StartsWith("Showed at ", Play.Text("Result"));
             Game.Command("click AdTest ShowAd");
-            Assert.Equal("Showed", Text("Log"));
+            Assert.Equal("Showed", Play.Text("Log"));
             Assert.Equal(2f, WatchedAds());
-            Assert.Equal("Ad Availbe =True", Text("AdAvailable"));
+            Assert.Equal("Ad Availbe =True", Play.Text("AdAvailable"));
 
             Host.SendApplicationFocus(true);
             Host.SendApplicationFocus(false);
             Host.SendApplicationFocus(true);
             Host.RunFrames(1);
-            Assert.Equal(2, Text("Focus").Split(System.Environment.NewLine).Length - 1);
+            Assert.Equal(2, Play.Text("Focus").Split(System.Environment.NewLine).Length - 1);
             Game.Command("click AdTest Clear");
-            Assert.Equal(string.Empty, Text("Focus"));
+            Assert.Equal(string.Empty, Play.Text("Focus"));
         }
 
         [Fact]
@@ -60,7 +54,7 @@ namespace Tests
         {
             Plugin.Instance.BannerCreated = Plugin.Instance.BannerEnabled = false;
             Plugin.Instance.BannerPosition = null;
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             Assert.True(Plugin.Instance.Initialized && Plugin.Instance.BannerEnabled);
             Assert.Equal("center bottom", Plugin.Instance.BannerPosition);
 
@@ -75,7 +69,7 @@ namespace Tests
         [Fact]
         public void NetworkOrder_FollowsAdSystemsAndTheSavedDisableMask()
         {
-            Game.Start("AdTest", PrefsFolder);
+            Game.Start("AdTest");
             Assert.Equal("Showed tapsell", Show());
             Ads.SetDisabledSystems(1);
             Assert.Equal("Showed dgad", Show());
@@ -84,7 +78,7 @@ namespace Tests
             Assert.Equal(3f, WatchedAds());
 
             // The mask is kept: the next start restores it.
-            Game.Start("AdTest", PrefsFolder);
+            Game.Start("AdTest");
             Assert.False(Ads.adSystems[0].IsEnabled || Ads.adSystems[1].IsEnabled);
             Assert.Equal("Showed tapligh", Show());
         }
@@ -92,21 +86,21 @@ namespace Tests
         [Fact]
         public void NoReadyAd_ReportsFailedAtOnce_AndAdTestDoesNothing()
         {
-            Game.Start("AdTest", PrefsFolder);
+            Game.Start("AdTest");
             Ads.SetDisabledSystems(7);
             Game.Command("click AdTest CheckButton_Click");
-            Assert.StartsWith("False at ", Text("Available"));
+            Assert.StartsWith("False at ", Play.Text("Available"));
             Assert.Equal("Failed", Show());
             Assert.False(Ads.IsAdOnRunning);
             Game.Command("click AdTest ShowAd");
-            Assert.Equal(string.Empty, Text("Log"));
+            Assert.Equal(string.Empty, Play.Text("Log"));
             Assert.Equal(0f, WatchedAds());
         }
 
         [Fact]
         public void IsAdOnRunning_StaysOnWhileANetworkHoldsTheAd()
         {
-            Game.Start("AdTest", PrefsFolder);
+            Game.Start("AdTest");
             Ads.SetDisabledSystems(3);
             bool runningInCallback = true;
             // Closed early: Tapligh's switch reports nothing.
@@ -123,7 +117,7 @@ namespace Tests
         [Fact]
         public void TapsellResults_MapToInstalledShowedOrCancelled_AndOnlyShownAdsCount()
         {
-            Game.Start("AdTest", PrefsFolder);
+            Game.Start("AdTest");
             Tapsell.NextShowResult = new TapsellAdFinishedResult { completed = true, rewarded = true };
             Assert.Equal("Installed tapsell", Show());
             Tapsell.NextShowResult = new TapsellAdFinishedResult { completed = true };
@@ -139,7 +133,7 @@ namespace Tests
         [Fact]
         public void TaplighResults_ClickOrFullViewShowed_ErrorsFailed()
         {
-            Game.Start("AdTest", PrefsFolder);
+            Game.Start("AdTest");
             Ads.SetDisabledSystems(3);
             TaplighInterface.NextShowResult = AdResult.AD_CLICKED;
             Assert.Equal("Showed tapligh", Show());

@@ -22,7 +22,7 @@ namespace Tests
         void StartRide()
         {
             PlayerData.SetFloat("SD" + StatisticsData.SDType.PlayCount, 1f);
-            Game.Start("Map", PrefsFolder);
+            Game.Start("Map");
             core = CoreManager.Instance;
             Play.Do("click GamePlayHUD GetInDriver_Up", "wait 0.5");
         }
@@ -31,7 +31,7 @@ namespace Tests
         {
             UserServer.Server.Reset();
             PlayerPrefs.SetString("UserName", "Reza");
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             Play.Do("wait 0.5");
         }
 
@@ -258,7 +258,7 @@ namespace Tests
             Assert.Equal(cars + 1, PlayerInformation.Instance.PlayerCar.Count);
             Assert.True(DataBase.Instance.Drivers[4].Purchased);
 
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             Play.Do("wait 0.5");
             Assert.Equal(cars + 1, PlayerInformation.Instance.PlayerCar.Count);
 

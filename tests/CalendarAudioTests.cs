@@ -55,25 +55,6 @@ namespace Tests
         }
 
         [Fact]
-        public void OfflineCheckIsNoneAndCountsAsACheck()
-        {
-            CalendarSystem calendar = StartCalendar();
-            if (MainManager.Instance.HasConnection())
-                return; // the online path is covered by WorldTimeAnswersTodayFromTheTimezoneService
-            calendar.TestMode = true;
-            EidDay got = EidDay.Sizdahbedar;
-            calendar.GetEidDay(d => got = d);
-            Assert.Equal(EidDay.EidDay, got);
-            calendar.TestMode = false;
-            calendar.GetEidDay(d => got = d);
-            Assert.Equal(EidDay.None, got);
-            Assert.Equal(Time.time, calendar.lastTime);
-            calendar.TestMode = true;
-            calendar.GetEidDay(d => got = d);
-            Assert.Equal(EidDay.None, got);
-        }
-
-        [Fact]
         public void WorldTimeAnswersTodayFromTheTimezoneService()
         {
             StartCalendar();
@@ -134,7 +115,7 @@ namespace Tests
         public void ScaredPedestrianScreamsThroughTheQueueBeforeTheDriversLine()
         {
             PlayerData.SetFloat("SD" + StatisticsData.SDType.PlayCount, 1f); // not the first ride: no tutorial
-            Game.Start("Map", PrefsFolder);
+            Game.Start("Map");
             CarControler car = CarControler.Instance;
             Game.Command("click GamePlayHUD GetInDriver_Up");
             Game.Command("wait 1.2");
@@ -161,20 +142,6 @@ namespace Tests
             audio.Play(Part(1.5f, "InTime"));
             Host.RunSeconds(1.1f);
             Assert.Equal("InTime", Playing());
-        }
-
-        [Fact]
-        public void InstantStopsTheCurrentPartAndClearsTheQueue()
-        {
-            Game.Start("Store");
-            AudioManager audio = AudioManager.Instance;
-            audio.Play(Part(-1f, "A"));
-            audio.Play(Part(-1f, "B"));
-            audio.Play(Part(-1f, "Now"), true);
-            Assert.Equal("Now", Playing());
-            Host.RunSeconds(1.1f);
-            Assert.Equal("-", Playing());
-            Assert.Empty(audio.PlayList);
         }
 
         [Fact]

@@ -45,7 +45,7 @@ namespace Tests
         [Fact]
         public void PhoneEntryFromLoaderGoesToMenuAndLaterStraightThere()
         {
-            Game.Start("Loader", PrefsFolder);
+            Game.Start("Loader");
             Host.RunSeconds(3);
             Assert.True(Play.Shown("IntroWindow"));
             Play.Do("click IntroWindow CloseButton_Click", "type PhoneInput 09121234567", "click GetPhone OKButton_Click", "wait 0.5");
@@ -53,7 +53,7 @@ namespace Tests
             Assert.Equal(Scenes.Menu, SceneLoader.Instance.CurrentScene);
             Assert.NotNull(MenuScene.Instance);
 
-            Game.Start("Loader", PrefsFolder);
+            Game.Start("Loader");
             Host.RunSeconds(3);
             Assert.NotNull(MenuScene.Instance);
             Assert.Null(Host.Find("GetPhone"));
@@ -62,7 +62,7 @@ namespace Tests
         [Fact]
         public void IntroPagesTurnOnTheFlipAndEscapeAsksToQuit()
         {
-            Game.Start("GetPhone", PrefsFolder);
+            Game.Start("GetPhone");
             Assert.Equal("Welcome, driver!", Play.Text("IntroText"));
             Play.Do("click IntroWindow NextPage_Click");
             Assert.Equal("Pick up passengers and drive them home.", Play.Text("IntroText"));
@@ -81,7 +81,7 @@ namespace Tests
         [Fact]
         public void EachPhoneCheckShowsItsMessageInTurn()
         {
-            Game.Start("GetPhone", PrefsFolder);
+            Game.Start("GetPhone");
             Play.Do("click IntroWindow CloseButton_Click");
             foreach (string entry in new[] { "+9121234567", "0912123456789", "0912", "19121234567" })
             {
@@ -101,7 +101,7 @@ namespace Tests
         [Fact]
         public void WelcomePagesStepThenCloseGoesToIntroWithoutNumberAndToMenuWithOne()
         {
-            Game.Start("Welcome", PrefsFolder);
+            Game.Start("Welcome");
             Assert.Equal("Welcome, driver!", Play.Text("WelcomeText"));
             Assert.False(Play.Shown("WelcomeClose"));
             Play.Do("click Welcome OnClickButtonOk", "click Welcome OnClickUpButtonOk");
@@ -113,7 +113,7 @@ namespace Tests
             Assert.True(Play.Shown("IntroWindow"));
 
             Alraren.PhoneNumber = "09121234567";
-            Game.Start("Welcome", PrefsFolder);
+            Game.Start("Welcome");
             Play.Do("click Welcome OnClickButtonOk", "click Welcome OnClickUpButtonOk", "click Welcome Close", "wait 0.2");
             Assert.NotNull(MenuScene.Instance);
         }

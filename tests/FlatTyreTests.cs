@@ -13,19 +13,13 @@ namespace Tests
     {
         public FlatTyreTests()
         {
-            Game.Start("FlatTyre", PrefsFolder);
+            Game.Start("FlatTyre");
         }
 
         static FlatTire Ft { get { return FlatTire.Instance; } }
         static FlatTyreWrench Wrench { get { return Ft.MyWrench; } }
         static FlatTureNut Nut(int i) { return Ft.MyNuts[i - 1]; }
         static Vector3 Screw(int i) { return Ft.MyScrews[i - 1].MyTransform.position; }
-
-        static void Cmd(string line)
-        {
-            string output = Game.Command(line);
-            Assert.DoesNotContain("bad command", output);
-        }
 
         static string Xyz(Vector3 p)
         {
@@ -48,59 +42,59 @@ namespace Tests
 
         static void PutWrench(Vector3 at)
         {
-            Cmd("mouse Wrench down 0 0 -1");
-            Cmd("mouse Wrench drag " + Xyz(at));
-            Cmd("mouse Wrench up " + Xyz(at));
+            Play.Do("mouse Wrench down 0 0 -1");
+            Play.Do("mouse Wrench drag " + Xyz(at));
+            Play.Do("mouse Wrench up " + Xyz(at));
         }
 
         static void Turn(string obj, Func<double, string> point, params double[] degrees)
         {
-            Cmd("mouse " + obj + " down " + point(degrees[0]));
+            Play.Do("mouse " + obj + " down " + point(degrees[0]));
             for (int i = 1; i < degrees.Length; i++)
             {
-                Cmd("mouse " + obj + " drag " + point(degrees[i]));
+                Play.Do("mouse " + obj + " drag " + point(degrees[i]));
             }
-            Cmd("mouse " + obj + " up " + point(degrees[degrees.Length - 1]));
+            Play.Do("mouse " + obj + " up " + point(degrees[degrees.Length - 1]));
         }
 
         static void DragNut(int nut, Vector3 to)
         {
-            Cmd("mouse Nut" + nut + "Ui down 0 0 -0.8");
-            Cmd("mouse Nut" + nut + "Ui drag " + Xyz(to));
-            Cmd("mouse Nut" + nut + "Ui up " + Xyz(to));
+            Play.Do("mouse Nut" + nut + "Ui down 0 0 -0.8");
+            Play.Do("mouse Nut" + nut + "Ui drag " + Xyz(to));
+            Play.Do("mouse Nut" + nut + "Ui up " + Xyz(to));
         }
 
         // Past the opening pick-up step, then one step of the chain and the camera's move to it.
         static void At(Action step)
         {
-            Cmd("wait 1.5");
+            Play.Do("wait 1.5");
             step();
-            Cmd("wait 2.5");
+            Play.Do("wait 2.5");
         }
 
         [Fact]
         public void TyreIsChangedFromJackUpToCarDown()
         {
-            Cmd("wait 1.5");
+            Play.Do("wait 1.5");
             Assert.Equal(S.PickUpJack, Ft.CurrentState);
-            Cmd("mouse JackFake down 0 0 2.5");
-            Cmd("mouse JackFake drag 0 0 0.8");
+            Play.Do("mouse JackFake down 0 0 2.5");
+            Play.Do("mouse JackFake drag 0 0 0.8");
             Assert.Equal(S.UseJack, Ft.CurrentState);
-            Cmd("mouse JackPad down " + Pad(0));
-            Cmd("mouse JackPad drag " + Pad(90));
-            Cmd("wait 4");
+            Play.Do("mouse JackPad down " + Pad(0));
+            Play.Do("mouse JackPad drag " + Pad(90));
+            Play.Do("wait 4");
             Assert.Equal(S.UseWrench, Ft.CurrentState);
             for (int i = 1; i <= 4; i++)
             {
                 PutWrench(Screw(i));
                 Turn("Wrench", d => Dial(Screw(i), d), 270, 180, 90, 0);
-                Cmd("wait 1");
+                Play.Do("wait 1");
             }
             Assert.Equal(S.DropFlatTyre, Ft.CurrentState);
-            Cmd("mouse FlatTyre down 0 0.15 0");
-            Cmd("mouse FlatTyre drag 0 0.5 1.5");
-            Cmd("mouse NewTire down 0 0.5 -1.5");
-            Cmd("mouse NewTire drag 0 0.5 0");
+            Play.Do("mouse FlatTyre down 0 0.15 0");
+            Play.Do("mouse FlatTyre drag 0 0.5 1.5");
+            Play.Do("mouse NewTire down 0 0.5 -1.5");
+            Play.Do("mouse NewTire drag 0 0.5 0");
             Assert.Equal(S.PickUpNutAndPutPosWithAchar, Ft.CurrentState);
             for (int i = 1; i <= 4; i++)
             {
@@ -109,9 +103,9 @@ namespace Tests
                 Turn("Wrench", d => Dial(Screw(i), d), 0, 90, 180, 270);
             }
             Assert.Equal(S.UseJackToDownedCar, Ft.CurrentState);
-            Cmd("mouse JackPad down " + Pad(180));
-            Cmd("mouse JackPad drag " + Pad(90));
-            Cmd("wait 4");
+            Play.Do("mouse JackPad down " + Pad(180));
+            Play.Do("mouse JackPad drag " + Pad(90));
+            Play.Do("wait 4");
             Assert.Equal(S.EndMiniGame, Ft.CurrentState);
             Assert.False(Ft.MyJack.gameObject.activeSelf);
         }
@@ -135,7 +129,7 @@ namespace Tests
             Assert.Equal(FlatTyreWrench.State.Rotate, Wrench.CurrentState);
             Turn("Wrench", d => Dial(c, d), 90, 0);
             Assert.Equal(0.046875f, Nut(1).HardnessValue, 4);
-            Cmd("wait 1");
+            Play.Do("wait 1");
             Assert.Equal(FlatTureNut.State.InBox, Nut(1).CurrentState);
             Assert.Contains(Nut(1), Ft.MyGhoti.MyNuts);
             Assert.Equal(FlatTyreScrew.State.HavntNut, Ft.MyScrews[0].CurrentState);
@@ -153,9 +147,9 @@ namespace Tests
             Assert.Equal(FlatTyreWrench.State.Rotate, Wrench.CurrentState);
 
             Wrench.OpenedNut(Nut(1));
-            Cmd("wait 1");
+            Play.Do("wait 1");
             DragNut(1, c + new Vector3(0, 0.01f, 0));
-            Cmd("wait 1");
+            Play.Do("wait 1");
             Assert.Equal(FlatTureNut.State.InBox, Nut(1).CurrentState);
             Assert.False(Nut(1).MyGameObject.activeSelf);
             DragNut(1, c + new Vector3(0, 0.004f, 0));
@@ -164,14 +158,14 @@ namespace Tests
 
             // The flat tyre goes within three times the distance.
             Ft.EndOpeningNuts();
-            Cmd("wait 1");
+            Play.Do("wait 1");
             Vector3 place = Ft.FlatTyrePos.position;
-            Cmd("mouse FlatTyre down 0 0.15 0");
-            Cmd("mouse FlatTyre drag " + Xyz(place + new Vector3(0, 0, 0.025f)));
-            Cmd("mouse FlatTyre up " + Xyz(place + new Vector3(0, 0, 0.025f)));
+            Play.Do("mouse FlatTyre down 0 0.15 0");
+            Play.Do("mouse FlatTyre drag " + Xyz(place + new Vector3(0, 0, 0.025f)));
+            Play.Do("mouse FlatTyre up " + Xyz(place + new Vector3(0, 0, 0.025f)));
             Assert.Equal(S.DropFlatTyre, Ft.CurrentState);
-            Cmd("mouse FlatTyre down 0 0.15 0");
-            Cmd("mouse FlatTyre drag " + Xyz(place + new Vector3(0, 0, 0.015f)));
+            Play.Do("mouse FlatTyre down 0 0.15 0");
+            Play.Do("mouse FlatTyre drag " + Xyz(place + new Vector3(0, 0, 0.015f)));
             Assert.Equal(S.UseNewTire, Ft.CurrentState);
         }
 
@@ -180,7 +174,7 @@ namespace Tests
         {
             FlatTyreCameraManager cm = Ft.MyCameraManager;
             Assert.True(cm.CamPoses[0].Pos == cm.MyTransform.position);
-            Cmd("wait 3");
+            Play.Do("wait 3");
             Assert.True(cm.CamPoses[1].Pos == cm.MyTransform.position);
             var steps = new (Action step, int camera)[]
             {
@@ -190,7 +184,7 @@ namespace Tests
             foreach (var s in steps)
             {
                 s.step();
-                Cmd("wait 2.5");
+                Play.Do("wait 2.5");
                 Assert.True(cm.CamPoses[s.camera].Pos == cm.MyTransform.position, s.step.Method.Name);
                 Assert.Equal(cm.CamPoses[s.camera].FieldOfView, cm.MyCamera.fieldOfView, 0);
             }
@@ -204,10 +198,10 @@ namespace Tests
             {
                 Wrench.OpenedNut(Nut(i));
             }
-            Cmd("wait 1");
+            Play.Do("wait 1");
             Assert.Equal(S.UseWrench, Ft.CurrentState);
             Wrench.OpenedNut(Nut(4));
-            Cmd("wait 1");
+            Play.Do("wait 1");
             Assert.Equal(S.DropFlatTyre, Ft.CurrentState);
             Assert.All(Ft.MyNuts, n => Assert.Equal(FlatTureNut.OpenClose.Closing, n.CurrentType));
 
@@ -228,19 +222,19 @@ namespace Tests
         public void HintsComeAfterIdleTimeAndGoOnSelect()
         {
             GameObject finger = Ft.MyFingers[0].MyGameObject;
-            Cmd("wait 2.5");
+            Play.Do("wait 2.5");
             Assert.False(finger.activeSelf);
-            Cmd("wait 1");
+            Play.Do("wait 1");
             Assert.True(finger.activeSelf);
-            Cmd("mouse JackFake down 0 0 2.5");
+            Play.Do("mouse JackFake down 0 0 2.5");
             Assert.False(finger.activeSelf);
-            Cmd("wait 4");
+            Play.Do("wait 4");
             Assert.False(finger.activeSelf);
-            Cmd("mouse JackFake drag 0 0 0.8");
-            Cmd("wait 3.5");
+            Play.Do("mouse JackFake drag 0 0 0.8");
+            Play.Do("wait 3.5");
             Assert.True(Ft.MyJackHint.MyGameObject.activeSelf);
             Assert.True(Ft.MyJackHint.UpArrow.activeSelf);
-            Cmd("mouse JackPad down " + Pad(0));
+            Play.Do("mouse JackPad down " + Pad(0));
             Assert.False(Ft.MyJackHint.MyGameObject.activeSelf);
         }
 
@@ -250,23 +244,23 @@ namespace Tests
             Animator animator = Ft.MyJack.MyAnimator;
             At(Ft.JackUse);
             Turn("JackPad", Pad, 180, 90);
-            Cmd("wait 4");
+            Play.Do("wait 4");
             Assert.Equal(0f, animator.GetFloat("Speed"));
-            Cmd("mouse JackPad down " + Pad(0));
-            Cmd("mouse JackPad drag " + Pad(90));
+            Play.Do("mouse JackPad down " + Pad(0));
+            Play.Do("mouse JackPad drag " + Pad(90));
             Assert.Equal(0.3f, animator.GetFloat("Speed"));
-            Cmd("mouse JackPad up " + Pad(90));
+            Play.Do("mouse JackPad up " + Pad(90));
             Assert.Equal(0f, animator.GetFloat("Speed"));
             Assert.Equal(S.UseJack, Ft.CurrentState);
 
             Ft.EndNutsClosing();
             Turn("JackPad", Pad, 0, 90);
-            Cmd("wait 4");
+            Play.Do("wait 4");
             Assert.Equal(S.UseJackToDownedCar, Ft.CurrentState);
-            Cmd("mouse JackPad down " + Pad(180));
-            Cmd("mouse JackPad drag " + Pad(90));
+            Play.Do("mouse JackPad down " + Pad(180));
+            Play.Do("mouse JackPad drag " + Pad(90));
             Assert.Equal(-0.3f, animator.GetFloat("Speed"));
-            Cmd("wait 1");
+            Play.Do("wait 1");
             Assert.Equal(S.EndMiniGame, Ft.CurrentState);
         }
     }

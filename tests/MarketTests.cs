@@ -9,40 +9,35 @@ namespace Tests
 {
     public class MarketTests : GameTest
     {
-        static string Text(string name)
-        {
-            return Game.Get<Text>(name).text;
-        }
-
         [Fact]
         public void MarketIsMadeOnFirstStartAndTheNewspaperShowsItNextStart()
         {
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             Host.RunSeconds(1.1f);
             string[] names = DataBase.Instance.SecondHandCars.Select(c => c.Name).ToArray();
             int[] prices = DataBase.Instance.SecondHandCars.Select(c => c.Price).ToArray();
             Assert.All(names, n => Assert.Matches("^(Benz|Camaro)[0-9]{4}$", n));
 
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             DataBase.CarItem car = DataBase.Instance.SecondHandCars[0];
             Assert.Equal(names, DataBase.Instance.SecondHandCars.Select(c => c.Name));
             Assert.Equal(prices, DataBase.Instance.SecondHandCars.Select(c => c.Price));
-            Assert.Contains(car.FarsiName, Text("Agahi0Title"));
-            Assert.Equal("ﻪﻜﺳ" + car.Price.ToString("#,0") + "ﺖﻤﯿﻗ", Text("Agahi0Price"));
-            Assert.Contains(Text("Agahi0Description"), MainManager.Instance.MyNewsPaperFeed.Descriptions);
+            Assert.Contains(car.FarsiName, Play.Text("Agahi0Title"));
+            Assert.Equal("ﻪﻜﺳ" + car.Price.ToString("#,0") + "ﺖﻤﯿﻗ", Play.Text("Agahi0Price"));
+            Assert.Contains(Play.Text("Agahi0Description"), MainManager.Instance.MyNewsPaperFeed.Descriptions);
 
             Game.Command("click Agahi0 OnClick");
             Assert.True(Host.Find("Agahi0Visited").activeSelf);
             Assert.True(car.SecondHandCarVisit);
-            Assert.Contains("ﯽﻓﺎﻛ ﻪﻜﺳ", Text("Message1")); // 1000 coins: not enough
+            Assert.Contains("ﯽﻓﺎﻛ ﻪﻜﺳ", Play.Text("Message1")); // 1000 coins: not enough
         }
 
         [Fact]
         public void BuyingMarksTheCarSoldAndPutsItInTheGarage()
         {
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             Host.RunSeconds(1.1f);
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             DataBase.CarItem car = DataBase.Instance.SecondHandCars[1];
             MainManager.Instance.Coin += car.Price;
             int coins = MainManager.Instance.Coin;
@@ -50,7 +45,7 @@ namespace Tests
             Assert.Equal(coins - car.Price, (int)MainManager.Instance.Coin);
             Assert.True(Host.Find("Agahi1Sold").activeSelf);
 
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             Assert.True(DataBase.Instance.SecondHandCars[1].SecondHandCarSold);
             Assert.Contains(car.Name, PlayerInformation.Instance.PlayerCar.Select(c => c.Name));
             Assert.False(Game.Get<Button>("Agahi1").interactable);
@@ -59,14 +54,14 @@ namespace Tests
         [Fact]
         public void MarketIsMadeAgainOnlyOnANewDay()
         {
-            Game.Start("Store", PrefsFolder);
+            Game.Start("Store");
             Host.RunSeconds(1.1f);
             string first = DataBase.Instance.SecondHandCars[0].Name;
-            Game.Start("Store", PrefsFolder);
+            Game.Start("Store");
             Host.RunSeconds(1.1f);
             Assert.Equal(first, DataBase.Instance.SecondHandCars[0].Name);
             PlayerData.SetInt("LastDayGive", DateTime.Now.DayOfYear % 365 + 1);
-            Game.Start("Store", PrefsFolder);
+            Game.Start("Store");
             Assert.Equal(first, DataBase.Instance.SecondHandCars[0].Name);
             Host.RunSeconds(1.1f);
             Assert.NotEqual(first, DataBase.Instance.SecondHandCars[0].Name);
@@ -76,7 +71,7 @@ namespace Tests
         [Fact]
         public void UsedCarPriceIsCatalogueLessRepairsLess15To20PercentFlooredTo500()
         {
-            Game.Start("Store", PrefsFolder);
+            Game.Start("Store");
             DataBase db = DataBase.Instance;
             db.SecondHandCarsCount = 30;
             db.MakeSecondCars();
@@ -95,7 +90,7 @@ namespace Tests
         [Fact]
         public void OnlyCoinPricedCarsInTheStoreAreDrawn()
         {
-            Game.Start("Store", PrefsFolder);
+            Game.Start("Store");
             DataBase db = DataBase.Instance;
             db.SecondHandCarsCount = 10;
             db.Car[1].CashPriceDefault = true;
@@ -110,7 +105,7 @@ namespace Tests
         [Fact]
         public void PurchasesDecorationsWearAndRepairAreSavedPerItemName()
         {
-            Game.Start("Store", PrefsFolder);
+            Game.Start("Store");
             DataBase db = DataBase.Instance;
             db.DRadio[1].Purchased = true;
             db.DMirror[2].Purchased = true;
@@ -120,7 +115,7 @@ namespace Tests
             db.Car[0].TireValue = 30;
             db.Car[0].RepairingBodySetTime = 63812345678L;
 
-            Game.Start("Store", PrefsFolder);
+            Game.Start("Store");
             db = DataBase.Instance;
             Assert.True(db.DRadio[1].Purchased);
             Assert.False(db.DRadio[2].Purchased);

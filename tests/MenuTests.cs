@@ -17,18 +17,16 @@ namespace Tests
         {
             UserServer.Server.Reset();
             PlayerPrefs.SetString("UserName", name);
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             Host.RunSeconds(0.5f);
         }
-
-        static void Run(string command) => Assert.DoesNotContain("bad command", Game.Command(command));
 
         static SubDialogWindow Window => SubDialogSystem.Instance.myWindow;
         static string Text => Window.gameObject.activeSelf ? Window.Message1Text.text : null;
         static SubDialogTypes? Open => Window.gameObject.activeSelf ? SubDialogSystem.Instance.CurrentSubDialog : null;
         static int Coin => MainManager.Instance.Coin;
 
-        static void Answer(bool yes) => Run(yes ? "click SubDialog Positive_Click" : "click SubDialog Negative_Click");
+        static void Answer(bool yes) => Play.Do(yes ? "click SubDialog Positive_Click" : "click SubDialog Negative_Click");
 
         static void Show(SubDialogTypes type, Action<bool> callback = null) => SubDialogSystem.Instance.ShowSubDialog(type, "custom", "", callback);
 
@@ -36,11 +34,11 @@ namespace Tests
         public void QueuedDialogIsShownWhenTheOpenOneHidesAndAnsweredUnderItsType()
         {
             StartMenu();
-            Run("click MenuScene ChangePanel FirstPage");
-            Run("key Escape");
+            Play.Do("click MenuScene ChangePanel FirstPage");
+            Play.Do("key Escape");
             Assert.Equal("؟ﯽﺸﺑ ﺝﺭﺎﺧ ىﺍﻮﺧ ﯽﻣ", Text);
-            Run("click MenuScene Alraren_OnSignOutClick");
-            Run("wait 0.5");
+            Play.Do("click MenuScene Alraren_OnSignOutClick");
+            Play.Do("wait 0.5");
             Assert.Equal(SubDialogTypes.Exit, Open);
             Answer(false);
             Assert.Equal(".ﺪﺷ ﻮﻐﻟ ﺎﻤﺷ ﺖﯾﻮﻀﻋ ﺖﯿﻘﻓﻮﻣ ﺎﺑ", Text);
@@ -48,7 +46,7 @@ namespace Tests
             Answer(true);
             Assert.Null(Open);
             Assert.False(Application.QuitRequested);
-            Run("key Escape");
+            Play.Do("key Escape");
             Answer(true);
             Assert.True(Application.QuitRequested);
         }
@@ -58,10 +56,10 @@ namespace Tests
         {
             StartMenu();
             UserServer.Server.Register("Sara", 1234567);
-            Run("click MenuScene ChangePanel FirstPage");
-            Run("click Phone Dial 09341234567");
+            Play.Do("click MenuScene ChangePanel FirstPage");
+            Play.Do("click Phone Dial 09341234567");
             Assert.True(MenuScene.Instance.PhonePleaseWait.activeSelf);
-            Run("wait 0.5");
+            Play.Do("wait 0.5");
             Assert.False(MenuScene.Instance.PhonePleaseWait.activeSelf);
             Assert.Equal(".ﺪﺷ ﻡﺎﺠﻧﺍ", Text);
             Assert.Contains("4", Window.Message2Text.text);
@@ -151,19 +149,19 @@ namespace Tests
             UserServer.Server.Register(string.Empty, 7654321);
             UserServer.Server.Register("Ali", 1000001);
             UserManager.Instance.MaxPhoneNumber = 1;
-            Run("click MenuScene ChangePanel FirstPage");
+            Play.Do("click MenuScene ChangePanel FirstPage");
             foreach (string number in new[] { "0934123456", "093412345678", "09121234567" })
             {
-                Run("click Phone Dial " + number);
-                Run("wait 0.5");
+                Play.Do("click Phone Dial " + number);
+                Play.Do("wait 0.5");
                 Assert.False(MenuScene.Instance.PhonePleaseWait.activeSelf);
                 Assert.Null(Open);
             }
 
-            Run("click Phone Dial 09341234567");
-            Run("click MenuScene OnPleaseWaitCancellClick");
+            Play.Do("click Phone Dial 09341234567");
+            Play.Do("click MenuScene OnPleaseWaitCancellClick");
             Assert.False(MenuScene.Instance.PleaseWaitCancellObj.activeSelf);
-            Run("wait 0.5");
+            Play.Do("wait 0.5");
             Assert.Null(Open);
 
             var answers = new Dictionary<string, SubDialogTypes>
@@ -174,8 +172,8 @@ namespace Tests
             };
             foreach (var answer in answers)
             {
-                Run("click Phone Dial 0934" + answer.Key);
-                Run("wait 0.5");
+                Play.Do("click Phone Dial 0934" + answer.Key);
+                Play.Do("wait 0.5");
                 Assert.Equal(answer.Value, Open);
                 Answer(true);
             }
@@ -188,9 +186,9 @@ namespace Tests
             StartMenu();
             DataBase db = DataBase.Instance;
             UserServer.Server.GiftCodes["SOLDATRO"] = new[] { category, item };
-            Run("click MenuScene ChangePanel FirstPage");
-            Run("click Phone Dial SOLDATRO");
-            Run("click Phone Dial SOLDATRO");
+            Play.Do("click MenuScene ChangePanel FirstPage");
+            Play.Do("click Phone Dial SOLDATRO");
+            Play.Do("click Phone Dial SOLDATRO");
             Assert.Equal(category == -1 ? 1250 : 1000, Coin);
             Assert.Equal(category == -2, db.AdsClear.Purchased);
             Assert.Equal(category == 11, db.Drivers[3].Purchased);
@@ -209,11 +207,11 @@ namespace Tests
             SceneLoader.Instance.Load(Scenes.Menu);
             Host.RunFrames(2);
             UserServer.Server.GiftCodes["SOLDATRO"] = new[] { -1, 500 };
-            Run("click MenuScene ChangePanel FirstPage");
-            Run("click Phone Dial SOLDATRO");
+            Play.Do("click MenuScene ChangePanel FirstPage");
+            Play.Do("click Phone Dial SOLDATRO");
             Assert.Equal(1500, Coin);
-            Run("click Phone Dial 09341000000");
-            Run("wait 0.5");
+            Play.Do("click Phone Dial 09341000000");
+            Play.Do("wait 0.5");
             Assert.Equal(SubDialogTypes.ServerYourNumberInput, Open);
         }
 
@@ -222,13 +220,13 @@ namespace Tests
         {
             StartMenu(string.Empty);
             Assert.Equal(UIPanel.LoginPage, MenuScene.Instance.CurrentPanel);
-            Run("key Escape");
+            Play.Do("key Escape");
             Assert.Null(Open);
 
             StartMenu();
             Assert.Equal(UIPanel.LogoPage, MenuScene.Instance.CurrentPanel);
-            Run("click MenuScene ChangePanel SelectCar");
-            Run("key Escape");
+            Play.Do("click MenuScene ChangePanel SelectCar");
+            Play.Do("key Escape");
             Assert.Equal(UIPanel.FirstPage, MenuScene.Instance.CurrentPanel);
             Assert.Null(Open);
 
@@ -246,21 +244,21 @@ namespace Tests
             UserServer.Server.TitleData["misionAvailbe"] = "1";
             UserServer.Server.TitleData["misionAvailbeUpdateName"] = "v2";
             PlayerPrefs.SetFloat("TP", 5 * 60f);
-            Run("click MenuScene ChangePanel FirstPage");
+            Play.Do("click MenuScene ChangePanel FirstPage");
             Assert.False(menu.AvailbeMissionObj.activeSelf);
             Assert.True(menu.RateButtonObj.activeSelf && menu.RateButtonAnimator.enabled);
-            Run("wait 2.5");
+            Play.Do("wait 2.5");
             Assert.True(menu.RateDialog.activeSelf);
             Assert.Equal(1, MainManager.Instance.LastSuggestTime);
 
             PlayerPrefs.SetInt("IsRated", 1);
-            Run("click MenuScene ChangePanel FirstPage");
+            Play.Do("click MenuScene ChangePanel FirstPage");
             Assert.Equal("v2", menu.AvailbeMissionObjText.text);
             Assert.True(menu.AvailbeMissionObj.activeSelf);
             Assert.True(menu.RateButtonObj.activeSelf && !menu.RateButtonAnimator.enabled);
 
             PlayerPrefs.SetString("RatedVersion", Application.version);
-            Run("click MenuScene ChangePanel FirstPage");
+            Play.Do("click MenuScene ChangePanel FirstPage");
             Assert.False(menu.RateButtonObj.activeSelf);
         }
 
@@ -272,8 +270,8 @@ namespace Tests
             FeaturesSystem.Instance.CurrentFeatures.DailyReward = false;
             for (int i = 0; i < 3; i++)
             {
-                Run("click MenuScene ChangePanel FirstPage");
-                Run("wait 2.5");
+                Play.Do("click MenuScene ChangePanel FirstPage");
+                Play.Do("wait 2.5");
                 Assert.Equal(i == 0 ? 1000 : 1000 + DailyRewardSystem.Instance.RewardCoin, Coin);
                 FeaturesSystem.Instance.CurrentFeatures.DailyReward = true;
             }
@@ -336,7 +334,7 @@ namespace Tests
             Host.RunSeconds(10f);
             Assert.Equal(120f + start, main.TotalTimePlayed, 1);
 
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             Assert.Equal(6, QualitySettings.GetQualityLevel());
         }
 
@@ -361,9 +359,9 @@ namespace Tests
             Assert.Equal(new[] { true }, wins);
             Assert.Equal(1, MainManager.Instance.LeagueEndedRanking);
             Assert.True(MenuScene.Instance.MyLeagueEndPageUi.MyGameObject.activeSelf);
-            Run("click LeagueEndPage OnClickOk");
+            Play.Do("click LeagueEndPage OnClickOk");
             Assert.True(MenuScene.Instance.MyLeagueRewardPageUI.MyGameObject.activeSelf);
-            Run("click LeagueRewardPage Take_Click");
+            Play.Do("click LeagueRewardPage Take_Click");
             Assert.False(MainManager.Instance.PlayerWinInLeague);
             Answer(true);
             Assert.Equal(6000, Coin);

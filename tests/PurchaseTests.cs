@@ -15,7 +15,7 @@ namespace Tests
         void Register()
         {
             Alraren.PhoneNumber = "09121234567";
-            Game.Start("GetPhone", PrefsFolder);
+            Game.Start("GetPhone");
             Play.Do("click IntroWindow Register_Click", "wait 0.1");
             Assert.True(Play.Shown("PuCodePanel"));
         }
@@ -62,7 +62,7 @@ namespace Tests
         public void UnknownItemAndTheOtherMarketFail()
         {
             Alraren.PhoneNumber = "09121234567";
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             string desc = null;
             InAppPurchases.Instance.Buy("coins_unknown", (index, ok, d) => desc = ok ? "paid" : d);
             Assert.Equal("Index Out Of Range", desc);

@@ -16,14 +16,14 @@ namespace Tests
             PlayerPrefs.SetInt("q0", q0);
             PlayerPrefs.SetInt("q1", q1);
             PlayerPrefs.SetInt("q2", q2);
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             return QuestManager.Instance;
         }
 
         [Fact]
         public void CompletedQuestsAreAnnouncedInTurnThenReplacedSavedAndReloaded()
         {
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             QuestManager qm = QuestManager.Instance;
             Assert.Equal(new[] { 0, 1, 2 }, qm.currentQuestIndexes);
             qm.IsCounting = false;
@@ -49,7 +49,7 @@ namespace Tests
             Assert.True(qm.HasCompletedQuest());
             qm.MakeNewQuests();
             Assert.False(qm.HasCompletedQuest());
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             qm = QuestManager.Instance;
             Assert.Equal(new[] { 0, 3, 4 }, qm.currentQuestIndexes);
             Assert.Equal(250f, qm[0].ProgressFloat);
@@ -60,7 +60,7 @@ namespace Tests
         public void ARideOnTheMapCountsItsDistanceAndAPickUp()
         {
             PlayerData.SetFloat("SD" + StatisticsData.SDType.PlayCount, 1f);
-            Game.Start("Map", PrefsFolder);
+            Game.Start("Map");
             QuestManager qm = QuestManager.Instance;
             CarControler car = CarControler.Instance;
             CoreManager.Instance.MyEnvironmentManager.MyMakers = new Maker[0];
@@ -138,7 +138,7 @@ namespace Tests
             qm.Horn();
             qm.DistanceCovered(300f, false, false, 50f);
             qm.GameFinished();
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             qm = QuestManager.Instance;
             Assert.Equal(0f, qm[0].ProgressFloat);
             Assert.True(qm[1].Finished);

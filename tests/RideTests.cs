@@ -16,7 +16,7 @@ namespace Tests
         void StartRide()
         {
             PlayerData.SetFloat("SD" + StatisticsData.SDType.PlayCount, 1f);
-            Game.Start("Map", PrefsFolder);
+            Game.Start("Map");
             core = CoreManager.Instance;
             car = CarControler.Instance;
             core.MyEnvironmentManager.MyMakers = new Maker[0];
@@ -26,15 +26,8 @@ namespace Tests
                 if (o != null && o.Active)
                     o.Deactive();
             }
-            Run("click GamePlayHUD GetInDriver_Up");
-            Run("wait 1.2");
-        }
-
-        static string Run(string command)
-        {
-            string output = Game.Command(command);
-            Assert.DoesNotContain("bad command", output);
-            return output;
+            Play.Do("click GamePlayHUD GetInDriver_Up");
+            Play.Do("wait 1.2");
         }
 
         // As the environment manager puts an object on the road.
@@ -63,9 +56,9 @@ namespace Tests
         {
             Passenger p = Put<Passenger>("PassengerMaker", car.MyLineController.CurrentLine, z);
             DriveTo(z - 3f);
-            Run("click GamePlayHUD Brake_Down");
-            Run("wait 3");
-            Run("click GamePlayHUD Brake_Up");
+            Play.Do("click GamePlayHUD Brake_Down");
+            Play.Do("wait 3");
+            Play.Do("click GamePlayHUD Brake_Up");
             return p;
         }
 
@@ -78,7 +71,7 @@ namespace Tests
             Assert.Equal(new[] { p }, car.MyPassengers);
             Assert.True(Host.Find("Seat0").activeInHierarchy);
 
-            Run("click GamePlayHUD GasAcc_Down");
+            Play.Do("click GamePlayHUD GasAcc_Down");
             while (car.WantExitPassengers.Count == 0)
                 Host.RunFrames(1);
             bool right = core.CurrentExitPlanRight;
@@ -86,13 +79,13 @@ namespace Tests
             Assert.Equal(right, Host.Find("ArrowRight").activeInHierarchy);
             for (int i = 0; right && i < 4; i++)
             {
-                Run("mouse TouchPad down 100 900 0");
-                Run("mouse TouchPad up 900 900 0");
+                Play.Do("mouse TouchPad down 100 900 0");
+                Play.Do("mouse TouchPad up 900 900 0");
             }
             Assert.Equal(right ? 3 : 0, car.MyLineController.CurrentLine);
-            Run("click GamePlayHUD GasAcc_Up");
-            Run("click GamePlayHUD Brake_Down");
-            Run("wait 2");
+            Play.Do("click GamePlayHUD GasAcc_Up");
+            Play.Do("click GamePlayHUD Brake_Down");
+            Play.Do("wait 2");
 
             Assert.Empty(car.MyPassengers);
             Assert.Equal(1100, (int)MainManager.Instance.Coin);
@@ -128,23 +121,23 @@ namespace Tests
             StartRide();
             List<Abuse> fines = new List<Abuse>();
             core.OnPlayerAbusedPoliceEvent += fines.Add;
-            Run("click GamePlayHUD Horn_Down");
-            Run("click GamePlayHUD Horn_Up");
+            Play.Do("click GamePlayHUD Horn_Down");
+            Play.Do("click GamePlayHUD Horn_Up");
             foreach (float z in new[] { 10f, 20f, 260f, 1510f })
             {
                 MoveCar(z);
-                Run("click GamePlayHUD Horn_Down");
-                Run("click GamePlayHUD Horn_Up");
+                Play.Do("click GamePlayHUD Horn_Down");
+                Play.Do("click GamePlayHUD Horn_Up");
             }
             Assert.Equal(new[] { Abuse.Horn, Abuse.Horn }, fines);
 
             MoveCar(510f);
-            Run("click GamePlayHUD GasAcc_Down");
-            Run("wait 3");
-            Run("click GamePlayHUD GasAcc_Up");
+            Play.Do("click GamePlayHUD GasAcc_Down");
+            Play.Do("wait 3");
+            Play.Do("click GamePlayHUD GasAcc_Up");
             MoveCar(1010f);
-            Run("click GamePlayHUD Brake_Down");
-            Run("wait 2");
+            Play.Do("click GamePlayHUD Brake_Down");
+            Play.Do("wait 2");
             Assert.Equal(new[] { Abuse.Horn, Abuse.Horn, Abuse.Overspeed, Abuse.Stop }, fines);
         }
 
@@ -171,13 +164,13 @@ namespace Tests
                 Assert.True(Host.Find("PauseButton").activeSelf);
             }
 
-            Run("click SystemHUD Pause_Click");
+            Play.Do("click SystemHUD Pause_Click");
             float t = Time.time;
-            Run("wait 1");
+            Play.Do("wait 1");
             Assert.Equal(t, Time.time);
             Assert.Equal(GamePlayHUDState.Hide, core.MyGamePlayHUD.CurrentGamePlayHUDState);
             Assert.True(Host.Find("PausePage").activeSelf);
-            Run("click SystemHUD Resume_Click");
+            Play.Do("click SystemHUD Resume_Click");
             Assert.False(Host.Find("PausePage").activeSelf);
             Assert.True(Time.time > t);
         }
@@ -199,11 +192,11 @@ namespace Tests
             Passenger p = Board(0f);
             admin.Sections[5].Type = SectionType.None;
             p.TripLength = 0f;
-            Run("wait 1");
+            Play.Do("wait 1");
             Assert.Equal(new[] { p }, core.PassengerWaitingForAlertExitList);
             Assert.Empty(car.WantExitPassengers);
             admin.Sections[5].Type = SectionType.Alley;
-            Run("wait 0.1");
+            Play.Do("wait 0.1");
             Assert.Empty(core.PassengerWaitingForAlertExitList);
             Assert.Equal(new[] { p }, car.WantExitPassengers);
             Assert.True(Host.Find("ExitPlanView").activeSelf);
@@ -213,21 +206,21 @@ namespace Tests
         public void TheFeatureButtonsAskToBuyAndTheDriverGetsOutOnlyWhereAllowed()
         {
             StartRide();
-            Run("click GamePlayHUD Brake_Down");
-            Run("wait 1");
-            Run("click GamePlayHUD HandBrake_Up");
+            Play.Do("click GamePlayHUD Brake_Down");
+            Play.Do("wait 1");
+            Play.Do("click GamePlayHUD HandBrake_Up");
             Assert.Equal(0, PurchaseQuestionGamePlayUi.WantId);
-            Run("click PurchaseQuestion Close_Click");
-            Run("click GamePlayHUD GetOutDriver_Up");
+            Play.Do("click PurchaseQuestion Close_Click");
+            Play.Do("click GamePlayHUD GetOutDriver_Up");
             Assert.Equal(GameState.PurchaseQuestion, core.CurrentGameState);
             Assert.Equal(0f, Time.timeScale);
             Assert.Equal(1, PurchaseQuestionGamePlayUi.WantId);
             MainManager.Instance.Coin = 5000;
-            Run("click PurchaseQuestion Buy_Click");
+            Play.Do("click PurchaseQuestion Buy_Click");
             Assert.Equal(GameState.Play, core.CurrentGameState);
             Assert.Equal(2000, (int)MainManager.Instance.Coin);
 
-            Run("click GamePlayHUD GetOutDriver_Up");
+            Play.Do("click GamePlayHUD GetOutDriver_Up");
             Assert.True(Host.Find("NotificationView").activeSelf);
             Assert.NotEqual(CarState.DriverOut, car.CurrentCarState);
             core.CurrentSectionType = SectionType.JumpRoad;
@@ -244,10 +237,10 @@ namespace Tests
             core.MyEnvironmentAdmin.PoliceActivated = false;
 
             MoveCar(10f);
-            Run("click GamePlayHUD GetOutDriver_Up");
+            Play.Do("click GamePlayHUD GetOutDriver_Up");
             Assert.Equal(CarState.DriverOut, car.CurrentCarState);
             Assert.True(Host.Find("GetInButton").activeSelf);
-            Run("click GamePlayHUD GetInDriver_Up");
+            Play.Do("click GamePlayHUD GetInDriver_Up");
             Assert.Equal(GamePlayHUDState.Normal, core.MyGamePlayHUD.CurrentGamePlayHUDState);
         }
 
@@ -258,7 +251,7 @@ namespace Tests
             int coins = MainManager.Instance.Coin;
             Put<ObstacleCar>("ObstacleCarMaker", 1, -20f);
             Put<ObstacleCar>("ObstacleCarMaker", 2, -20f);
-            Run("click GamePlayHUD GasAcc_Down");
+            Play.Do("click GamePlayHUD GasAcc_Down");
             for (int i = 0; i < 500 && MainManager.Instance.Coin == coins; i++)
                 Host.RunFrames(1);
             Assert.True(Host.Find("MooiiRight").activeSelf);
@@ -285,35 +278,35 @@ namespace Tests
             Put<JumpRoad>("JumpRoadMaker", 1, 0f);
             Passenger ahead = Put<Passenger>("PassengerMaker", 2, 60f);
             DriveTo(4f);
-            Run("mouse TouchPad down 100 900 0");
-            Run("mouse TouchPad up 900 900 0");
-            Run("wait 3");
+            Play.Do("mouse TouchPad down 100 900 0");
+            Play.Do("mouse TouchPad up 900 900 0");
+            Play.Do("wait 3");
             Assert.Equal(GameState.Repechage, core.CurrentGameState);
             Assert.True(Host.Find("RepechagePage").activeSelf);
-            Run("click CoreManager TryAgain");
+            Play.Do("click CoreManager TryAgain");
             Assert.Equal(GameState.Play, core.CurrentGameState);
             Assert.False(ahead.Active);
 
             core.PlayerWasted();
             core.AddEasterNumber(3);
-            Run("click CoreManager CheckEasterEggGiftAvailbe");
+            Play.Do("click CoreManager CheckEasterEggGiftAvailbe");
             Assert.Equal(GameState.EasterEgg, core.CurrentGameState);
             Assert.True(Host.Find("EasterEggView").activeSelf);
 
             core.EasterEggNumber.Clear();
             core.AddCoin(500);
-            Run("click CoreManager CheckEasterEggGiftAvailbe");
+            Play.Do("click CoreManager CheckEasterEggGiftAvailbe");
             Assert.Equal(GameState.Quest, core.CurrentGameState);
             Assert.True(Host.Find("QuestDonePanel").activeSelf);
-            Run("click CoreManager EndQuestDonePanel");
+            Play.Do("click CoreManager EndQuestDonePanel");
             Assert.Equal(GameState.GameOver, core.CurrentGameState);
             Assert.True(Host.Find("GameOverPage").activeSelf);
 
             PlayerInformation.Instance.PlayerCar[0].IsAdvertised = true;
-            Run("click CoreManager EndQuestDonePanel");
+            Play.Do("click CoreManager EndQuestDonePanel");
             Assert.Equal(GameState.Telegram, core.CurrentGameState);
             Assert.True(Host.Find("TelegramPage").activeSelf);
-            Run("click CoreManager GoGameOverStaff2");
+            Play.Do("click CoreManager GoGameOverStaff2");
             Assert.Equal(GameState.GameOver, core.CurrentGameState);
         }
     }

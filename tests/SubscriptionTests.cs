@@ -18,7 +18,7 @@ namespace Tests
         void OpenMenu()
         {
             Alraren.PhoneNumber = "09121234567";
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             Play.Do("wait 0.2");
         }
 
@@ -110,7 +110,7 @@ namespace Tests
             SignIn();
             ObscuredPrefs.SetInt("AlrarenLastReward", Today - 3);
 
-            Game.Start("Menu", PrefsFolder);
+            Game.Start("Menu");
             var days = new List<int>();
             Alraren.OnReward += d => days.Add(d);
             Play.Do("wait 0.2");

@@ -8,20 +8,20 @@ namespace Tests
     // Each test gets its own prefs folder; Dispose clears the engine and stops the stand-in server.
     public abstract class GameTest : IDisposable
     {
-        protected readonly string PrefsFolder;
+        private readonly string _prefsFolder;
 
         protected GameTest()
         {
-            PrefsFolder = Path.Combine(Path.GetTempPath(), "taxi-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(PrefsFolder);
-            PlayerPrefs.Folder = PrefsFolder;
+            _prefsFolder = Path.Combine(Path.GetTempPath(), "taxi-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_prefsFolder);
+            PlayerPrefs.Folder = _prefsFolder;
         }
 
         public void Dispose()
         {
             Host.Reset();
             StandInServer.Stop();
-            Directory.Delete(PrefsFolder, true);
+            Directory.Delete(_prefsFolder, true);
         }
     }
 }

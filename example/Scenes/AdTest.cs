@@ -19,16 +19,15 @@ namespace Example
             audioTest audio = Game.Add<audioTest>("AudioTest");
             audio.MyPart = new[]
             {
-                Part("Horn", -1f, "Horn"), Part("Hello", -1f, "Hello1", "Hello2"), Part("Late", 1f, "Late"),
-                Part("Bye", -1f, "Bye"), Part("Crash", -1f, "Crash")
+                Part(-1f, "Horn"), Part(-1f, "Hello1", "Hello2"), Part(1f, "Late"), Part(-1f, "Bye"), Part(-1f, "Crash")
             };
         }
 
-        static AudioManager.AudioPart Part(string name, float maxWait, params string[] clips)
+        static AudioManager.AudioPart Part(float maxWait, params string[] clips)
         {
             return new AudioManager.AudioPart
             {
-                Name = name, MaxWait = maxWait, Clip = System.Array.ConvertAll(clips, c => new UnityEngine.AudioClip { name = c, length = 1f })
+                MaxWait = maxWait, Clip = System.Array.ConvertAll(clips, c => new UnityEngine.AudioClip { name = c, length = 1f })
             };
         }
     }

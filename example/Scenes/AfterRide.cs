@@ -42,7 +42,7 @@ namespace Example
             system.LeageRankingPage = ranking;
 
             GameOverEndOfLeague end = Game.Add<GameOverEndOfLeague>("EndOfLeaguePage", system.gameObject);
-            end.MyGameObject = RidePage(end.gameObject, "EndOfLeagueView", "The league has ended");
+            end.MyGameObject = Game.Obj("EndOfLeagueView", end.gameObject, false);
             system.EndOfLeaguePage = end;
         }
 

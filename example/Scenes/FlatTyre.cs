@@ -20,11 +20,11 @@ namespace Example
             cameraManager.Speed = 0.25f;
             cameraManager.CamPoses = new List<FlatTyreCameraManager.CamPos>
             {
-                new FlatTyreCameraManager.CamPos { Name = "1", Pos = new Vector3(-12, 1, 0), Rot = side, FieldOfView = 60 },
-                new FlatTyreCameraManager.CamPos { Name = "2", Pos = new Vector3(-8, 0.5f, 1.5f), Rot = side, FieldOfView = 60 },
-                new FlatTyreCameraManager.CamPos { Name = "3", Pos = new Vector3(-6, 0.5f, 1), Rot = side, FieldOfView = 60 },
-                new FlatTyreCameraManager.CamPos { Name = "4", Pos = new Vector3(-5, 0.5f, 0), Rot = side, FieldOfView = 60 },
-                new FlatTyreCameraManager.CamPos { Name = "5", Pos = new Vector3(-12, 1, 0), Rot = side, FieldOfView = 50 },
+                new FlatTyreCameraManager.CamPos { Pos = new Vector3(-12, 1, 0), Rot = side, FieldOfView = 60 },
+                new FlatTyreCameraManager.CamPos { Pos = new Vector3(-8, 0.5f, 1.5f), Rot = side, FieldOfView = 60 },
+                new FlatTyreCameraManager.CamPos { Pos = new Vector3(-6, 0.5f, 1), Rot = side, FieldOfView = 60 },
+                new FlatTyreCameraManager.CamPos { Pos = new Vector3(-5, 0.5f, 0), Rot = side, FieldOfView = 60 },
+                new FlatTyreCameraManager.CamPos { Pos = new Vector3(-12, 1, 0), Rot = side, FieldOfView = 50 },
             };
 
             GameObject canvas = new GameObject("Canvas");
@@ -47,7 +47,6 @@ namespace Example
             ghoti.MyTransform = ghotiObject.transform;
             ghoti.Position = ghotiIn.transform;
             ghoti.OutPosition = ghotiOut.transform;
-            ghoti.MyNuts = new List<FlatTureNut>();
             ghoti.HeadTransform = FtObject("GhotiHead", ghotiObject, new Vector3(0, 0.2f, 0)).transform;
             ghoti.ui = Game.Add<UiObject>(ghotiObject);
             ghoti.MyAnimator = ghotiObject.AddComponent<Animator>();
@@ -62,7 +61,6 @@ namespace Example
                 GameObject screwObject = FtObject("Screw" + (i + 1), null, studs[i]);
                 FlatTyreScrew screw = Game.Add<FlatTyreScrew>(screwObject);
                 screw.MyTransform = screwObject.transform;
-                screw.CurrentState = FlatTyreScrew.State.HaveNut;
 
                 GameObject nutObject = FtObject("Nut" + (i + 1), null, studs[i]);
                 FlatTureNut nut = Game.Add<FlatTureNut>(nutObject);
@@ -71,8 +69,6 @@ namespace Example
                 GameObject nutUi = FtObject("Nut" + (i + 1) + "Ui", nutObject, new Vector3());
                 nut.Ui = Game.Add<UiObject>(nutUi);
                 nut.UiObjectGameObejct = nutUi.transform;
-                nut.CurrentState = FlatTureNut.State.OnScrew;
-                nut.CurrentType = FlatTureNut.OpenClose.Opening;
                 nut.HardnessValue = 1;
                 nut.MyScrew = screw;
                 nut.ScaleInGhoti = new Vector3(1, 1, 1);
@@ -89,7 +85,6 @@ namespace Example
             flatTyre.ZirPanchar = FtObject("ZirPanchar", flatTyreObject, new Vector3()).transform;
             flatTyre.Value = 1;
             flatTyre.Ui = Game.Add<UiObject>(flatTyreObject);
-            flatTyre.CurrentState = FlatTireObejct.State.OnLent;
             GameObject flatTyrePos = FtObject("FlatTyrePos", null, new Vector3(0, 0.5f, 1.5f));
             flatTyrePos.SetActive(false);
 
@@ -168,13 +163,8 @@ namespace Example
 
         private static GameObject FtObject(string name, GameObject parent, Vector3 localPosition, bool active = true)
         {
-            GameObject go = new GameObject(name);
-            if (parent != null)
-            {
-                go.transform.parent = parent.transform;
-            }
+            GameObject go = Game.Obj(name, parent, active);
             go.transform.localPosition = localPosition;
-            go.SetActive(active);
             return go;
         }
 

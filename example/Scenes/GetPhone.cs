@@ -32,7 +32,6 @@ namespace Example
             controller.introWindow = intro;
 
             controller.phoneSectionGameObject = Game.Obj("PhoneSection", root, false);
-            Game.Text("PhoneTitle", controller.phoneSectionGameObject, "Your phone number:");
             controller.inputfield = Game.Add<InputField>("PhoneInput", controller.phoneSectionGameObject);
 
             MessageBox box = Game.Add<MessageBox>("MessageBox", root);

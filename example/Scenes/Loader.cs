@@ -10,7 +10,6 @@ namespace Example
             GameObject splash = Game.Obj("Loader");
             FirstLoading loading = Game.Add<FirstLoading>(splash);
             loading.MyGameObject = splash;
-            Game.Text("LoadingText", splash, "...ﯼﺭﺍﺬﮔﺭﺎﺑ");
             loading.Invoke("LoadMenuSi", 2f);
         }
     }

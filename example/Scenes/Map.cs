@@ -18,7 +18,7 @@ namespace Example
             model.MyTransform = look.transform;
             model.MyAnimator = Game.Add<Animator>(look);
             model.Voices = new[] { new AudioClip { name = "Scream", length = 1f } };
-            db.PassersList = new[] { new DataBase.Passers { MyType = 0, Model = model } };
+            db.PassersList = new[] { new DataBase.Passers { Model = model } };
         }
     }
 
@@ -36,14 +36,13 @@ namespace Example
             lanes.MyLine = new LineManager.Line[4];
             for (int i = 0; i < 4; i++)
                 lanes.MyLine[i] = new LineManager.Line { X = (i - 1.5f) * LaneWidth };
-            lanes.CurrentLine = 0;
 
             PassengerPool passengers = Game.Add<PassengerPool>("Passengers", road);
             passengers.Prefabs = new EnvironmentObject[] { RidePassenger() };
             passengers.Count = 10;
             PasserPool passers = Game.Add<PasserPool>("Passers", road);
             passers.Count = 6;
-            passers.EOP = new[] { new PasserPool.PasserClassLevel { Prefab = 0, MinLevel = 0 } };
+            passers.EOP = new[] { new PasserPool.PasserClassLevel() };
             Pool jumps = Game.Add<Pool>("JumpRoads", road);
             jumps.Prefabs = new EnvironmentObject[] { RideJumpRoad() };
             jumps.Count = 3;
@@ -128,12 +127,12 @@ namespace Example
 
             SystemHUD system = Game.Add<SystemHUD>("SystemHUD", canvas);
             system.PauseButton = Game.Obj("PauseButton", system.gameObject);
-            system.PausePage = RidePage(system.gameObject, "PausePage", "Paused");
-            system.RepechagePage = RidePage(system.gameObject, "RepechagePage", "Second chance?");
-            system.GameOverPage = RidePage(system.gameObject, "GameOverPage", "Game over");
-            system.LeagueLoadingPage = RidePage(system.gameObject, "LeagueLoadingPage", "League...");
-            system.TelegramPage = RidePage(system.gameObject, "TelegramPage", "Your car is in the newspaper");
-            system.QuestDonePanel = RidePage(system.gameObject, "QuestDonePanel", "Quest done");
+            system.PausePage = Game.Obj("PausePage", system.gameObject, false);
+            system.RepechagePage = Game.Obj("RepechagePage", system.gameObject, false);
+            system.GameOverPage = Game.Obj("GameOverPage", system.gameObject, false);
+            system.LeagueLoadingPage = Game.Obj("LeagueLoadingPage", system.gameObject, false);
+            system.TelegramPage = Game.Obj("TelegramPage", system.gameObject, false);
+            system.QuestDonePanel = Game.Obj("QuestDonePanel", system.gameObject, false);
             system.MyEasterEggGiftPage = RideEggPage(canvas);
             RideLeaguePages(system);
             core.MySystemHUD = system;
@@ -182,8 +181,8 @@ namespace Example
 
             TutorialClass tutorial = Game.Add<TutorialClass>("Tutorial", canvas);
             tutorial.MyGameObject = Game.Obj("TutorialView", tutorial.gameObject);
-            tutorial.StartPage = RidePage(tutorial.MyGameObject, "TutorialStart", "Stop beside a passenger");
-            tutorial.ExitPlanPage = RidePage(tutorial.MyGameObject, "TutorialExitPlan", "Stop on the side the passenger shows");
+            tutorial.StartPage = Game.Obj("TutorialStart", tutorial.MyGameObject, false);
+            tutorial.ExitPlanPage = Game.Obj("TutorialExitPlan", tutorial.MyGameObject, false);
             core.MyTutorialClass = tutorial;
 
             Mooii mooii = Game.Add<Mooii>("Mooii", canvas);
@@ -294,13 +293,6 @@ namespace Example
             return page;
         }
 
-        static GameObject RidePage(GameObject parent, string name, string title)
-        {
-            GameObject page = Game.Obj(name, parent, false);
-            Game.Text(name + "Title", page, title);
-            return page;
-        }
-
         static AudioClip RideClip(string name, float length)
         {
             return new AudioClip { name = name, length = length };
@@ -314,7 +306,7 @@ namespace Example
             return clips;
         }
 
-        // The taxi: tagged Player, with its box (sized from the model's mesh) and a kinematic Rigidbody for the
+        // The taxi: tagged Player, with its box (sized from the model's mesh) and a Rigidbody for the
         // triggers, the doors, the passengers' entry point, the lane arrows and the air trails.
         internal static GameObject RideTaxi(string name)
         {
@@ -330,7 +322,7 @@ namespace Example
             c.MyArrowSystem.ArrowRight = Game.Obj("ArrowRight", car, false);
             c.MyArrowSystem.ArrowLeft = Game.Obj("ArrowLeft", car, false);
             BoxCollider box = car.AddComponent<BoxCollider>();
-            car.AddComponent<Rigidbody>().isKinematic = true;
+            car.AddComponent<Rigidbody>();
             GameObject body = Game.Obj("Body", car);
             c.BodyAnimator = Game.Add<Animator>(body);
             FindMeshBound bound = Game.Add<FindMeshBound>(body);

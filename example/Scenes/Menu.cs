@@ -56,10 +56,8 @@ namespace Example
             menu.CamAnimator = Game.Add<Animator>("MenuCamera");
             menu.LoginPage = Game.Obj("LoginPage", canvas, false);
             menu.LoginPageAnimator = Game.Add<Animator>(menu.LoginPage);
-            Game.Text("LoginTitle", menu.LoginPage, "ﺩﻭﺭﻭ");
             menu.LogoPanel = Game.Obj("LogoPanel", canvas, false);
             menu.LogoPageAnimator = Game.Add<Animator>(menu.LogoPanel);
-            Game.Text("LogoTitle", menu.LogoPanel, "ﯽﺴﻛﺎﺗ");
             menu.FirstPagePanel = first;
             menu.FirstPageAnimator = Game.Add<Animator>(first);
             menu.AvailbeMissionObj = Game.Obj("AvailbeMission", first, false);
@@ -67,7 +65,6 @@ namespace Example
             menu.RateButtonObj = Game.Obj("RateButton", first, false);
             menu.RateButtonAnimator = Game.Add<Animator>(menu.RateButtonObj);
             menu.RateDialog = Game.Obj("RateDialog", canvas, false);
-            Game.Text("RateText", menu.RateDialog, "؟ىﺪﺑ ﺯﺎﯿﺘﻣﺍ");
             menu.MyGLeagueGameObject = Game.Obj("LeagueButton", first, false);
             menu.SignInAlraren = Game.Obj("SignInAlraren", first, false);
             menu.SignOutKelid = Game.Obj("SignOutKelid", first, false);
@@ -75,7 +72,6 @@ namespace Example
             menu.PlzWitObj = Game.Obj("PleaseWait", canvas, false);
             menu.MyPhone = Game.Add<SoldatroGames.Phone>("Phone", first);
             menu.PhonePleaseWait = Game.Obj("PhonePleaseWait", menu.MyPhone.gameObject, false);
-            Game.Text("PhonePleaseWaitText", menu.PhonePleaseWait, "...ﺪﯿﻨﻛ ﺮﺒﺻ");
             menu.PleaseWaitCancellObj = Game.Obj("PhonePleaseWaitCancel", menu.MyPhone.gameObject, false);
             menu.SelectCarPanel = Game.Obj("SelectCarPanel", canvas, false);
             menu.SelectCarAnimator = Game.Add<Animator>(menu.SelectCarPanel);

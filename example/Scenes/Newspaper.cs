@@ -9,7 +9,6 @@ namespace Example
         static void Newspaper(GameObject canvas)
         {
             Rozname page = Game.Add<Rozname>("Rozname", canvas);
-            Game.Text("RoznameTitle", page.gameObject, "ﻪﻣﺎﻧﺯﻭﺭ");
             page.MyAgahis = new AgahiButton[2];
             for (int i = 0; i < page.MyAgahis.Length; i++)
             {

@@ -5,8 +5,7 @@ namespace Example
         // The store's manager; its coin shop is the managers' CoinStore (CoinSystem.ShowStore).
         public static void Store()
         {
-            StoreScene store = Game.Add<StoreScene>("Store");
-            Game.Text("StoreTitle", store.gameObject, "ﻩﺎﮕﺷﻭﺮﻓ");
+            Game.Add<StoreScene>("Store");
         }
     }
 }

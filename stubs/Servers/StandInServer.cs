@@ -10,7 +10,7 @@ namespace Servers
 {
     public static class StandInServer
     {
-        public const string TimeZoneHost = "api.timezonedb.com";
+        private const string TimeZoneHost = "api.timezonedb.com";
 
         // Billing answers unpaid unless a test sets this.
         public static bool Paid;
@@ -69,12 +69,10 @@ namespace Servers
             }
         }
 
-        // Points the timezone host and the given hosts (those of HamrahAval.MainURl and Alraren.url) at this server.
-        public static void RegisterHosts(params string[] hosts)
+        // Points the timezone host (WorldTime's) at this server; the billing and subscription URLs are set to BaseUrl itself.
+        public static void RegisterHosts()
         {
             UnityEngine.WWW.HostMap[TimeZoneHost] = BaseUrl;
-            foreach (string host in hosts)
-                UnityEngine.WWW.HostMap[host] = BaseUrl;
         }
 
         private static void Serve(HttpListener listener)

@@ -1,5 +1,4 @@
-// Stand-in for the in-app billing plug-in's StoreManager: a purchase is answered at once, unpaid unless a test set it.
-using System;
+// Stand-in for the in-app billing plug-in's StoreManager: a purchase is answered at once, unpaid (no payment is taken here).
 using UnityEngine;
 
 public class StoreManager : MonoBehaviour
@@ -7,9 +6,6 @@ public class StoreManager : MonoBehaviour
     public delegate void PurchaseFinishedEvent(PurchaseState state, string itemId, string token);
 
     public static event PurchaseFinishedEvent OnPurchaseFinishedEvent;
-
-    // Set by a test: how the next purchase ends (e.g. PurchaseSuccessful); used once.
-    public static PurchaseState NextPurchaseResult = PurchaseState.PurchaseFailed;
 
     private static StoreManager _refrence;
 
@@ -27,16 +23,12 @@ public class StoreManager : MonoBehaviour
         }
     }
 
-    // A paid purchase gets a new token; an unpaid one an empty token.
+    // Unpaid: the purchase fails without a token.
     public void PurchaseItem(string itemId)
     {
-        PurchaseState state = NextPurchaseResult;
-        NextPurchaseResult = PurchaseState.PurchaseFailed;
-        bool paid = state == PurchaseState.PurchaseSuccessful || state == PurchaseState.PurchaseSuccessfulNoAlarm || state == PurchaseState.RestoreSuccessful;
-        string token = paid ? Guid.NewGuid().ToString("N") : string.Empty;
         if (OnPurchaseFinishedEvent != null)
         {
-            OnPurchaseFinishedEvent(state, itemId, token);
+            OnPurchaseFinishedEvent(PurchaseState.PurchaseFailed, itemId, string.Empty);
         }
     }
 }

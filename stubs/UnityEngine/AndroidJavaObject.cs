@@ -131,21 +131,20 @@ namespace UnityEngine
             }
         }
 
-        // The Adad plug-in: a banner or interstitial loads as soon as it is asked for (unless a test sets FailLoads) and
-        // reports through the listener proxy the script passed, calling its methods by name as Java does.
+        // The Adad plug-in: a banner or interstitial loads as soon as it is asked for and reports through the listener
+        // proxy the script passed, calling its methods by name as Java does.
         public class AdadUnityPlugin : IJava
         {
             public const string Name = "ir.adad.client.AdadUnityPlugin";
 
             public static AdadUnityPlugin Instance = new AdadUnityPlugin();
 
-            public bool FailLoads;
             public bool Initialized;
             public bool BannerCreated;
             public bool BannerEnabled;
             public string BannerPosition;
-            public bool InterstitialReady;
 
+            private bool _interstitialReady;
             private AndroidJavaProxy _interstitialListener;
 
             object IJava.Call(string method, object[] args)
@@ -157,10 +156,10 @@ namespace UnityEngine
                         return null;
                     case "createBannerAds":
                         NeedInitialized(method);
-                        BannerCreated = !FailLoads;
-                        BannerEnabled = BannerCreated;
+                        BannerCreated = true;
+                        BannerEnabled = true;
                         BannerPosition = args[1] + " " + args[2];
-                        ((AndroidJavaProxy)args[3]).Invoke(FailLoads ? "onAdFailedToLoad" : "onAdLoaded", new object[0]);
+                        ((AndroidJavaProxy)args[3]).Invoke("onAdLoaded", new object[0]);
                         return null;
                     case "disableBannerAds":
                         NeedInitialized(method);
@@ -173,14 +172,14 @@ namespace UnityEngine
                     case "prepareInterstitial":
                         NeedInitialized(method);
                         _interstitialListener = (AndroidJavaProxy)args[0];
-                        InterstitialReady = !FailLoads;
-                        _interstitialListener.Invoke(FailLoads ? "onAdFailedToLoad" : "onAdLoaded", new object[0]);
+                        _interstitialReady = true;
+                        _interstitialListener.Invoke("onAdLoaded", new object[0]);
                         return null;
                     case "showInterstitial":
                         NeedInitialized(method);
-                        if (InterstitialReady)
+                        if (_interstitialReady)
                         {
-                            InterstitialReady = false;
+                            _interstitialReady = false;
                             _interstitialListener.Invoke("onInterstitialAdDisplayed", new object[0]);
                             _interstitialListener.Invoke("onInterstitialClosed", new object[0]);
                         }

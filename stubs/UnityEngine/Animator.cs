@@ -39,21 +39,10 @@ namespace UnityEngine
             _ints[name] = value;
         }
 
-        public int GetInteger(string name)
-        {
-            int value;
-            return _ints.TryGetValue(name, out value) ? value : 0;
-        }
-
-        // A trigger stays set until a transition consumes it (here: GetTrigger) or ResetTrigger clears it.
+        // A trigger stays set until a transition consumes it (here: GetTrigger).
         public void SetTrigger(string name)
         {
             _triggers.Add(name);
-        }
-
-        public void ResetTrigger(string name)
-        {
-            _triggers.Remove(name);
         }
 
         // True when the trigger was set; consumes it, as the transition it fires would.

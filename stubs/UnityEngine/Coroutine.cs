@@ -34,7 +34,6 @@ namespace UnityEngine
             if (_waitingFor is WWW)
             {
                 ((WWW)_waitingFor).WaitDone();
-                return true;
             }
             return true;
         }

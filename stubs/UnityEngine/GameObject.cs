@@ -75,7 +75,7 @@ namespace UnityEngine
         }
 
         // Adds the components its [RequireComponent] types name first; a RectTransform replaces the Transform.
-        public Component AddComponent(Type componentType)
+        internal Component AddComponent(Type componentType)
         {
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
@@ -144,7 +144,7 @@ namespace UnityEngine
         }
 
         // This object and its children, depth first; objects that are switched off are left out, as in Unity.
-        public T[] GetComponentsInChildren<T>()
+        internal T[] GetComponentsInChildren<T>()
         {
             List<T> found = new List<T>();
             if (ActiveChain())

@@ -66,13 +66,7 @@ namespace UnityEngine
             {
                 throw new System.ArgumentException("The Object you want to instantiate is null.");
             }
-            if (original is GameObject || original is Component)
-            {
-                return (T)Cloner.Clone(original);
-            }
-            Object copy = (Object)original.MemberwiseClone();
-            copy._name = original._name + "(Clone)";
-            return (T)copy;
+            return (T)Cloner.Clone(original);
         }
 
         public static implicit operator bool(Object exists)

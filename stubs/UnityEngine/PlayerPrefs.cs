@@ -51,11 +51,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
         }
 
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
         public static void SetString(string key, string value)
         {
             Set(key, value ?? "");
@@ -74,14 +69,8 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         // One line a key: type letter (i, f, s), key and value, separated by tabs, with \ \t \n \r escaped.
-        public static void Save()
+        private static void Save()
         {
             StringBuilder text = new StringBuilder();
             foreach (KeyValuePair<string, object> pair in Values)

@@ -63,10 +63,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         // t is clamped to 0..1; takes the shorter way and normalizes, as Unity's Lerp does.

@@ -125,16 +125,6 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         // Turns the forward (z) axis toward the target, keeping y up.
         public void LookAt(Transform target)
         {

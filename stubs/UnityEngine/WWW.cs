@@ -53,11 +53,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone
-        {
-            get { return _isDone; }
-        }
-
         // The body of the reply ("" until done).
         public string text
         {

@@ -5,7 +5,7 @@ namespace UserServer
 {
     public static class Server
     {
-        public const int MaxGifts = 3;
+        private const int MaxGifts = 3;
 
         private class User
         {

@@ -13,7 +13,6 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         private static readonly List<KeyValuePair<string, LoadSceneMode>> _pending = new List<KeyValuePair<string, LoadSceneMode>>();
-        private static Scene _active;
 
         public static void LoadScene(string sceneName)
         {
@@ -32,11 +31,6 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        public static Scene GetActiveScene()
-        {
-            return _active;
-        }
-
         internal static void ApplyPending()
         {
             while (_pending.Count > 0 && !Host.Busy)
@@ -52,7 +46,6 @@ namespace UnityEngine.SceneManagement
             SceneBuilder = null;
             sceneLoaded = null;
             _pending.Clear();
-            _active = default(Scene);
         }
 
         // Single: every object not kept with DontDestroyOnLoad goes first. Then the builder runs, then sceneLoaded.
@@ -69,14 +62,9 @@ namespace UnityEngine.SceneManagement
                     SceneBuilder(sceneName);
                 }
             });
-            Scene scene = new Scene(sceneName);
-            if (mode == LoadSceneMode.Single)
-            {
-                _active = scene;
-            }
             if (sceneLoaded != null)
             {
-                sceneLoaded(scene, mode);
+                sceneLoaded(new Scene(sceneName), mode);
             }
         }
     }
