@@ -1158,7 +1158,13 @@ public class CoreManager : MonoBehaviour
     
     public void EndQuestDonePanel()
     {
-
+        for (int i = 0; i < 3; i++)
+        {
+            if (QuestManager.Instance[i].Finished)
+                MainManager.Instance.Coin += QuestManager.Instance[i].rewardCoins;
+        }
+        QuestManager.Instance.MakeNewQuests();
+        MySystemHUD.QuestDonePanelActive = false;
 
         if (TelegramAvailbe())
         {

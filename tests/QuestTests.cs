@@ -80,6 +80,31 @@ namespace Tests
             Assert.Equal((int)driven, (int)StatisticsData.Instance.GetValue(StatisticsData.SDType.TotalDistance));
         }
 
+        // Issue 15: the panel's end pays and replaces the finished slot, so the next ride goes straight to game over.
+        [Fact]
+        public void TheQuestPanelAfterARidePaysReplacesAndClosesTheFinishedQuest()
+        {
+            PlayerData.SetFloat("SD" + StatisticsData.SDType.PlayCount, 1f);
+            PlayerPrefs.SetInt("q0", 4);
+            Game.Start("Map");
+            Play.Do("click GamePlayHUD GetInDriver_Up");
+            for (int i = 0; i < 5; i++)
+                Play.Do("click GamePlayHUD Horn_Down", "click GamePlayHUD Horn_Up");
+            Play.Do("click CoreManager PlayerWasted", "wait 1", "click CoreManager CheckEasterEggGiftAvailbe");
+            Assert.Equal(GameState.Quest, CoreManager.Instance.CurrentGameState);
+            int before = MainManager.Instance.Coin;
+            Play.Do("click CoreManager EndQuestDonePanel");
+            Assert.Equal(before + 100, (int)MainManager.Instance.Coin);
+            Assert.False(Play.Shown("QuestDonePanel"));
+            Assert.True(Play.Shown("GameOverPage"));
+
+            Game.Start("Map");
+            Assert.Equal(5, QuestManager.Instance.currentQuestIndexes[0]);
+            Assert.Equal(0f, QuestManager.Instance[0].ProgressFloat);
+            Play.Do("click GamePlayHUD GetInDriver_Up", "click CoreManager PlayerWasted", "wait 1", "click CoreManager CheckEasterEggGiftAvailbe");
+            Assert.Equal(GameState.GameOver, CoreManager.Instance.CurrentGameState);
+        }
+
         [Fact]
         public void ParameterConditionsGateProgress()
         {
