@@ -75,7 +75,11 @@ namespace Example
                     case "": return string.Empty;
                     case "click": Click(Active(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
                     case "type": Active(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2)); break;
-                    case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
+                    case "key":
+                        int frames = w.Length > 2 ? int.Parse(w[2]) : 1;
+                        Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true), frames);
+                        Host.RunFrames(frames - 1);
+                        break;
                     case "mouse": Host.SendMouse(Active(w[1]), w[2], new Vector3(F(w[3]), F(w[4]), F(w[5]))); break;
                     case "wait": Host.RunSeconds(F(w[1])); return string.Empty;
                     case "show": return Show();

@@ -21,7 +21,7 @@ public class AdadPlugin : MonoBehaviour
 
         Debug.Log("start");
         Initinalize();
-        CreateBannerAds(new AdListener());
+        MainManager.Instance.RefreshAdad();
     }
 
     public void Initinalize()

@@ -122,6 +122,7 @@ public class CoreManager : MonoBehaviour
                     MyRadioPlayer.StopRadio();
                     MyAudioSource.Play();
                     QuestManager.Instance.GameFinished();
+                    MainManager.Instance.MeasureTime();
                 
                     Time.timeScale = 1;
                     MyCameraSystem.ChangeSpeed(1);

@@ -235,6 +235,7 @@ public class MenuScene : MonoBehaviour
                 break;
             case -2: //Remove Ads
                 DataBase.Instance.AdsClear.Purchased = true;
+                MainManager.Instance.RefreshAdad();
                 Debug.Log("Phone Soldatro Game - Remove Ads");
                 break;
             case 11:
@@ -516,7 +517,7 @@ public class MenuScene : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             switch (CurrentPanel)
             {

@@ -58,12 +58,16 @@ namespace Tests
             Assert.True(Plugin.Instance.Initialized && Plugin.Instance.BannerEnabled);
             Assert.Equal("center bottom", Plugin.Instance.BannerPosition);
 
-            // The studio's "no ads" gift, dialed on the menu's phone, buys AdsClear.
+            // The studio's "no ads" gift, dialed on the menu's phone, buys AdsClear and hides the banner at once.
             UserServer.Server.GiftCodes["777"] = new[] { -2, 0 };
             Game.Get<SoldatroGames.Phone>("Phone").Dial("777");
             Assert.True(DataBase.Instance.AdsClear.Purchased);
-            Game.Command("click MainManager RefreshAdad");
             Assert.False(Plugin.Instance.BannerEnabled);
+
+            // Bought: the next start shows no banner.
+            Plugin.Instance.BannerCreated = false;
+            Game.Start("Menu");
+            Assert.False(Plugin.Instance.BannerCreated || Plugin.Instance.BannerEnabled);
         }
 
         [Fact]

@@ -75,6 +75,23 @@ namespace Tests
             Assert.True(Play.Shown("GameOverPage"));
         }
 
+        // Issue 16: the ride's time is saved at its game over, counted once, and the menu then suggests rating.
+        [Fact]
+        public void TimePlayedIsSavedAtGameOverAndTheMenuThenSuggestsRating()
+        {
+            PlayerPrefs.SetFloat("TP", 280f);
+            StartRide();
+            Play.Do("wait 20", "click CoreManager PlayerWasted", "wait 1", "click CoreManager CheckEasterEggGiftAvailbe");
+            Assert.Equal(GameState.GameOver, core.CurrentGameState);
+            Assert.Equal(280f + Time.time, PlayerPrefs.GetFloat("TP", 0f), 0);
+            Host.RunSeconds(10f);
+            Assert.Equal(PlayerPrefs.GetFloat("TP", 0f) + 10f, MainManager.Instance.TotalTimePlayed, 0);
+
+            Game.Start("Menu");
+            Play.Do("click MenuScene ChangePanel FirstPage", "wait 2.5");
+            Assert.True(Play.Shown("RateDialog"));
+        }
+
         [Fact]
         public void TheClaimGrantsTheGiftTheEggShows()
         {

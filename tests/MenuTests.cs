@@ -51,6 +51,16 @@ namespace Tests
             Assert.True(Application.QuitRequested);
         }
 
+        // Issue 16: Back held for three frames asks once.
+        [Fact]
+        public void HeldBackOpensOneExitDialog()
+        {
+            StartMenu();
+            Play.Do("click MenuScene ChangePanel FirstPage", "key Escape 3");
+            Answer(false);
+            Assert.Null(Open);
+        }
+
         [Fact]
         public void DiallingAFriendsNumberOnTheFirstPageSendsTheRequest()
         {
@@ -325,14 +335,6 @@ namespace Tests
             Assert.True(main.CanPlayTutorial());
             main.TutorialShowed = true;
             Assert.False(main.CanPlayTutorial());
-
-            PlayerPrefs.SetFloat("TP", 100f);
-            float start = Time.time;
-            Host.RunSeconds(10f);
-            main.MeasureTime();
-            Assert.Equal(110f + start, PlayerPrefs.GetFloat("TP", 0f), 1);
-            Host.RunSeconds(10f);
-            Assert.Equal(120f + start, main.TotalTimePlayed, 1);
 
             Game.Start("Menu");
             Assert.Equal(6, QualitySettings.GetQualityLevel());

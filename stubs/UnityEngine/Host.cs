@@ -111,9 +111,10 @@ namespace UnityEngine
             RunFrames((int)Math.Ceiling(seconds / FrameTime - 1e-4));
         }
 
-        public static void PressKey(KeyCode key)
+        // The key is down in the next frame and held for frames frames.
+        public static void PressKey(KeyCode key, int frames = 1)
         {
-            Input.Press(key);
+            Input.Press(key, frames);
         }
 
         // phase: down, drag or up. Sets Input.mousePosition and sends OnMouseDown/Drag/Up to the target's scripts.
