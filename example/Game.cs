@@ -106,6 +106,10 @@ namespace Example
         // The public method of that name on one of the object's scripts, as a Button's OnClick calls it.
         static void Click(GameObject go, string method, string arg)
         {
+            // Unity's disabled button takes no click.
+            Button button = go.GetComponent<Button>();
+            if (button != null && !button.interactable)
+                return;
             MonoBehaviour c = go.GetComponents<MonoBehaviour>().FirstOrDefault(x => Method(x, method, arg) != null);
             if (c == null)
                 throw new ArgumentException(go.name + " has no public " + method + (arg == null ? "()" : "(arg)"));

@@ -8,9 +8,15 @@ public class Rozname : MonoBehaviour
 {
     public AgahiButton[] MyAgahis;
 
-    // One advert a used car; Start runs after DataBase has loaded the market.
-    void Start()
+    DataBase.CarItem[] _shown;
+
+    // One advert a used car of the market as it is while the page is seen; DataBase rebuilds the
+    // market a second after a new day starts.
+    void Update()
     {
+        if (_shown == DataBase.Instance.SecondHandCars)
+            return;
+        _shown = DataBase.Instance.SecondHandCars;
         for (int i = 0; i < MyAgahis.Length && i < DataBase.Instance.SecondHandCars.Length; i++)
         {
             MyAgahis[i].Init(i, this);

@@ -32,16 +32,17 @@ namespace Tests
             Assert.Contains("ﯽﻓﺎﻛ ﻪﻜﺳ", Play.Text("Message1")); // 1000 coins: not enough
         }
 
+        // Issue 17: the market made a second after the first start is the one the open page shows and sells, once.
         [Fact]
         public void BuyingMarksTheCarSoldAndPutsItInTheGarage()
         {
             Game.Start("Menu");
             Host.RunSeconds(1.1f);
-            Game.Start("Menu");
             DataBase.CarItem car = DataBase.Instance.SecondHandCars[1];
-            MainManager.Instance.Coin += car.Price;
+            Assert.Equal("ﻪﻜﺳ" + car.Price.ToString("#,0") + "ﺖﻤﯿﻗ", Play.Text("Agahi1Price"));
+            MainManager.Instance.Coin += 2 * car.Price;
             int coins = MainManager.Instance.Coin;
-            Game.Command("click Agahi1 OnClick");
+            Play.Do("click Agahi1 OnClick", "click Agahi1 OnClick");
             Assert.Equal(coins - car.Price, (int)MainManager.Instance.Coin);
             Assert.True(Host.Find("Agahi1Sold").activeSelf);
 
