@@ -398,8 +398,8 @@ public class HamrahAval : MonoBehaviour
                 // resent, which sends a fresh code.
                 if (status == "500")
                 {
-                    ConfirmLable.text = ": ﺪﯿﯾﺎﻤﻧ ﺩﺭﺍﻭ ﺍﺩﺪﺠﻣ ﺍﺭ ﺪﮐ . ﺖﺳﺍ ﻩﺎﺒﺘﺷﺍ ﺪﮐ";
                     Subscribe(PhoneNumber , OndoneConfrim, PuError);
+                    ConfirmLable.text = ": ﺪﯿﯾﺎﻤﻧ ﺩﺭﺍﻭ ﺍﺩﺪﺠﻣ ﺍﺭ ﺪﮐ . ﺖﺳﺍ ﻩﺎﺒﺘﺷﺍ ﺪﮐ";
                 }
                 else
                 {

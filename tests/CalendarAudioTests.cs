@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Example;
+using Servers;
 using UnityEngine;
 using Xunit;
 using EidDay = CalendarSystem.EidDay;
@@ -55,8 +56,10 @@ namespace Tests
         }
 
         [Fact]
-        public void WorldTimeAnswersTodayFromTheTimezoneService()
+        public void WorldTimeAnswersTodayInTehranFromTheTimezoneService()
         {
+            // 21:00 UTC is already the next day in Tehran.
+            StandInServer.UtcNow = new DateTime(2026, 3, 20, 21, 0, 0, DateTimeKind.Utc);
             StartCalendar();
             DateTime got = DateTime.MinValue;
             VelmeRel.WorldTime.GetTime(d => got = d);
@@ -65,7 +68,7 @@ namespace Tests
                 System.Threading.Thread.Sleep(2);
                 Host.RunFrames(1);
             }
-            Assert.Equal(DateTime.UtcNow.Date, got);
+            Assert.Equal(new DateTime(2026, 3, 21), got);
         }
 
         [Fact]

@@ -74,5 +74,20 @@ namespace Tests
             Assert.Equal(Failed, Play.Text("Message1"));
             Assert.False(Alraren.IsRegistered);
         }
+
+        // Issue 18: a paid purchase through the store plug-in subscribes.
+        [Fact]
+        public void PaidStorePurchaseSubscribes()
+        {
+            Alraren.PhoneNumber = "09121234567";
+            Game.Start("Menu");
+            Alraren.Instance.Market = Markets.Irancell;
+            Play.Do("wait 0.2");
+            Play.Dismiss();
+            StoreManager.Paid = true;
+            Play.Do("click MenuScene Alraren_OnSignInClick", "click MenuScene Alraren_Buy");
+            Assert.Equal(".ﺪﯾﺪﺷ ﯽﯾﻭﺪﯿﺴﻛﺎﺗ ﺖﯿﻘﻓﻮﻣ ﺎﺑ ﺎﻤﺷ", Play.Text("Message1"));
+            Assert.True(Alraren.IsRegisteredViaStore);
+        }
     }
 }

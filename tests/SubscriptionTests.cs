@@ -35,9 +35,17 @@ namespace Tests
             return Host.Find(name).activeSelf;
         }
 
+        // The time service answers a fixed day, so the reward days hold whatever the machine's date.
+        static readonly DateTime Day = new DateTime(2026, 6, 15, 12, 0, 0, DateTimeKind.Utc);
+
+        public SubscriptionTests()
+        {
+            StandInServer.UtcNow = Day;
+        }
+
         static int Today
         {
-            get { return DateTime.UtcNow.DayOfYear; }
+            get { return Day.DayOfYear; }
         }
 
         [Fact]
@@ -71,6 +79,7 @@ namespace Tests
             SignIn("0");
             string resent = StandInServer.LastCode;
             Assert.True(Play.Shown("CodePanel"));
+            Assert.Equal(": ﺪﯿﯾﺎﻤﻧ ﺩﺭﺍﻭ ﺍﺩﺪﺠﻣ ﺍﺭ ﺪﮐ . ﺖﺳﺍ ﻩﺎﺒﺘﺷﺍ ﺪﮐ", Play.Text("CodeLabel"));
             Assert.Equal(string.Empty, Game.Get<UnityEngine.UI.InputField>("CodeInput").text);
 
             Play.Do("type CodeInput " + resent, "click Alraren ConfirmCode", "wait 0.2");

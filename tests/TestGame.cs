@@ -21,6 +21,7 @@ namespace Tests
         {
             Host.Reset();
             StandInServer.Stop();
+            StoreManager.Paid = false;
             Directory.Delete(_prefsFolder, true);
         }
     }

@@ -14,6 +14,8 @@ namespace Servers
 
         // Billing answers unpaid unless a test sets this.
         public static bool Paid;
+        // The time the timezone service answers, in UTC: the machine's clock unless a test sets this.
+        public static DateTime? UtcNow;
         // The code most recently "sent" to a phone by a subscribe or purchase request.
         public static string LastCode { get; private set; }
         public static string BaseUrl { get; private set; }
@@ -62,6 +64,7 @@ namespace Servers
             lock (_lock)
             {
                 Paid = false;
+                UtcNow = null;
                 LastCode = null;
                 _subscribeCodes.Clear();
                 _purchases.Clear();
@@ -156,25 +159,30 @@ namespace Servers
             return "404 Page Not Found";
         }
 
-        // Real service's JSON; the time is the machine's UTC clock.
+        // Real service's JSON: the time in the zone asked for (the system's zone data); timestamp is that local time in
+        // Unix seconds, as the service gives it.
         private static string TimeZone(Dictionary<string, string> args)
         {
-            DateTime now = DateTime.UtcNow;
-            string zone = args.ContainsKey("zone") ? args["zone"].Replace("/", "\\/") : string.Empty;
-            return "{\"status\":\"OK\",\"message\":\"\",\"zoneName\":\"" + zone + "\",\"timestamp\":"
-                + new DateTimeOffset(now).ToUnixTimeSeconds() + ",\"formatted\":\"" + now.ToString("yyyy-MM-dd HH:mm:ss") + "\"}";
+            TimeZoneInfo info;
+            if (!args.ContainsKey("zone") || !TimeZoneInfo.TryFindSystemTimeZoneById(args["zone"], out info))
+                return "{\"status\":\"FAILED\",\"message\":\"Record not found.\"}";
+            DateTime now = TimeZoneInfo.ConvertTimeFromUtc(UtcNow ?? DateTime.UtcNow, info);
+            return "{\"status\":\"OK\",\"message\":\"\",\"zoneName\":\"" + args["zone"].Replace("/", "\\/") + "\",\"timestamp\":"
+                + new DateTimeOffset(now, TimeSpan.Zero).ToUnixTimeSeconds() + ",\"formatted\":\"" + now.ToString("yyyy-MM-dd HH:mm:ss") + "\"}";
         }
 
-        private static Pending NewCode()
+        // The code goes to the phone by SMS: here it is printed as the SMS reads.
+        private static Pending NewCode(string phone)
         {
             var pending = new Pending { Code = _random.Next(1000, 10000).ToString(), OptId = (_nextOptId++).ToString() };
             LastCode = pending.Code;
+            Console.WriteLine("SMS to " + phone + ": " + pending.Code);
             return pending;
         }
 
         private static string SendSubscribeCode(string phone)
         {
-            Pending pending = NewCode();
+            Pending pending = NewCode(phone);
             _subscribeCodes[phone] = pending;
             return "{\"OptId\": \"" + pending.OptId + "\", \"Status\": 200}";
         }
@@ -203,7 +211,7 @@ namespace Servers
 
         private static string RequestPurchase(string phone, string sku)
         {
-            Pending pending = NewCode();
+            Pending pending = NewCode(phone);
             pending.Sku = sku;
             _purchases[phone] = pending;
             return "{\"OptId\": \"" + pending.OptId + "\", \"sku\": \"" + sku + "\", \"status\": \"sent\"}";

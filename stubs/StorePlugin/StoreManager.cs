@@ -1,4 +1,6 @@
-// Stand-in for the in-app billing plug-in's StoreManager: a purchase is answered at once, unpaid (no payment is taken here).
+// Stand-in for the in-app billing plug-in's StoreManager: a purchase is answered at once, unpaid unless a test sets Paid (no
+// payment is taken here).
+using System;
 using UnityEngine;
 
 public class StoreManager : MonoBehaviour
@@ -6,6 +8,9 @@ public class StoreManager : MonoBehaviour
     public delegate void PurchaseFinishedEvent(PurchaseState state, string itemId, string token);
 
     public static event PurchaseFinishedEvent OnPurchaseFinishedEvent;
+
+    // Unpaid unless a test sets this.
+    public static bool Paid;
 
     private static StoreManager _refrence;
 
@@ -23,12 +28,12 @@ public class StoreManager : MonoBehaviour
         }
     }
 
-    // Unpaid: the purchase fails without a token.
+    // Paid: the purchase succeeds with a token of its own; unpaid: it fails without one.
     public void PurchaseItem(string itemId)
     {
         if (OnPurchaseFinishedEvent != null)
         {
-            OnPurchaseFinishedEvent(PurchaseState.PurchaseFailed, itemId, string.Empty);
+            OnPurchaseFinishedEvent(Paid ? PurchaseState.PurchaseSuccessful : PurchaseState.PurchaseFailed, itemId, Paid ? Guid.NewGuid().ToString("N") : string.Empty);
         }
     }
 }
