@@ -112,10 +112,10 @@ public class CarControler : MonoBehaviour
             if (driving) CurrentCarState = (_brake || _handBrake) ? CarState.Braking : _gas ? CarState.SpeedUp : CarState.Idle;
 
             // Brake goes down to a stop (the hand brake at once), gas up to the top speed, neither back to the
-            // normal (minimum) speed.
+            // normal (minimum) speed. The car stands while a passenger walks to it.
             float target = _minSpeed;
             float time = _backToNormalTime;
-            if (!driving || _handBrake)
+            if (!driving || _handBrake || _boardingPassengers.Count > 0)
             {
                 target = 0f;
                 time = 0f;

@@ -48,6 +48,7 @@ public class Passer : Obstacle
 
         t = 0f;
         CurrentLine = 0;
+        TargetLine = 0;
         _changeLine = false;
         Vector3 s = ModelTransfrom.position;
         // Starts at lane 0, offset by DistanceToCenter; without a line manager the x stays as is.

@@ -309,5 +309,36 @@ namespace Tests
             Play.Do("click CoreManager GoGameOverStaff2");
             Assert.Equal(GameState.GameOver, core.CurrentGameState);
         }
+
+        // Issue 19: a pedestrian taken from the pool again starts for the lane after its first, whichever lane it
+        // last walked to.
+        [Fact]
+        public void APedestrianReusedFromThePoolWalksOnFromItsFirstLane()
+        {
+            StartRide();
+            foreach (GameObject go in Host.AllGameObjects())
+            {
+                Passer used = go.GetComponent<Passer>();
+                if (used != null)
+                    used.TargetLine = car.MyLineController.MyLine.Length - 1;
+            }
+            Passer passer = Put<Passer>("PasserMaker", 0, car.CarTransform.position.z + 60f);
+            Assert.Equal(1, passer.TargetLine);
+        }
+
+        // Issue 19: the car waits, gas or not, while a passenger walks to it, and drives on once the passenger is in.
+        [Fact]
+        public void TheCarWaitsForAPassengerWalkingToIt()
+        {
+            StartRide();
+            Passenger p = Put<Passenger>("PassengerMaker", car.MyLineController.CurrentLine, 0f);
+            DriveTo(0f);
+            Play.Do("click GamePlayHUD Brake_Down");
+            while (!p.LerpToPos)
+                Host.RunFrames(1);
+            Play.Do("click GamePlayHUD Brake_Up", "click GamePlayHUD GasAcc_Down", "wait 5");
+            Assert.Equal(new[] { p }, car.MyPassengers);
+            Assert.True(car.Speed > 0f);
+        }
     }
 }
