@@ -84,11 +84,13 @@ public class EnvironmentAdmin : MonoBehaviour
         }
     }
 
-    // Clears the road from the car up to distance ahead.
+    // Clears the road from the car up to distance ahead; a passenger already in the taxi (walking to it) stays.
     public void DeleteForwardEO(float distance)
     {
         for (int i = 0; i < _objects.Count; i++)
         {
+            Passenger p = _objects[i] as Passenger;
+            if (p != null && p.CurrentPassenger == StatePassenger.InTaxi) continue;
             float z = _objects[i].MyTransform.position.z;
             if (_objects[i].Active && z >= _playerZ && z <= _playerZ + distance) _objects[i].Deactive();
         }

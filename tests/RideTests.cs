@@ -340,5 +340,23 @@ namespace Tests
             Assert.Equal(new[] { p }, car.MyPassengers);
             Assert.True(car.Speed > 0f);
         }
+
+        // Issue 22: a second chance taken while a passenger walks to the standing car leaves that passenger be.
+        [Fact]
+        public void ASecondChanceLetsTheWalkingPassengerBoard()
+        {
+            StartRide();
+            Play.Do("click GamePlayHUD Brake_Down", "wait 3");
+            float z = car.CarTransform.position.z;
+            Put<JumpRoad>("JumpRoadMaker", car.MyLineController.CurrentLine + 1, z - 15f);
+            Passenger p = Put<Passenger>("PassengerMaker", car.MyLineController.CurrentLine, z + 2f);
+            while (!p.LerpToPos)
+                Host.RunFrames(1);
+            Play.Do("mouse TouchPad down 100 900 0", "mouse TouchPad up 900 900 0", "wait 1");
+            Assert.Equal(GameState.Repechage, core.CurrentGameState);
+            Play.Do("click CoreManager TryAgain", "click GamePlayHUD Brake_Up", "click GamePlayHUD GasAcc_Down", "wait 5");
+            Assert.Equal(new[] { p }, car.MyPassengers);
+            Assert.True(car.Speed > 0f);
+        }
     }
 }
