@@ -24,8 +24,8 @@ public class ArrowSystem : MonoBehaviour
             ArrowRight.SetActive(false);
             ArrowLeft.SetActive(true);
         }
-        // Each call schedules its own Deactive 6 seconds later, and timers left from earlier calls
-        // still run.
+        // Each call restarts the 6 seconds; a Deactive left from an earlier call is cancelled.
+        CancelInvoke("Deactive");
         Invoke("Deactive", 6f);
     }
 

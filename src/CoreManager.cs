@@ -23,7 +23,8 @@ public class CoreManager : MonoBehaviour
 
     void OnDisable()
     {
-        Destroy(_refrence);
+        LeagueRewards.Instance.OnAddValue -= Instance_OnAddValue;
+        Destroy(this);
     }
 
     #endregion
@@ -369,7 +370,7 @@ public class CoreManager : MonoBehaviour
         
         MyTutorialClass.MyGameObject.SetActive(false);
         
-        // Subscribes to a singleton that outlives this object. Nothing in this class unsubscribes.
+        // Subscribes to a singleton that outlives this object; OnDisable unsubscribes.
         LeagueRewards.Instance.OnAddValue += Instance_OnAddValue;
     }
 
@@ -1357,9 +1358,9 @@ public class CoreManager : MonoBehaviour
             }
         }
 
-        // With no decoration in stock the roll stops short of 0.9, so the decoration branch can
-        // never run and list[r1] is never read on an empty list. With stock, r2 is 1 and the top
-        // 10% is decoration.
+        // With no decoration in stock the roll stops at 0.9, and a roll of exactly 0.9 still gives
+        // a repair part, so list[r1] is never read on an empty list. With stock, r2 is 1 and the
+        // top 10% is decoration.
         var r2 = 0.9f;
         if (list.Count > 0)
         {
@@ -1378,7 +1379,7 @@ public class CoreManager : MonoBehaviour
         {
             //Nothing
             easterGift.Type = GiftBase.Nothing;
-        }else if (r < 0.9f)
+        }else if (r < 0.9f || list.Count == 0)
         {
             //Repair
 

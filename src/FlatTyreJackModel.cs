@@ -17,9 +17,8 @@ public class FlatTyreJackModel : MonoBehaviour
     {
         Ui.OnTouchOrMouseDownEvent += Ui_OnTouchOrMouseDownEvent;
         Ui.OnTouchingOrHoldEvent += Ui_OnTouchingOrHoldEvent;
-        // Unlike the other drag objects, no cancel handler is registered, so a cancelled touch
-        // leaves it kinematic.
         Ui.OnDetouchOrMouseUpEvent += Ui_OnDetouchOrMouseUpEvent;
+        Ui.OnCancelEvent += Ui_OnCancelEvent;
     }
 
     private void Ui_OnTouchOrMouseDownEvent(Vector3 pos, int index)
@@ -39,8 +38,7 @@ public class FlatTyreJackModel : MonoBehaviour
         p.y = pos.y;
         p.z = pos.z;
         MyTransfrom.position = p;
-        // The check does not depend on i, so the loop just repeats the same distance test once per
-        // screw.
+        // The check does not depend on i; the first hit places the jack and ends the loop.
         for (int i = 0; i < FlatTire.Instance.MyScrews.Length; i++)
         {
             if (Vector2.Distance(FlatTire.Instance.WorldToScree3(FlatTire.Instance.MyJack.MyTransform), FlatTire.Instance.WorldToScree3(MyTransfrom)) < FlatTire.Instance.MinStampDistance)
@@ -48,6 +46,7 @@ public class FlatTyreJackModel : MonoBehaviour
                 Debug.Log("Innnnnnnnnnnnnnnnnn");
                 FlatTire.Instance.JackFakeInPos();
                 _quitTouch(pos, index);
+                break;
             }
         }
 

@@ -44,12 +44,12 @@ public class FlatTyreWrench : MonoBehaviour
         if (FlatTire.Instance.Selected)
             return;
         FlatTire.Instance.Select(gameObject);
+        _index = index;
 
         // The drag only starts while Switch is on; otherwise the wrench is selected but does not
-        // move.
+        // move until it is released.
         if (Switch)
         {
-            _index = index;
             RotatorTransform.position = pos;
             _lastDegree = _currentDegree = MathHelper.GetDegrees(RotatorTransform.localPosition, PivotTransform.localPosition);
         }
@@ -57,7 +57,7 @@ public class FlatTyreWrench : MonoBehaviour
 
     private void Ui_OnTouchingOrHoldEvent(Vector3 pos, int index)
     {
-        if (_index != index)
+        if (_index != index || !Switch)
             return;
         switch (CurrentState)
         {
@@ -168,7 +168,7 @@ public class FlatTyreWrench : MonoBehaviour
     public void OpenedNut(FlatTureNut nut)
     {
         CurrentState = State.ChangePos;
-        MyNut = nut;
+        MyNut = null;
         // Frees the screw so nuts can snap back onto it later.
         nut.MyScrew.MyNut = null;
         nut.MyScrew.CurrentState = FlatTyreScrew.State.HavntNut;

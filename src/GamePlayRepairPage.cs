@@ -34,6 +34,13 @@ public class GamePlayRepairPage : MonoBehaviour
         OilEgg.OnRepair -= OilEgg_OnRepair;
     }
 
+    void OnDestroy()
+    {
+        PileEgg.OnRepair -= OilEgg_OnRepair;
+        TireEgg.OnRepair -= OilEgg_OnRepair;
+        BreakePadEgg.OnRepair -= OilEgg_OnRepair;
+    }
+
     void Instance_OnRefresh()
     {
         CarControler.Instance.AgainInit();

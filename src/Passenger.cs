@@ -18,7 +18,8 @@ public class Passenger : EnvironmentObject
 
     /// <summary>
     /// Picks one material and applies it to every listed renderer, so the whole body shares a
-    /// single look; with no materials the renderers keep what they have.
+    /// single look; with no materials the renderers keep what they have. Slots FixRenderers
+    /// emptied are skipped.
     /// </summary>
     public void SetMaterialMesh()
     {
@@ -27,7 +28,8 @@ public class Passenger : EnvironmentObject
             int k = Random.Range(0, MyMaterials.Length);
             for (int i = 0; i < _myMeshRenderer.Length; i++)
             {
-                _myMeshRenderer[i].material = MyMaterials[k];
+                if (_myMeshRenderer[i] != null)
+                    _myMeshRenderer[i].material = MyMaterials[k];
             }
         }
     }
@@ -135,6 +137,12 @@ public class Passenger : EnvironmentObject
 
         ShipmentOk = false;
         _readyForDisembark = false;
+        // A tutorial passenger's enlarged collider goes back to its own size.
+        if (TutorialPassenger)
+        {
+            BoxCollider box = GetComponent<BoxCollider>();
+            box.size = new Vector3(box.size.x / 2f, box.size.y / 2f, box.size.z / 3f);
+        }
         TutorialPassenger = false;
         CurrentPassenger = StatePassenger.ReadyForEntering;
         float s = 0f;
@@ -328,9 +336,8 @@ public class Passenger : EnvironmentObject
             else
                 ShipmentIcon.SetActive(false);
         }
-        else
+        else if (ShipmentIcon != null)
         {
-            // ShipmentIcon is used without a null check here, unlike in Activate.
             ShipmentIcon.SetActive(false);
         }
     }

@@ -63,8 +63,8 @@ public class Passer : Obstacle
         base.Activate(lineNumber, z, linemanager);
 
 
-        // GoNextLine may already have run above; the second call restarts the walk from the
-        // current position.
+        // GoNextLine may already have run above; the second call restarts the walk to the same
+        // lane from the current position.
         GoNextLine();
     }
     /// <summary>
@@ -153,8 +153,8 @@ public class Passer : Obstacle
     /// </summary>
     public void GoNextLine()
     {
-        // Checks TargetLine but steps from CurrentLine, so the two must match when this is called.
-        if (TargetLine < MyLineManager.MyLine.Length - 1)
+        // Checks and steps from CurrentLine, so a walk already heading on keeps its target.
+        if (CurrentLine < MyLineManager.MyLine.Length - 1)
         {
             t = 0f;
             TargetLine = CurrentLine + 1;
@@ -171,7 +171,7 @@ public class Passer : Obstacle
 
     public void GoPreviusLine()
     {
-        if (TargetLine > 0)
+        if (CurrentLine > 0)
         {
             t = 0f;
             TargetLine = CurrentLine - 1;

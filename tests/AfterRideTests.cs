@@ -147,10 +147,18 @@ namespace Tests
             Assert.InRange(Draw(Gift.Coin), 480, 630);
         }
 
+        // Issue 26: a ride loaded again; only its own manager follows the league's values.
         [Fact]
         public void LeagueValuesOfTheActiveTypeShowQueuedAlertsCountingUp()
         {
             StartRide();
+            CoreManager first = core;
+            first.CurrentLeagueType = LeagueRewards.LeagueType.MooiiMatch;
+            first.CurrentLeagueAlertState = LeagueAlertsState.Alert;
+            SceneLoader.Instance.Load(Scenes.Map);
+            Host.RunFrames(2);
+            core = CoreManager.Instance;
+            Play.Do("click GamePlayHUD GetInDriver_Up", "wait 0.5");
             // As the ride's Start sets the alert up when online (HasConnection looks www.google.com up).
             core.LeagueAlertLeagueMatch = LeagueRewards.Instance.LeagueMatchs[1];
             core.CurrentLeagueType = LeagueRewards.LeagueType.MooiiMatch;
@@ -168,6 +176,7 @@ namespace Tests
             Play.Do("wait 1.1");
             Assert.Equal(LeagueAlert.State.Off, alert.CurrentState);
             Assert.Equal(2, core.StartBaseLeagueScore);
+            Assert.Equal(0, first.StartBaseLeagueScore);
         }
 
         [Fact]

@@ -136,6 +136,42 @@ namespace Tests
             Assert.Equal(FlatTyreWrench.State.ChangePos, Wrench.CurrentState);
         }
 
+        // Issue 26: a switched-off wrench is let go on release, and after a nut came off a release away from the nuts
+        // only lets the wrench go.
+        [Fact]
+        public void TheWrenchLetsGoWhenSwitchedOffAndAfterANutCameOff()
+        {
+            At(Ft.JackUpAndCarUp);
+            Vector3 c = Screw(1);
+            Wrench.Switch = false;
+            PutWrench(c);
+            Assert.False(Ft.Selected);
+            Assert.Equal(FlatTyreWrench.State.ChangePos, Wrench.CurrentState);
+            Wrench.Switch = true;
+            PutWrench(c);
+            string log = Logged(() =>
+            {
+                Turn("Wrench", d => Dial(c, d), 270, 180, 90, 0);
+                PutWrench(c + new Vector3(0, 0, 0.5f));
+            });
+            Assert.DoesNotContain("Exception", log);
+            Assert.Equal(FlatTureNut.State.InBox, Nut(1).CurrentState);
+            Assert.False(Ft.Selected);
+        }
+
+        // Issue 26: a touch on the jack that the system cancels lets the jack go.
+        [Fact]
+        public void ACancelledTouchLetsTheJackGo()
+        {
+            Play.Do("wait 1.5", "mouse JackFake down 0 0 2.5");
+            Assert.True(Ft.MyJackFake.MyRigidbody.isKinematic);
+            InputManager.SetActiveUIGroups(new UiGroups[0]);
+            Play.Do("wait 0.1");
+            InputManager.SetActiveUIGroups(new[] { UiGroups.General });
+            Assert.False(Ft.MyJackFake.MyRigidbody.isKinematic);
+            Assert.False(Ft.Selected);
+        }
+
         [Fact]
         public void ToolsSnapOnlyWithinTheirStampDistance()
         {

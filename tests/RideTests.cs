@@ -326,6 +326,48 @@ namespace Tests
             Assert.Equal(1, passer.TargetLine);
         }
 
+        // Issue 26: a pedestrian reused on a two-lane road walks to the other lane.
+        [Fact]
+        public void APedestrianReusedOnATwoLaneRoadWalksToTheOtherLane()
+        {
+            StartRide();
+            List<Passer> used = new List<Passer>();
+            for (int i = 0; i < 6; i++)
+                used.Add(Put<Passer>("PasserMaker", 0, car.CarTransform.position.z + 60f));
+            used.ForEach(p => p.Deactive());
+            LineManager lanes = car.MyLineController;
+            lanes.MyLine = new[] { lanes.MyLine[0], lanes.MyLine[1] };
+            Passer passer = Put<Passer>("PasserMaker", 0, car.CarTransform.position.z + 60f);
+            Assert.Equal(1, passer.TargetLine);
+        }
+
+        // Issue 26: a passenger with an empty renderer slot and no shipment icon gets its look, boards and rides.
+        [Fact]
+        public void APassengerWithAnEmptiedRendererAndNoShipmentIconBoardsAndRides()
+        {
+            StartRide();
+            Material look = new Material();
+            foreach (GameObject go in Host.AllGameObjects())
+            {
+                Passenger pooled = go.GetComponent<Passenger>();
+                if (pooled == null)
+                    continue;
+                // As FixRenderers leaves the renderers: the Box's slot empty.
+                pooled._myMeshRenderer = new[] { null, Game.Add<MeshRenderer>("Body", go) };
+                pooled.MyMaterials = new[] { look };
+                pooled.ShipmentIcon = null;
+            }
+            Passenger p = null;
+            string log = Logged(() =>
+            {
+                p = Board(car.CarTransform.position.z + 30f);
+                Play.Do("click GamePlayHUD GasAcc_Down", "wait 2");
+            });
+            Assert.DoesNotContain("Exception", log);
+            Assert.Equal(new[] { p }, car.MyPassengers);
+            Assert.Same(look, p._myMeshRenderer[1].material);
+        }
+
         // Issue 19: the car waits, gas or not, while a passenger walks to it, and drives on once the passenger is in.
         [Fact]
         public void TheCarWaitsForAPassengerWalkingToIt()

@@ -24,5 +24,22 @@ namespace Tests
             StoreManager.Paid = false;
             Directory.Delete(_prefsFolder, true);
         }
+
+        // What the game printed while the action ran; an exception a script throws is printed, as Unity logs it.
+        protected static string Logged(Action action)
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return log.ToString();
+        }
     }
 }

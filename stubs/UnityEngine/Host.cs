@@ -273,6 +273,16 @@ namespace UnityEngine
             _invokes.Add(new Invocation { target = target, method = method, due = timeAccumulated + delay });
         }
 
+        internal static void CancelInvoke(MonoBehaviour target, string method)
+        {
+            _invokes.RemoveAll(i => i.target == target && i.method == method);
+        }
+
+        internal static bool IsInvoking(MonoBehaviour target, string method)
+        {
+            return _invokes.Exists(i => i.target == target && i.method == method);
+        }
+
         internal static void AddCoroutine(Coroutine coroutine)
         {
             _coroutines.Add(coroutine);

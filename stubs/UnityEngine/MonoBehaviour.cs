@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's MonoBehaviour: the base of the scripts (messages by name, Invoke, coroutines, print).
+// Stand-in for the Unity engine's MonoBehaviour: the base of the scripts (messages by name, Invoke and its cancel,
+// coroutines, print).
 using System.Collections;
 using System.Reflection;
 
@@ -15,6 +16,18 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             Host.AddInvoke(this, methodName, time);
+        }
+
+        // Drops the pending Invokes of that method on this script.
+        public void CancelInvoke(string methodName)
+        {
+            Host.CancelInvoke(this, methodName);
+        }
+
+        // An Invoke of that method on this script is pending (one being called no longer is).
+        public bool IsInvoking(string methodName)
+        {
+            return Host.IsInvoking(this, methodName);
         }
 
         // Runs the routine up to its first yield now; the host resumes it each frame after Update.
