@@ -19,9 +19,8 @@ public class AgahiButton : MonoBehaviour
     {
         // Gives the ZirDayere mark a small random tilt around z.
         ZirDayere.localRotation = new Quaternion(0, 0, Random.Range(-0.3f, 0.2f), 1);
-        // Random.value covers 0 to 1 inclusive, so the mark is mirrored only when it returns
-        // exactly 0.
-        if (Random.value > 0)
+        // The mark is mirrored about half the time.
+        if (Random.value > 0.5f)
         {
             ZirDayere.localScale = new Vector3(1, 1, 1);
         }

@@ -47,7 +47,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
-        Destroy(_refrence);
+        Destroy(this);
     }
 
     public void Play(AudioPart part, bool instant = false)

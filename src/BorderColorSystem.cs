@@ -23,7 +23,7 @@ public class BorderColorSystem : MonoBehaviour
     void OnDisable()
     {
         // Disabling destroys this component, and Instance still refers to it.
-        Destroy(_refrence);
+        Destroy(this);
     }
     public void Show(Color C)
     {

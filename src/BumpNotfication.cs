@@ -18,7 +18,7 @@ public class BumpNotfication : MonoBehaviour
     }
     void OnDisable()
     {
-        Destroy(_refrence);
+        Destroy(this);
     }
 
     /// <summary>

@@ -40,7 +40,7 @@ public class CalendarSystem : MonoBehaviour
     }
     void OnDisable()
     {
-        Destroy(_refrence);
+        Destroy(this);
     }
 
     public void GetEidDay(Action<EidDay> result)

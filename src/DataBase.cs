@@ -870,7 +870,8 @@ public class DataBase : MonoBehaviour{
         SecondHandCars = new CarItem[SecondHandCarsCount];
         for (int i = 0; i < SecondHandCarsCount; i++)
         {
-            SecondHandCars[i] = (CarItem)Instance.Car[UnityEngine.Random.Range(0, Instance.Car.Length)]
+            int k = UnityEngine.Random.Range(0, Instance.Car.Length);
+            SecondHandCars[i] = (CarItem)Instance.Car[k]
                 .Clone();
                 // Redraws until it finds a car that is sold for coins, is available in the store
                 // and has a nonzero price. At least one Car entry must meet all three conditions,
@@ -879,7 +880,8 @@ public class DataBase : MonoBehaviour{
                 {
                     if (SecondHandCars[i].CashPrice || !SecondHandCars[i].AvailableInStore || SecondHandCars[i].Price == 0)
                     {
-                    SecondHandCars[i]= (CarItem)Instance.Car[UnityEngine.Random.Range(0, Instance.Car.Length)]
+                    k = UnityEngine.Random.Range(0, Instance.Car.Length);
+                    SecondHandCars[i]= (CarItem)Instance.Car[k]
                 .Clone();
                 }
                 else
@@ -892,15 +894,9 @@ public class DataBase : MonoBehaviour{
             // listings.
             SecondHandCars[i].Name += Unique.Instance.CreateInt(1000, 9999).ToString();
             PlayerData.SetString("SecondHand" + i + "Name", SecondHandCars[i].Name);
-            // If several cars share a MyType, the last matching index is saved. Loading may then
-            // clone a different car than the one drawn here.
-            for (int j = 0; j < Instance.Car.Length; j++)
-            {
-                if (Instance.Car[j].MyType == SecondHandCars[i].MyType)
-                {
-                    PlayerData.SetInt("SecondHand" + i + "Type",j);
-                }
-            }
+            // The drawn index is saved, so loading clones this same car even when several cars
+            // share a MyType.
+            PlayerData.SetInt("SecondHand" + i + "Type",k);
             // The int overload of Range excludes the max, so the index is always valid for a
             // non-empty array. An empty SecondHandTitle array yields 0.
             SecondHandCars[i].SecondHandCarTitlePlusCount =  UnityEngine.Random.Range(0, SecondHandCars[i].SecondHandTitle.Length);
@@ -1393,11 +1389,11 @@ public class DataBase : MonoBehaviour{
     }
 
     /// <summary>
-    /// Destroys the component held in Instance when this one is disabled. Instance is not cleared.
+    /// Destroys this component when it is disabled. Instance is not cleared.
     /// </summary>
     void OnDisable()    
     {
-        Destroy(_refrence);
+        Destroy(this);
     }
 #endregion
 
@@ -1605,7 +1601,7 @@ public class DataBase : MonoBehaviour{
     [ContextMenu("Import Prices")]
     void ImportPrices()
     {
-        StreamReader reader = new StreamReader("D:\\taxidoprices.txt");
+        using StreamReader reader = new StreamReader("D:\\taxidoprices.txt");
         for (int i = 0; i < Car.Length; ++i)
         {
             Car[i].CashPriceDefault = reader.ReadLine() == "1";

@@ -66,10 +66,9 @@ public class ExtraRewards : MonoBehaviour
     {
         if (MyGameObjectPanel.activeSelf)
         {
-            // With current 0, each window shows the full target as remaining and an empty bar,
-            // unless the reward is already claimed.
-            DistanceExtraWindow.Init(0, 500000, BenzClassicCorrected);
-            NazarDriverExtraWindow.Init(0, 200, NazarDriverCorrected);
+            // The same progress as ShowPage, so a reached reward keeps its claim button.
+            DistanceExtraWindow.Init(Mathf.RoundToInt(StatisticsData.Instance.GetValue(StatisticsData.SDType.TotalDistance)), 500000, BenzClassicCorrected);
+            NazarDriverExtraWindow.Init(Mathf.RoundToInt(StatisticsData.Instance.GetValue(StatisticsData.SDType.WatchAdVideo)), 200, NazarDriverCorrected);
         }
     }
 

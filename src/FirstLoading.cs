@@ -22,6 +22,11 @@ public class FirstLoading : MonoBehaviour
         SceneManager.sceneLoaded += SceneManager_sceneLoaded;
     }
 
+    void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
+    }
+
     /// <summary>
     /// Players without a phone number get the intro, with the coin board hidden, instead of the
     /// menu.

@@ -16,7 +16,7 @@ public class FlatTire : MonoBehaviour
 
     private void OnDisable()
     {
-        Object.Destroy(_refrence);
+        Object.Destroy(this);
     }
 
     /// <summary>

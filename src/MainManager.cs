@@ -51,7 +51,7 @@ public class MainManager : MonoBehaviour
 
     void OnDisable()
     {
-        Destroy(_refrence);
+        Destroy(this);
     }
 
     /// <summary>

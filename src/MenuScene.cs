@@ -70,8 +70,9 @@ public class MenuScene : MonoBehaviour
         MainManager.Instance.OnEndLeague -= Instance_OnEndLeague;
         FetchGifts.OnCollected -= FetchGifts_OnCollected;
         UserManager.Instance.OnServerResponse -= Instance_OnServerResponse;
+        LeagueSystem.OnInitialize -= LeagueSystem_OnInitialize;
 
-        Destroy(_refrence);
+        Destroy(this);
 
         VelmeRel.Alraren.OnUserStateChanged -= Alraren_OnUserStateChanged;
     }

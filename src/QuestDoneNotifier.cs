@@ -35,7 +35,8 @@ using UnityEngine;
 
         public void Activate(string text)
     {
-        if (IsActive)
+        // While the queue check is pending after a hide, a new text waits behind the queued ones.
+        if (IsActive || (queue.Count > 0 && IsInvoking("_CheckQueue")))
         {
             queue.Add(text);
         } else {

@@ -91,7 +91,7 @@ public class QuestManager : MonoBehaviour
 
         for (int i = 0; i < changedTime; i++)
         {
-            int a = i;
+            int a = repetetive[i];
             int b = 0;
             
             int loopSecure = 0;
@@ -107,9 +107,9 @@ public class QuestManager : MonoBehaviour
                     Debug.LogError("error in loop");
                     return;
                 }
-            } while (Quest.IsThisQuestsFromAFamily(quests[a].type, quests[b + 1].type) ||
-            Quest.IsThisQuestsFromAFamily(quests[a].type, quests[b - 1].type)||
-            Quest.IsThisQuestsFromAFamily(quests[b].type, quests[a + 1].type) ||
+            } while ((b + 1 < quests.Length && Quest.IsThisQuestsFromAFamily(quests[a].type, quests[b + 1].type)) ||
+            (b > 0 && Quest.IsThisQuestsFromAFamily(quests[a].type, quests[b - 1].type))||
+            (a + 1 < quests.Length && Quest.IsThisQuestsFromAFamily(quests[b].type, quests[a + 1].type)) ||
             Quest.IsThisQuestsFromAFamily(quests[b].type, quests[a - 1].type));
             
             Swap(a,b);
@@ -223,6 +223,7 @@ public class QuestManager : MonoBehaviour
         if (!c || currentQuestIndexes == null || currentQuestIndexes.Length < 3)
         {
             currentQuestIndexes = new int[3];
+            c = false;
         }
         for (int i = 0; i < currentQuestIndexes.Length; i++) {
             // With no save, slot i defaults to quest i, so a fresh start gets entries 0, 1 and 2,
@@ -296,7 +297,7 @@ public class QuestManager : MonoBehaviour
                 }
             }
 
-            int currentIndex = 0;
+            int currentIndex = int.MaxValue;
             for (int i = 0; i < 3; i++)
             {
                 currentIndex = Mathf.Min(currentIndex, currentQuestIndexes[i]);

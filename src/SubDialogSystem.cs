@@ -35,8 +35,9 @@ public class SubDialogSystem : MonoBehaviour
     private void OnDisable()
     {
         // Destroys this component when it is disabled, so a disabled service cannot be re-enabled
-        // and reused.
-        Destroy(_refrence);
+        // and reused; it stops taking the window's clicks.
+        SubDialogWindow.OnSubDialogButtonClickedEvent -= SubDialogWindow_OnSubDialogButtonClickedEvent;
+        Destroy(this);
     }
     public event Action<int, bool> OnSubDialogClick;
     public event Action<int, bool> OnEndQuestQuestion;
@@ -63,8 +64,7 @@ public class SubDialogSystem : MonoBehaviour
     List<MessageKey> Queue = new List<MessageKey>();
     void Start()
     {
-        // Subscribes to a static event that is never unsubscribed, so the window class keeps this
-        // instance referenced after it is destroyed.
+        // A static event: OnDisable unsubscribes, as this instance is then destroyed.
         SubDialogWindow.OnSubDialogButtonClickedEvent += SubDialogWindow_OnSubDialogButtonClickedEvent;
         myWindow.OnHide += myWindow_OnHide;
     }

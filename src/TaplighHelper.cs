@@ -52,29 +52,40 @@ public class TaplighHelper : InterestialAdSystemBase
             case AdResult.NO_AD_READY:
             case AdResult.INTERNAL_ERROR:
             case AdResult.LOAD_ERROR_STATUS:
-                done.Invoke(AdShowResult.Failed, systemName);
+                Report(AdShowResult.Failed);
                 break;
-            // Only a click or a close after full view reports Showed. A video closed early, an
-            // image close and a full view without close report nothing, so the manager's callback
-            // does not run for them.
+            // A click, an image close or a video close after full view reports Showed, and a video
+            // closed early CancelledByUser; only the first of them for one show reaches the
+            // manager's callback. A full view without close reports nothing.
             case AdResult.AD_AVAILABLE:
                 break;
             case AdResult.AD_VIEWED_COMPLETELY:
                 break;
             case AdResult.AD_CLICKED:
-                done.Invoke(AdShowResult.Showed, systemName);
+                Report(AdShowResult.Showed);
                 break;
             case AdResult.AD_IMAGE_CLOSED:
+                Report(AdShowResult.Showed);
                 break;
             case AdResult.AD_VIDEO_CLOSED_AFTER_FULL_VIEW:
-                done.Invoke(AdShowResult.Showed, systemName);
+                Report(AdShowResult.Showed);
                 break;
             case AdResult.AD_VIDEO_CLOSED_ON_VIEW:
+                Report(AdShowResult.CancelledByUser);
                 break;
             default:
                 break;
         }
         CheckAvailability();
+    }
+
+    // The show's callback runs once; it is cleared before it is called.
+    private void Report(AdShowResult result)
+    {
+        System.Action<AdShowResult, string> shown = done;
+        done = null;
+        if (shown != null)
+            shown.Invoke(result, systemName);
     }
 
     private void OnLoadErrorListener(LoadErrorStatus obj)

@@ -107,8 +107,8 @@ namespace Tests
             Game.Start("AdTest");
             Ads.SetDisabledSystems(3);
             bool runningInCallback = true;
-            // Closed early: Tapligh's switch reports nothing.
-            TaplighInterface.NextShowResult = AdResult.AD_VIDEO_CLOSED_ON_VIEW;
+            // Viewed in full and not closed yet: Tapligh reports nothing.
+            TaplighInterface.NextShowResult = AdResult.AD_VIEWED_COMPLETELY;
             Ads.ShowAd((r, s) => runningInCallback = false);
             Assert.True(Ads.IsAdOnRunning);
             Assert.True(runningInCallback);
@@ -134,14 +134,21 @@ namespace Tests
             Assert.Equal(2f, WatchedAds());
         }
 
+        // Issue 27: one report a show; a click and the close after it report once, an early video close cancels.
         [Fact]
-        public void TaplighResults_ClickOrFullViewShowed_ErrorsFailed()
+        public void TaplighResults_ClickOrCloseShowed_EarlyCloseCancelled_ErrorsFailed_OnceAShow()
         {
             Game.Start("AdTest");
             Ads.SetDisabledSystems(3);
             TaplighInterface.NextShowResult = AdResult.AD_CLICKED;
             Assert.Equal("Showed tapligh", Show());
+            TaplighInterface.Instance.OnAdListener(AdResult.AD_VIDEO_CLOSED_AFTER_FULL_VIEW, "YOUR_TAPLIGH_AD_UNIT_ID");
+            Assert.Equal(1f, WatchedAds());
             Assert.Equal("Showed tapligh", Show());
+            TaplighInterface.NextShowResult = AdResult.AD_IMAGE_CLOSED;
+            Assert.Equal("Showed tapligh", Show());
+            TaplighInterface.NextShowResult = AdResult.AD_VIDEO_CLOSED_ON_VIEW;
+            Assert.Equal("CancelledByUser tapligh", Show());
             TaplighInterface.NextShowResult = AdResult.INTERNAL_ERROR;
             Assert.Equal("Failed tapligh", Show());
         }

@@ -52,6 +52,21 @@ namespace Tests
             Assert.False(Game.Get<Button>("Agahi1").interactable);
         }
 
+        // Issue 27: a listing reloads as the catalogue car it was drawn from, though a later car shares its type.
+        [Fact]
+        public void AUsedCarReloadsAsTheCarItWasDrawnFrom()
+        {
+            Game.Start("Store");
+            DataBase db = DataBase.Instance;
+            DataBase.CarItem notSold = (DataBase.CarItem)db.Car[0].Clone();
+            notSold.AvailableInStore = false;
+            db.Car = new[] { db.Car[0], db.Car[1], notSold };
+            db.SecondHandCarsCount = 30;
+            db.MakeSecondCars();
+            db.LoadSecondHandCars();
+            Assert.All(db.SecondHandCars, c => Assert.True(c.AvailableInStore));
+        }
+
         [Fact]
         public void MarketIsMadeAgainOnlyOnANewDay()
         {

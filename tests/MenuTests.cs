@@ -51,7 +51,7 @@ namespace Tests
             Assert.True(Application.QuitRequested);
         }
 
-        // Issue 16: Back held for three frames asks once.
+        // Issues 16 and 27: Back held for three frames asks once, and from the car select only goes back.
         [Fact]
         public void HeldBackOpensOneExitDialog()
         {
@@ -59,6 +59,29 @@ namespace Tests
             Play.Do("click MenuScene ChangePanel FirstPage", "key Escape 3");
             Answer(false);
             Assert.Null(Open);
+            Play.Do("click MenuScene ChangePanel SelectCar", "key Escape 3");
+            Assert.Equal(UIPanel.FirstPage, MenuScene.Instance.CurrentPanel);
+            Assert.Null(Open);
+        }
+
+        // Issue 27: a dialog service woken while another still runs takes over when the other is switched off, and
+        // it alone answers the window.
+        [Fact]
+        public void ANewDialogServiceTakesOverAndAloneAnswers()
+        {
+            StartMenu();
+            SubDialogSystem first = SubDialogSystem.Instance;
+            SubDialogSystem second = Game.Add<SubDialogSystem>("SubDialogSystem2");
+            second.myWindow = first.myWindow;
+            Host.RunFrames(1);
+            first.enabled = false;
+            Host.RunFrames(1);
+            Assert.True(SubDialogSystem.Instance != null);
+            bool answered = false;
+            Show(SubDialogTypes.CustomMessage, yes => answered = yes);
+            Answer(true);
+            Assert.True(answered);
+            Assert.False(Application.QuitRequested);
         }
 
         [Fact]

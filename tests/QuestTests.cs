@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -152,6 +154,24 @@ namespace Tests
 
             qm = StartWith(12, 7, 35);
             Assert.Equal(new[] { 12, 1, 35 }, qm.currentQuestIndexes);
+        }
+
+        // Issue 27: the editor's reorder (its context menu) with family pairs at both ends of the list.
+        [Fact]
+        public void ReorderingRepetitiveQuestsSwapsTheFirstPairApart()
+        {
+            QuestManager qm = StartWith(0, 1, 2);
+            QuestType[] types =
+            {
+                QuestType.Horn, QuestType.HornOneGame, QuestType.Jump, QuestType.EarnMoney, QuestType.CoverDistance,
+                QuestType.DropOffPassengers, QuestType.NearMiss, QuestType.GoLessThanXSpeed,
+                QuestType.PickUpSpecificPassenger, QuestType.CrashBetween, QuestType.HornOneGame, QuestType.Horn,
+            };
+            qm.quests = System.Array.ConvertAll(types, t => new Quest { type = t });
+            typeof(QuestManager).GetMethod("FindRepetetiveQuests", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(qm, null);
+            Assert.Equal(types.OrderBy(t => t), qm.quests.Select(q => q.type).OrderBy(t => t));
+            Assert.Equal(QuestType.Horn, qm.quests[0].type);
+            Assert.False(Quest.IsThisQuestsFromAFamily(qm.quests[0].type, qm.quests[1].type));
         }
 
         [Fact]

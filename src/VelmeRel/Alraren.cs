@@ -261,6 +261,9 @@ namespace VelmeRel
             else
             {
                 int delta = today.DayOfYear - LastRewardDay;
+                // A last reward in the year before counts the days left in that year too.
+                if (delta < 0)
+                    delta += DateTime.IsLeapYear(today.Year - 1) ? 366 : 365;
                 if (delta > 0)
                     deltaDays = delta;
             }
@@ -322,7 +325,7 @@ namespace VelmeRel
 
         private IEnumerator _CancelSubscribtion(string url, Action done, Action<string> error)
         {
-            WWW www = new WWW(url);
+            using WWW www = new WWW(url);
 
             yield return www;
 

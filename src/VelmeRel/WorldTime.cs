@@ -63,6 +63,13 @@ namespace VelmeRel
             WWW www = new WWW("https://api.timezonedb.com/v2.1/get-time-zone?key=YOUR_TIMEZONEDB_API_KEY&format=json&by=zone&zone=Asia/Tehran");
             yield return www;
             string html = www.text;
+            // No answer, or one without the formatted time, goes to onError.
+            if (!string.IsNullOrEmpty(www.error) || html.IndexOf("formatted") == -1)
+            {
+                if (onError != null)
+                    onError(www.error);
+                yield break;
+            }
             var year = html.Substring(html.IndexOf("formatted") + 12, 4);
             var month = html.Substring(html.IndexOf("formatted") + 17, 2);
             var day = html.Substring(html.IndexOf("formatted") + 20, 2);
