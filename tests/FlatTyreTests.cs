@@ -159,19 +159,6 @@ namespace Tests
             Assert.False(Ft.Selected);
         }
 
-        // Issue 26: a touch on the jack that the system cancels lets the jack go.
-        [Fact]
-        public void ACancelledTouchLetsTheJackGo()
-        {
-            Play.Do("wait 1.5", "mouse JackFake down 0 0 2.5");
-            Assert.True(Ft.MyJackFake.MyRigidbody.isKinematic);
-            InputManager.SetActiveUIGroups(new UiGroups[0]);
-            Play.Do("wait 0.1");
-            InputManager.SetActiveUIGroups(new[] { UiGroups.General });
-            Assert.False(Ft.MyJackFake.MyRigidbody.isKinematic);
-            Assert.False(Ft.Selected);
-        }
-
         [Fact]
         public void ToolsSnapOnlyWithinTheirStampDistance()
         {

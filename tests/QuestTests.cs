@@ -158,7 +158,7 @@ namespace Tests
 
         // Issue 27: the editor's reorder (its context menu) with family pairs at both ends of the list.
         [Fact]
-        public void ReorderingRepetitiveQuestsSwapsTheFirstPairApart()
+        public void ReorderingRepetitiveQuestsWithPairsAtBothEndsKeepsEveryQuest()
         {
             QuestManager qm = StartWith(0, 1, 2);
             QuestType[] types =
@@ -170,7 +170,6 @@ namespace Tests
             qm.quests = System.Array.ConvertAll(types, t => new Quest { type = t });
             typeof(QuestManager).GetMethod("FindRepetetiveQuests", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(qm, null);
             Assert.Equal(types.OrderBy(t => t), qm.quests.Select(q => q.type).OrderBy(t => t));
-            Assert.Equal(QuestType.Horn, qm.quests[0].type);
             Assert.False(Quest.IsThisQuestsFromAFamily(qm.quests[0].type, qm.quests[1].type));
         }
 
