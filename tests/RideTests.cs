@@ -331,11 +331,12 @@ namespace Tests
         public void APedestrianReusedOnATwoLaneRoadWalksToTheOtherLane()
         {
             StartRide();
-            List<Passer> used = new List<Passer>();
-            for (int i = 0; i < 6; i++)
-                used.Add(Put<Passer>("PasserMaker", 0, car.CarTransform.position.z + 60f));
-            used.ForEach(p => p.Deactive());
             LineManager lanes = car.MyLineController;
+            foreach (EnvironmentObject used in Game.Get<PasserPool>("Passers").Items)
+            {
+                used.Activate(0, car.CarTransform.position.z + 60f, lanes);
+                used.Deactive();
+            }
             lanes.MyLine = new[] { lanes.MyLine[0], lanes.MyLine[1] };
             Passer passer = Put<Passer>("PasserMaker", 0, car.CarTransform.position.z + 60f);
             Assert.Equal(1, passer.TargetLine);
