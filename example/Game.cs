@@ -99,8 +99,8 @@ namespace Example
 
         static GameObject Active(string name)
         {
-            GameObject go = Host.AllGameObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-            return go ?? throw new ArgumentException("no active object " + name);
+            return Host.AllGameObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy)
+                ?? throw new ArgumentException("no active object " + name);
         }
 
         // The public method of that name on one of the object's scripts, as a Button's OnClick calls it.

@@ -6,7 +6,7 @@ using Plugin = UnityEngine.AndroidJavaObject.AdadUnityPlugin;
 
 namespace Tests
 {
-    // Issue 5: video ads through the first ready network (AdTest scene), and the Adad banner (Menu).
+    // Video ads through the first ready network (AdTest scene), and the Adad banner (Menu).
     public class AdTests : GameTest
     {
         static InterestialAdManager Ads
@@ -28,7 +28,7 @@ namespace Tests
         }
 
         [Fact]
-        public void VideoAdJob_ShowsTheFirstReadyAdAndCountsIt()
+        public void VideoAd_ShowsTheFirstReadyAdAndCountsIt()
         {
             Game.Start("AdTest");
             Game.Command("click AdTest CheckButton_Click");
@@ -50,7 +50,7 @@ namespace Tests
         }
 
         [Fact]
-        public void BannerJob_CreatedAtStartAndSwitchedOffOnceAdsAreCleared()
+        public void Banner_CreatedAtStartAndSwitchedOffOnceAdsAreCleared()
         {
             Plugin.Instance.BannerCreated = Plugin.Instance.BannerEnabled = false;
             Plugin.Instance.BannerPosition = null;
@@ -134,7 +134,7 @@ namespace Tests
             Assert.Equal(2f, WatchedAds());
         }
 
-        // Issue 27: one report a show; a click and the close after it report once, an early video close cancels.
+        // One report a show; a click and the close after it report once, an early video close cancels.
         [Fact]
         public void TaplighResults_ClickOrCloseShowed_EarlyCloseCancelled_ErrorsFailed_OnceAShow()
         {

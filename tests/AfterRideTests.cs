@@ -11,7 +11,7 @@ using Gift = CoreManager.GiftBase;
 
 namespace Tests
 {
-    // Issue 11: after a ride: easter-egg gifts, league pages and alerts, extra rewards and friend gifts.
+    // After a ride: easter-egg gifts, league pages and alerts, extra rewards and friend gifts.
     public class AfterRideTests : GameTest
     {
         const string Take = "ﺖﻓﺎﯾﺭﺩ";
@@ -75,7 +75,7 @@ namespace Tests
             Assert.True(Play.Shown("GameOverPage"));
         }
 
-        // Issue 16: the ride's time is saved at its game over, counted once, and the menu then suggests rating.
+        // The ride's time is saved at its game over, counted once, and the menu then suggests rating.
         [Fact]
         public void TimePlayedIsSavedAtGameOverAndTheMenuThenSuggestsRating()
         {
@@ -97,7 +97,7 @@ namespace Tests
         {
             StartRide();
             EasterEggRewardUI[] eggs = EndWithEggs(4);
-            int coins = (int)MainManager.Instance.Coin;
+            int coins = MainManager.Instance.Coin;
             EasterGift[] gifts =
             {
                 new EasterGift { Type = Gift.Coin, Value = 700 },
@@ -118,7 +118,7 @@ namespace Tests
             Assert.Equal(coins + 700, (int)MainManager.Instance.Coin);
             Assert.Equal(1, PlayerData.GetInt("EasterEgg" + Consumables.Tire, 0));
             Assert.True(DataBase.Instance.DRadio[1].Purchased);
-            Assert.Equal(1, (int)DataBase.Instance.CurrentDRadio);
+            Assert.Equal(1, DataBase.Instance.CurrentDRadio);
             Assert.False(Play.Shown("EasterEggView"));
         }
 
@@ -147,7 +147,7 @@ namespace Tests
             Assert.InRange(Draw(Gift.Coin), 480, 630);
         }
 
-        // Issue 26: a ride loaded again; only its own manager follows the league's values.
+        // A ride loaded again; only its own manager follows the league's values.
         [Fact]
         public void LeagueValuesOfTheActiveTypeShowQueuedAlertsCountingUp()
         {

@@ -136,7 +136,7 @@ namespace Tests
             Assert.Equal(FlatTyreWrench.State.ChangePos, Wrench.CurrentState);
         }
 
-        // Issue 26: a switched-off wrench is let go on release, and after a nut came off a release away from the nuts
+        // A switched-off wrench is let go on release, and after a nut came off a release away from the nuts
         // only lets the wrench go.
         [Fact]
         public void TheWrenchLetsGoWhenSwitchedOffAndAfterANutCameOff()

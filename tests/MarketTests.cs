@@ -32,7 +32,7 @@ namespace Tests
             Assert.Contains("ﯽﻓﺎﻛ ﻪﻜﺳ", Play.Text("Message1")); // 1000 coins: not enough
         }
 
-        // Issue 17: the market made a second after the first start is the one the open page shows and sells, once.
+        // The market made a second after the first start is the one the open page shows and sells, once.
         [Fact]
         public void BuyingMarksTheCarSoldAndPutsItInTheGarage()
         {
@@ -52,7 +52,7 @@ namespace Tests
             Assert.False(Game.Get<Button>("Agahi1").interactable);
         }
 
-        // Issue 27: a listing reloads as the catalogue car it was drawn from, though a later car shares its type.
+        // A listing reloads as the catalogue car it was drawn from, though a later car shares its type.
         [Fact]
         public void AUsedCarReloadsAsTheCarItWasDrawnFrom()
         {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Issue 8: popup dialogs, the menu, and the main manager's coins and settings.
+    // Popup dialogs, the menu, and the main manager's coins and settings.
     public class MenuTests : GameTest
     {
         // The Menu as the example opens it (from the Loader: the logo page), for a player with that name.
@@ -51,7 +51,7 @@ namespace Tests
             Assert.True(Application.QuitRequested);
         }
 
-        // Issues 16 and 27: Back held for three frames asks once, and from the car select only goes back.
+        // Back held for three frames asks once, and from the car select only goes back.
         [Fact]
         public void HeldBackOpensOneExitDialog()
         {
@@ -64,7 +64,7 @@ namespace Tests
             Assert.Null(Open);
         }
 
-        // Issue 27: a dialog service woken while another still runs takes over when the other is switched off, and
+        // A dialog service woken while another still runs takes over when the other is switched off, and
         // it alone answers the window.
         [Fact]
         public void ANewDialogServiceTakesOverAndAloneAnswers()
@@ -336,7 +336,7 @@ namespace Tests
         }
 
         [Fact]
-        public void QualityTutorialAndTimePlayed()
+        public void QualityAndTutorial()
         {
             StartMenu();
             MainManager main = MainManager.Instance;

@@ -75,7 +75,7 @@ namespace Tests
             Assert.False(Alraren.IsRegistered);
         }
 
-        // Issue 18: a paid purchase through the store plug-in subscribes.
+        // A paid purchase through the store plug-in subscribes.
         [Fact]
         public void PaidStorePurchaseSubscribes()
         {

@@ -82,7 +82,7 @@ namespace Tests
             Assert.Equal((int)driven, (int)StatisticsData.Instance.GetValue(StatisticsData.SDType.TotalDistance));
         }
 
-        // Issue 15: the panel's end pays and replaces the finished slot, so the next ride goes straight to game over.
+        // The panel's end pays and replaces the finished slot, so the next ride goes straight to game over.
         [Fact]
         public void TheQuestPanelAfterARidePaysReplacesAndClosesTheFinishedQuest()
         {
@@ -122,7 +122,7 @@ namespace Tests
 
             qm = StartWith(8, 9, 35);
             qm.CrashedIntoCar(CarType.PersonalOldBenz, 499);
-            qm.CrashedIntoObstacle((ObstacleType)1, 1001);
+            qm.CrashedIntoObstacle(ObstacleType.Baricade, 1001);
             qm.CrashIntoAmbulance(500);
             Assert.Equal(1f, qm[2].ProgressFloat);
             qm.CrashedIntoObstacle(ObstacleType.Cone, 700);
@@ -156,7 +156,7 @@ namespace Tests
             Assert.Equal(new[] { 12, 1, 35 }, qm.currentQuestIndexes);
         }
 
-        // Issue 27: the editor's reorder (its context menu) with family pairs at both ends of the list.
+        // The editor's reorder (its context menu) with family pairs at both ends of the list.
         [Fact]
         public void ReorderingRepetitiveQuestsWithPairsAtBothEndsKeepsEveryQuest()
         {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Issue 10: a ride on the Map, driven by the HUD's buttons and swipes. Sections on the map: NoHorn [0,250),
+    // A ride on the Map, driven by the HUD's buttons and swipes. Sections on the map: NoHorn [0,250),
     // Alley, NoOverSpeed [500,750), Alley, NoStop [1000,1250), Alley, then again.
     public class RideTests : GameTest
     {
@@ -258,15 +258,15 @@ namespace Tests
             DriveTo(10f);
             Assert.Equal(coins + NecessaryInfo.Instance.mooiiCoinValue, (int)MainManager.Instance.Coin);
 
-            DataBase.CarItem match = MainManager.Instance.CurrentMacth.Car;
-            float tyre = match.TireValue;
+            DataBase.CarItem matchCar = MainManager.Instance.CurrentMacth.Car;
+            float tyre = matchCar.TireValue;
             Put<Obstacle>("BumpMaker", 0, 30f).Type = ObstacleType.SpeedBump;
             DriveTo(40f);
-            Assert.Equal(tyre - 1f, match.TireValue);
+            Assert.Equal(tyre - 1f, matchCar.TireValue);
             Assert.False(Host.Find("BumpSign").activeSelf);
             Put<Obstacle>("BumpMaker", 0, 60f).Type = ObstacleType.EmptyBump;
             DriveTo(70f);
-            Assert.Equal(tyre - 1f, match.TireValue);
+            Assert.Equal(tyre - 1f, matchCar.TireValue);
             Assert.True(Host.Find("BumpSign").activeSelf);
             Assert.Equal(coins + NecessaryInfo.Instance.mooiiCoinValue, (int)MainManager.Instance.Coin);
         }
@@ -310,7 +310,7 @@ namespace Tests
             Assert.Equal(GameState.GameOver, core.CurrentGameState);
         }
 
-        // Issue 19: a pedestrian taken from the pool again starts for the lane after its first, whichever lane it
+        // A pedestrian taken from the pool again starts for the lane after its first, whichever lane it
         // last walked to.
         [Fact]
         public void APedestrianReusedFromThePoolWalksOnFromItsFirstLane()
@@ -326,7 +326,7 @@ namespace Tests
             Assert.Equal(1, passer.TargetLine);
         }
 
-        // Issue 26: a pedestrian reused on a two-lane road walks to the other lane.
+        // A pedestrian reused on a two-lane road walks to the other lane.
         [Fact]
         public void APedestrianReusedOnATwoLaneRoadWalksToTheOtherLane()
         {
@@ -342,7 +342,7 @@ namespace Tests
             Assert.Equal(1, passer.TargetLine);
         }
 
-        // Issue 26: a passenger with an empty renderer slot and no shipment icon gets its look, boards and rides.
+        // A passenger with an empty renderer slot and no shipment icon gets its look, boards and rides.
         [Fact]
         public void APassengerWithAnEmptiedRendererAndNoShipmentIconBoardsAndRides()
         {
@@ -369,7 +369,7 @@ namespace Tests
             Assert.Same(look, p._myMeshRenderer[1].material);
         }
 
-        // Issue 19: the car waits, gas or not, while a passenger walks to it, and drives on once the passenger is in.
+        // The car waits, gas or not, while a passenger walks to it, and drives on once the passenger is in.
         [Fact]
         public void TheCarWaitsForAPassengerWalkingToIt()
         {
@@ -384,7 +384,7 @@ namespace Tests
             Assert.True(car.Speed > 0f);
         }
 
-        // Issue 22: a second chance taken while a passenger walks to the standing car leaves that passenger be.
+        // A second chance taken while a passenger walks to the standing car leaves that passenger be.
         [Fact]
         public void ASecondChanceLetsTheWalkingPassengerBoard()
         {

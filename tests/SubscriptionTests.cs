@@ -110,7 +110,7 @@ namespace Tests
             Play.Do("wait 0.2");
             Assert.Equal(new[] { 1, 1 }, days);
 
-            // Issue 27: no answer from the time service, and one day is given anyway.
+            // No answer from the time service, and one day is given anyway.
             Game.Start("Menu");
             StandInServer.Stop();
             Alraren.OnReward += d => days.Add(d);
@@ -134,7 +134,7 @@ namespace Tests
             Assert.True(Button("SignOutKelid"));
             Assert.Equal(new[] { 3 }, days);
 
-            // Issue 27: the last reward on 30 December counts on 2 January.
+            // The last reward on 30 December counts on 2 January.
             StandInServer.UtcNow = new DateTime(2027, 1, 2, 12, 0, 0, DateTimeKind.Utc);
             ObscuredPrefs.SetInt("AlrarenLastReward", new DateTime(2026, 12, 30).DayOfYear);
             Game.Start("Menu");

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    // The Map's parts for after a ride (issue 11): the league alert with its clips, the game over's league pages and
+    // The Map's parts for after a ride: the league alert with its clips, the game over's league pages and
     // the egg's opening clip. Map() calls them.
     public static partial class Builders
     {

@@ -36,7 +36,7 @@ namespace Example
 
             MessageBox box = Game.Add<MessageBox>("MessageBox", root);
             box.myGameObject = box.gameObject;
-            box.myTransform = box.gameObject.AddComponent<RectTransform>() as RectTransform;
+            box.myTransform = box.gameObject.AddComponent<RectTransform>();
             box.messageText = Game.Text("MessageText", box.gameObject);
             box.questionLayout = Game.Obj("Question", box.gameObject);
             box.messageLayout = Game.Obj("Message", box.gameObject);
