@@ -799,7 +799,7 @@ public class DataBase : MonoBehaviour{
         {
             // The saved index must still be valid for the current Car array. Removing or
             // reordering cars breaks it.
-            SecondHandCars[i] = (CarItem)Instance.Car[(int)PlayerData.GetInt("SecondHand" + i + "Type")]
+            SecondHandCars[i] = (CarItem)Instance.Car[PlayerData.GetInt("SecondHand" + i + "Type")]
                 .Clone();
             SecondHandCars[i].Name = PlayerData.GetString("SecondHand" + i + "Name");
             SecondHandCars[i].LoadPrice();

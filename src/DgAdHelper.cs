@@ -50,7 +50,7 @@ public class DgAdHelper : InterestialAdSystemBase
 
     public void Done()
     {
-        if ((object)done != null)
+        if (done != null)
         {
             done.Invoke(AdShowResult.Showed, systemName);
         }
@@ -58,7 +58,7 @@ public class DgAdHelper : InterestialAdSystemBase
 
     public void Failed()
     {
-        if ((object)done != null)
+        if (done != null)
         {
             done.Invoke(AdShowResult.Failed, systemName);
         }
@@ -66,7 +66,7 @@ public class DgAdHelper : InterestialAdSystemBase
 
     public void CancelledByUser()
     {
-        if ((object)done != null)
+        if (done != null)
         {
             done.Invoke(AdShowResult.CancelledByUser, systemName);
         }

@@ -55,13 +55,13 @@ public class GameOverLeagueTableUi : MonoBehaviour
              switch (index)
              {
                  case 0:
-                     titleKeyIndex = (int)LeagueRewards.Instance.CurrentLeagueMatchActive1;
+                     titleKeyIndex = LeagueRewards.Instance.CurrentLeagueMatchActive1;
                      break;
                  case 1:
-                     titleKeyIndex = (int)LeagueRewards.Instance.CurrentLeagueMatchActive2;
+                     titleKeyIndex = LeagueRewards.Instance.CurrentLeagueMatchActive2;
                      break;
                  case 2:
-                     titleKeyIndex = (int)LeagueRewards.Instance.CurrentLeagueMatchActive3;
+                     titleKeyIndex = LeagueRewards.Instance.CurrentLeagueMatchActive3;
                      break;
 
                  default:

@@ -122,7 +122,7 @@ public class InterestialAdManager : MonoBehaviour
         else
         {
             Debug.Log("Ad not available");
-            if ((object)doneMethod != null)
+            if (doneMethod != null)
             {
                 doneMethod.Invoke(AdShowResult.Failed, string.Empty);
             }
@@ -134,11 +134,11 @@ public class InterestialAdManager : MonoBehaviour
         // The running flag is cleared before any callback, so callbacks already see it off. The
         // caller's callback runs before the OnAdCompleted event.
         IsAdOnRunning = false;
-        if ((object)doneMethod != null)
+        if (doneMethod != null)
         {
             doneMethod.Invoke(result, systemName);
         }
-        if ((object)OnAdCompleted != null)
+        if (OnAdCompleted != null)
         {
             OnAdCompleted.Invoke(result, systemName);
         }

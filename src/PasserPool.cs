@@ -58,7 +58,7 @@ public class PasserPool : MonoBehaviour
         {
             for (int j = 0; j < list.Count; j++)
             {
-                Items[ind] = ((Passer)Instantiate(DataBase.Instance.PasserPrefab)).GetComponent<EnvironmentObject>();
+                Items[ind] = Instantiate(DataBase.Instance.PasserPrefab).GetComponent<EnvironmentObject>();
                 Items[ind].GetComponent<Passer>().SetModel(list[j]);
                 Items[ind].name = name + ind;
                 Items[ind].MyTransform.parent = _myTransform;
@@ -69,7 +69,7 @@ public class PasserPool : MonoBehaviour
 
         for (int i = 0; i < mo; i++)
         {
-            Items[ind] = ((Passer)Instantiate(DataBase.Instance.PasserPrefab)).GetComponent<EnvironmentObject>();
+            Items[ind] = Instantiate(DataBase.Instance.PasserPrefab).GetComponent<EnvironmentObject>();
             // mo is less than list.Count, so list[i] is always in range.
             Items[ind].GetComponent<Passer>().SetModel(list[i]);
             Items[ind].name = name + ind;

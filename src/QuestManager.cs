@@ -233,7 +233,7 @@ public class QuestManager : MonoBehaviour
             {
                 currentQuestIndexes[i] = k;
                 // A saved index must still fall within realQuests.
-                realQuests[currentQuestIndexes[i]].SetProgress(PlayerPrefs.GetFloat("qv" + i, (float)0));
+                realQuests[currentQuestIndexes[i]].SetProgress(PlayerPrefs.GetFloat("qv" + i, 0f));
             }
 
             // maxQuestIndex becomes the highest active index; MakeNewQuests continues searching

@@ -107,7 +107,7 @@ public class TaplighHelper : InterestialAdSystemBase
     private void ShowAdDone()
     {
         CheckAvailability();
-        if ((object)done == null)
+        if (done == null)
         {
             return;
         }

@@ -58,7 +58,7 @@ public class TapsellHelper : InterestialAdSystemBase
     /// </summary>
     private void _Finished(TapsellAdFinishedResult result)
     {
-        if ((object)_done != null)
+        if (_done != null)
         {
             if (result.completed)
             {
