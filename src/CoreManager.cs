@@ -999,7 +999,7 @@ public class CoreManager : MonoBehaviour
         
     public void PlayerAbused(Abuse a)
     {
-        QuestManager.Instance.GotTicket();;
+        QuestManager.Instance.GotTicket();
         DriverVoices.Instance.Play(DriverVoices.DriverDiloges.Jarime);
 
         if (OnPlayerAbusedPoliceEvent != null)

@@ -566,8 +566,7 @@ public class DataBase : MonoBehaviour{
             {
                 Changeprice += NecessaryInfo.Instance.RepairBodyHealthPrice(CarHealthState);
             }
-            Changeprice = Price - Changeprice;
-            return Changeprice;
+            return Price - Changeprice;
         }
 
         public int RepairBodyPrice()
@@ -909,16 +908,12 @@ public class DataBase : MonoBehaviour{
             SecondHandCars[i].OilValue = UnityEngine.Random.Range(0, 100);
             SecondHandCars[i].TireValue = UnityEngine.Random.Range(0, 100);
             SecondHandCars[i].Health = UnityEngine.Random.Range(0, 100);
-            var value = (SecondHandCars[i].PileValue + SecondHandCars[i].BreakePadValue
-                + SecondHandCars[i].OilValue + SecondHandCars[i].TireValue) / 4;
-            value /= 100f;
             // Takes 15 to 20 percent off the worn price. The integer division below then floors
             // the result to a multiple of 500. For example, 17000 * 0.8 = 13600, and 13600 / 500 =
             // 27, giving 13500.
             var price = Mathf.RoundToInt((SecondHandCars[i].CalcuteSecondCarPrice() *
                 (1 - UnityEngine.Random.Range(0.15f, 0.2f))));
-            var Value = price / 500;
-            float valueToShow = Value;
+            float valueToShow = price / 500;
             valueToShow = Mathf.RoundToInt(valueToShow) * 500;
             // Both price fields get the same value. SavePrice then persists only PriceDefault.
             SecondHandCars[i].PriceDefault = SecondHandCars[i].PriceHamrahAval = (int)valueToShow;

@@ -141,14 +141,10 @@ public class EasterEggRewardUI : MonoBehaviour
             t += Time.deltaTime;
             var v = t / DURATION;
             v = MathHelper.GetEaseFlow(v, NemoEaseMode.CubicInOut);
-            var wantpos = MyRectTransform.anchoredPosition;
-            wantpos = Vector2.Lerp(pos, Vector2.zero, v);
-            MyRectTransform.anchoredPosition = wantpos;
+            MyRectTransform.anchoredPosition = Vector2.Lerp(pos, Vector2.zero, v);
             float sc = 3;
-             var wantScale = MyRectTransform.localScale;
             // Lerp clamps progress above 1, so the egg ends exactly at the centre with scale 3.
-            wantScale = Vector3.Lerp(new Vector3(1, 1, 1), new Vector3(sc, sc, sc), v);
-            MyRectTransform.localScale = wantScale;
+            MyRectTransform.localScale = Vector3.Lerp(new Vector3(1, 1, 1), new Vector3(sc, sc, sc), v);
             // Exact float compare. It ends only when the eased value reaches 1, which makes the
             // lerp return exactly 3.
             if (MyRectTransform.localScale.x == sc)

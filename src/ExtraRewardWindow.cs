@@ -30,7 +30,6 @@ public class ExtraRewardWindow : MonoBehaviour
         int leftToFinish = (max - current);
 
 
-        int value = 0;
         if (corrected)
         {
             NonFullObj.SetActive(false);
@@ -42,14 +41,12 @@ public class ExtraRewardWindow : MonoBehaviour
             TickObj.SetActive(false);
             if (leftToFinish <= 0)
             {
-                value = 0;
                 FullObj.SetActive(true);
                 NonFullObj.SetActive(false);
             }
             else
             {
-                value = leftToFinish;
-                CurrentValueText.text = MathHelper.GetStringWithComma(value);
+                CurrentValueText.text = MathHelper.GetStringWithComma(leftToFinish);
                 FullObj.SetActive(false);
                 NonFullObj.SetActive(true);
             }

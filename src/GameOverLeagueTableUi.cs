@@ -47,12 +47,10 @@ public class GameOverLeagueTableUi : MonoBehaviour
 
         SytaVel.LeagueSystem.Instance.MyTimeService.GetTime(t =>
          {
-             var index = SytaVel.LeagueSystem.Instance.GetCurrentWeek(t);
-
              var titleKeyIndex = 0;
 
              // Weeks 0 to 2 pick their match entry; any other week uses entry 0.
-             switch (index)
+             switch (SytaVel.LeagueSystem.Instance.GetCurrentWeek(t))
              {
                  case 0:
                      titleKeyIndex = LeagueRewards.Instance.CurrentLeagueMatchActive1;

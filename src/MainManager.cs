@@ -62,7 +62,7 @@ public class MainManager : MonoBehaviour
     {
         try
         {
-            IPHostEntry i = Dns.GetHostEntry("www.google.com");
+            Dns.GetHostEntry("www.google.com");
             return true;
         }
         catch

@@ -196,7 +196,6 @@ public class Passer : Obstacle
         QuestManager.Instance.ScaredPeople(MyType);
         AudioManager.Instance.Play(new AudioManager.AudioPart() { Clip = MyModel.Voices, MaxWait = 1f, Name = "PasserVoice" }, false);
         DriverVoices.Instance.Play(DriverVoices.DriverDiloges.PasserCrash);
-        int k = 0;
         if (CarControler.Instance.CarTransform.position.x > ParentOfModel.position.x) ObjectTransform.localScale = new Vector3(-1f, 1f, 1f);
         else ObjectTransform.localScale = new Vector3(1f, 1f, 1f);
 
@@ -206,7 +205,7 @@ public class Passer : Obstacle
         t = 0f;
         // TargetLine is set to 0 here, so CurrentLine becomes 0 when the run ends, wherever the
         // pedestrian stops.
-        TargetLine = k;
+        TargetLine = 0;
         _changeLine = true;
         _startPos = ModelTransfrom.position.x;
         DangerSpeed = 2f;

@@ -773,7 +773,6 @@ public class QuestManager : MonoBehaviour
     /// </summary>
     public string GetQuestDescText(Quest quest)
     {
-        string s = translator.GetQuestDescText(quest,settings);
-        return string.Format(s, quest.param[0]);
+        return string.Format(translator.GetQuestDescText(quest,settings), quest.param[0]);
     }
 }

@@ -28,7 +28,6 @@ public class QuestSettings : MonoBehaviour {
 
         public string GetDescriptionText(QuestType t)
         {
-            int q = (int)t;
-            return descText[q];
+            return descText[(int)t];
         }
     }

@@ -107,10 +107,6 @@ public class TaplighHelper : InterestialAdSystemBase
     private void ShowAdDone()
     {
         CheckAvailability();
-        if (done == null)
-        {
-            return;
-        }
     }
 
     /// <summary>
