@@ -737,7 +737,7 @@ public class CoreManager : MonoBehaviour
     /// score to the score plus the gain. It then keeps the new total. For example, 10 plus 3 shows
     /// 10 to 13 and stores 13.
     /// </summary>
-    private void Instance_OnAddValue(LeagueRewards.LeagueType obj, int end)
+    private void Instance_OnAddValue(LeagueRewards.LeagueType obj, int value)
     {
         if (obj == CurrentLeagueType
             && CurrentLeagueAlertState == LeagueAlertsState.Alert)
@@ -746,9 +746,9 @@ public class CoreManager : MonoBehaviour
             {
                 match = LeagueAlertLeagueMatch,
                 startNumber = StartBaseLeagueScore,
-                endNumber = StartBaseLeagueScore + end
+                endNumber = StartBaseLeagueScore + value
             });
-            StartBaseLeagueScore += end;
+            StartBaseLeagueScore += value;
         }
     }
 
@@ -1034,10 +1034,10 @@ public class CoreManager : MonoBehaviour
     public void OnHornHurryUpCars()
     {
         // Hurries obstacle cars within 30 units of the car in its current lane.
-        ObstacleCar[] _obsObstacleCarsNear = MyEnvironmentAdmin.FindRadarObstacleCars(MyCarController.CarTransform.position.z, 30, MyCarController.MyLineController.CurrentLine);
-        for (int i = 0; i < _obsObstacleCarsNear.Length; i++)
+        ObstacleCar[] nearObstacleCars = MyEnvironmentAdmin.FindRadarObstacleCars(MyCarController.CarTransform.position.z, 30, MyCarController.MyLineController.CurrentLine);
+        for (int i = 0; i < nearObstacleCars.Length; i++)
         {
-            _obsObstacleCarsNear[i].HurryUp(true);
+            nearObstacleCars[i].HurryUp(true);
         }
     }
 
@@ -1206,10 +1206,10 @@ public class CoreManager : MonoBehaviour
     public bool CurrentExitPlanRight;
 
     /// <summary>
-    /// S guards against reactivating the exit plan for the same passenger. It resets for a new
+    /// _exitPlanShown guards against reactivating the exit plan for the same passenger. It resets for a new
     /// passenger or on deactivation.
     /// </summary>
-    private bool S = false;
+    private bool _exitPlanShown = false;
     public void ActivePassengerExitPlan(Passenger p)
     {
         // A null passenger hides the exit plan.
@@ -1221,12 +1221,12 @@ public class CoreManager : MonoBehaviour
 
         if (p != MyPassengerExitPlan.CurrentPassenger)
         {
-            S = false;
+            _exitPlanShown = false;
         }
 
-        if (!S)
+        if (!_exitPlanShown)
         {
-            S = true;
+            _exitPlanShown = true;
             // During the tutorial the exit side is always left, so the steps stay predictable.
             // Otherwise each side has a 50% chance.
             if (MyTutorialClass.MyGameObject.activeSelf)
@@ -1260,7 +1260,7 @@ public class CoreManager : MonoBehaviour
         
         MyPassengerExitPlan.Hide();
         MyMirrorHUD.PassengerExited();
-        S = false;
+        _exitPlanShown = false;
     }
 
     #endregion
@@ -1340,7 +1340,7 @@ public class CoreManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks a random end-of-ride gift. The roll is in [0, r2). Below 0.5 gives coins, 0.5 to 0.7
+    /// Picks a random end-of-ride gift. The roll is in [0, rollLimit). Below 0.5 gives coins, 0.5 to 0.7
     /// gives nothing, 0.7 to 0.9 gives a repair part, and 0.9 and up gives a decoration.
     /// </summary>
     public EasterGift GetEasterGift()
@@ -1359,14 +1359,14 @@ public class CoreManager : MonoBehaviour
         }
 
         // With no decoration in stock the roll stops at 0.9, and a roll of exactly 0.9 still gives
-        // a repair part, so list[r1] is never read on an empty list. With stock, r2 is 1 and the
+        // a repair part, so list is never indexed while empty. With stock, rollLimit is 1 and the
         // top 10% is decoration.
-        var r2 = 0.9f;
+        var rollLimit = 0.9f;
         if (list.Count > 0)
         {
-            r2 = 1;
+            rollLimit = 1;
         }
-        var r = Random.Range(0f, r2);
+        var r = Random.Range(0f, rollLimit);
 
         if (r < 0.5)
         {
@@ -1409,9 +1409,8 @@ public class CoreManager : MonoBehaviour
             //Decoraion
             easterGift.Type = GiftBase.Decoration;
             // Picks uniformly among the decoration indices that have stock. The list is non-empty
-            // here, because r2 was raised to 1 only when it had entries.
-            var r1 = Random.Range(0, list.Count);
-            easterGift.DecorationGifted = (DataBase.DecorationsType) list[r1];
+            // here, because rollLimit was raised to 1 only when it had entries.
+            easterGift.DecorationGifted = (DataBase.DecorationsType) list[Random.Range(0, list.Count)];
         }
 
 

@@ -68,27 +68,27 @@ public class GameOverLeagueTableUi : MonoBehaviour
 
              var descText = LeagueRewards.Instance.LeagueMatchs[titleKeyIndex].FarsiTitle;
 
-             int spaceIndex = Mathf.FloorToInt(descText.Length / 2);
-             int spaceIndex2 = -1;
+             int middleIndex = Mathf.FloorToInt(descText.Length / 2);
+             int breakIndex = -1;
 
              // Looks outward from the middle for a space with no digit next to it, trying left
              // before right. Numbers stay whole and the text breaks over two lines.
-             for (int i = 0; i < spaceIndex; i++)
+             for (int i = 0; i < middleIndex; i++)
              {
-                 if (descText[spaceIndex - i] == ' ' && !hasDigitAround(descText, spaceIndex - i))
+                 if (descText[middleIndex - i] == ' ' && !hasDigitAround(descText, middleIndex - i))
                  {
-                     spaceIndex2 = spaceIndex - i; break;
+                     breakIndex = middleIndex - i; break;
                  }
-                 if (descText[spaceIndex + i] == ' ' && !hasDigitAround(descText, spaceIndex + i))
+                 if (descText[middleIndex + i] == ' ' && !hasDigitAround(descText, middleIndex + i))
                  {
-                     spaceIndex2 = spaceIndex + i; break;
+                     breakIndex = middleIndex + i; break;
                  }
              }
 
-             if (spaceIndex2 != -1)
+             if (breakIndex != -1)
              {
-                 string t1 = descText.Substring(0, spaceIndex2);
-                 string t2 = descText.Substring(spaceIndex2);
+                 string t1 = descText.Substring(0, breakIndex);
+                 string t2 = descText.Substring(breakIndex);
 
                  // The second half is placed first, so the later part of the text ends up on the
                  // top line.

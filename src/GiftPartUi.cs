@@ -19,11 +19,11 @@ public class GiftPartUi : MonoBehaviour
         NumberOfGift = n;
         Name.text = DataBase.Instance.FriendsGift[n].Name;
         Img.sprite = DataBase.Instance.FriendsGift[n].Sprite;
-        string Address = string.Empty;
+        string ordinal = string.Empty;
         switch (n)
         {
             case 0:
-                Address = "ﻝﻭﺍ";
+                ordinal = "ﻝﻭﺍ";
                 if (UserManager.Instance.Gift1State == 2)
                 {
                     Used.SetActive(true);
@@ -38,7 +38,7 @@ public class GiftPartUi : MonoBehaviour
                 }
                 break;
             case 1:
-                Address = "ﻡﻭﺩ";
+                ordinal = "ﻡﻭﺩ";
                 if (UserManager.Instance.Gift2State == 2)
                 {
                     Used.SetActive(true);
@@ -60,7 +60,7 @@ public class GiftPartUi : MonoBehaviour
                 }
                 break;
             case 2:
-                Address = "ﻡﻮﺳ";
+                ordinal = "ﻡﻮﺳ";
                 if (UserManager.Instance.Gift3State == 2)
                 {
                     Used.SetActive(true);
@@ -85,7 +85,7 @@ public class GiftPartUi : MonoBehaviour
                 break;
         }
 
-        Title.text = Address + " ﻩﺰﯾﺎﺟ";
+        Title.text = ordinal + " ﻩﺰﯾﺎﺟ";
     }
 
     public void OnClick()

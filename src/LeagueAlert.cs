@@ -24,7 +24,7 @@ public class LeagueAlert : MonoBehaviour {
         public int startNumber;
         public int endNumber;
     }
-    private data da;
+    private data lastShown;
     List<data> MyList;
     void Start () {
         MyList = new List<data>();
@@ -34,7 +34,7 @@ public class LeagueAlert : MonoBehaviour {
     public void Show(data d)
     {
         Debug.Log(d);
-        da = d;
+        lastShown = d;
         MyList.Add(d);
         TitleText.text = d.match.AlertTitle;
         if(CurrentState==State.Off)

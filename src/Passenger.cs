@@ -173,8 +173,8 @@ public class Passenger : EnvironmentObject
         }
 
 
-        // pay guards PayMoney so one ride pays at most once.
-        pay = false;
+        // _paid guards PayMoney so one ride pays at most once.
+        _paid = false;
         TimeToLerpToDoorPos = 0.6f;
         base.Activate(lineNumber, z, linemanager);
     }
@@ -252,19 +252,19 @@ public class Passenger : EnvironmentObject
 
         if (LerpToPos)
         {
-            _tt += Time.deltaTime;
+            _walkTime += Time.deltaTime;
             Vector3 v = MyTransform.position;
             // Lerp time is scaled by distance, so each unit of z takes TimeToLerpToDoorPos
             // seconds; with 0.6 and 5 units apart the walk lasts 3 seconds. If the gap is zero the
             // divisor is zero, but the 0.5 check below then ends the walk at once.
-            v.z = Mathf.Lerp(CatchPos, MyPlayer.EnterPassengerToCarPosition.position.z, _tt / (TimeToLerpToDoorPos * Mathf.Abs(CatchPos - MyPlayer.EnterPassengerToCarPosition.position.z)));
+            v.z = Mathf.Lerp(CatchPos, MyPlayer.EnterPassengerToCarPosition.position.z, _walkTime / (TimeToLerpToDoorPos * Mathf.Abs(CatchPos - MyPlayer.EnterPassengerToCarPosition.position.z)));
             MyTransform.position = v;
 
             // Within 0.5 units of the door counts as arrived; shipment passengers stop and wait
             // for the car instead of boarding.
             if (Mathf.Abs(MyTransform.position.z - MyPlayer.EnterPassengerToCarPosition.position.z) < 0.5f)
             {
-                _tt = 0f;
+                _walkTime = 0f;
                 if (!WithShipment)
                 {
                     LerpToPos = false;
@@ -346,7 +346,7 @@ public class Passenger : EnvironmentObject
     [HideInInspector]
     public bool LerpToPos = false;
     float CatchPos = 0f;
-    float _tt = 0f;
+    float _walkTime = 0f;
 
 
     bool idle = false;
@@ -357,14 +357,14 @@ public class Passenger : EnvironmentObject
 
     public void Refresh()
     {
-        f = false;
+        _boardingStarted = false;
         PassengerGoingExit = false;
         CurrentPassenger = StatePassenger.ReadyForEntering;
     }
 
     private System.Action<bool, bool, PassengerType, Passenger> EnteringAction;
     public bool PassengerGoingExit = false;
-    bool f = false;
+    bool _boardingStarted = false;
 
 
     /// <summary>
@@ -373,7 +373,7 @@ public class Passenger : EnvironmentObject
     public void EnterTheTaxi(System.Action<bool, bool, PassengerType, Passenger> action)
     {
         PassengerGoingExit = true;
-        f = false;
+        _boardingStarted = false;
         _catchY = MyTransform.position.y;
         CurrentPassenger = StatePassenger.InTaxi;
         MyAnimator.SetBool("Walk", true);
@@ -403,14 +403,14 @@ public class Passenger : EnvironmentObject
     }
 
     /// <summary>
-    /// f makes this run once per ride; later calls do nothing until Refresh or EnterTheTaxi clears
+    /// _boardingStarted makes this run once per ride; later calls do nothing until Refresh or EnterTheTaxi clears
     /// it.
     /// </summary>
     IEnumerator WaitForGoOfogh(float s)
     {
-        if (!f)
+        if (!_boardingStarted)
         {
-            f = true;
+            _boardingStarted = true;
 
             yield return new WaitForSeconds(s);
             // Moves the model far out of view while riding instead of deactivating it, so Update
@@ -512,14 +512,14 @@ public class Passenger : EnvironmentObject
     }
 
 
-    bool pay = false;
+    bool _paid = false;
     public void PayMoney()
     {
-        if (!pay)
+        if (!_paid)
         {
             if (!TutorialPassenger)
             {
-                pay = true;
+                _paid = true;
                 int s = 0;
                 float e = 1f;
 

@@ -49,12 +49,12 @@ public class PasserPool : MonoBehaviour
 
         // Count 10 over 3 types gives 3 rounds of every type and 1 extra of the first type. With
         // no unlocked type this divides by zero.
-        int f = Count / list.Count;
-        int mo = Count - (f * list.Count);
+        int rounds = Count / list.Count;
+        int extra = Count - (rounds * list.Count);
         int ind = 0;
 
         Items = new EnvironmentObject[Count];
-        for (int i = 0; i < f; i++)
+        for (int i = 0; i < rounds; i++)
         {
             for (int j = 0; j < list.Count; j++)
             {
@@ -67,10 +67,10 @@ public class PasserPool : MonoBehaviour
             }
         }
 
-        for (int i = 0; i < mo; i++)
+        for (int i = 0; i < extra; i++)
         {
             Items[ind] = Instantiate(DataBase.Instance.PasserPrefab).GetComponent<EnvironmentObject>();
-            // mo is less than list.Count, so list[i] is always in range.
+            // extra is less than list.Count, so list[i] is always in range.
             Items[ind].GetComponent<Passer>().SetModel(list[i]);
             Items[ind].name = name + ind;
             Items[ind].MyTransform.parent = _myTransform;

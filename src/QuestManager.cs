@@ -218,20 +218,20 @@ public class QuestManager : MonoBehaviour
         // In a debug build with testMode on, inspector indexes are kept (if there are at least 3)
         // and saved ones are ignored. Otherwise there are always three slots read from
         // PlayerPrefs.
-        bool c = (Debug.isDebugBuild && testMode);
+        bool keepInspectorIndexes = (Debug.isDebugBuild && testMode);
 
-        if (!c || currentQuestIndexes == null || currentQuestIndexes.Length < 3)
+        if (!keepInspectorIndexes || currentQuestIndexes == null || currentQuestIndexes.Length < 3)
         {
             currentQuestIndexes = new int[3];
-            c = false;
+            keepInspectorIndexes = false;
         }
         for (int i = 0; i < currentQuestIndexes.Length; i++) {
             // With no save, slot i defaults to quest i, so a fresh start gets entries 0, 1 and 2,
             // each with progress 0.
-            int k = PlayerPrefs.GetInt("q"+i , i);
-            if (!c)
+            int savedIndex = PlayerPrefs.GetInt("q"+i , i);
+            if (!keepInspectorIndexes)
             {
-                currentQuestIndexes[i] = k;
+                currentQuestIndexes[i] = savedIndex;
                 // A saved index must still fall within realQuests.
                 realQuests[currentQuestIndexes[i]].SetProgress(PlayerPrefs.GetFloat("qv" + i, 0f));
             }
@@ -252,17 +252,17 @@ public class QuestManager : MonoBehaviour
     /// setting their progress to the goal, and then they are replaced.
     /// </summary>
     void Start() {
-        bool k = false;
+        bool anyUnavailable = false;
         for (int i = 0; i < currentQuestIndexes.Length; i++)
         {
             if (realQuests[currentQuestIndexes[i]].isNotAvailable || settings.IsNotAvailable[(int)realQuests[currentQuestIndexes[i]].type])
             {
                 realQuests[currentQuestIndexes[i]].SetProgress(realQuests[currentQuestIndexes[i]].param[0]);
-                k = true;
+                anyUnavailable = true;
             }
         }
 
-        if (k)
+        if (anyUnavailable)
             MakeNewQuests();
     }
 
