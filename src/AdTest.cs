@@ -15,9 +15,9 @@ public class AdTest : MonoBehaviour
     {
         if (InterestialAdManager.Instance.IsAdAvailable)
         {
-            InterestialAdManager.Instance.ShowAd((resulk, s) =>
+            InterestialAdManager.Instance.ShowAd((result, s) =>
             {
-                switch (resulk)
+                switch (result)
                 {
                     case AdShowResult.Failed:
                         Log.text = "Failed";

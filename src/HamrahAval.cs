@@ -139,14 +139,14 @@ public class HamrahAval : MonoBehaviour
     IEnumerator IESubscribe(Action<bool> done,Action<string> error)
     {
         //send Api request
-        using (WWW hs_get = new WWW(Subscribeurl))
+        using (WWW www = new WWW(Subscribeurl))
         {
             // Any non-empty reply counts as a sent code; the body is kept in ReturnMessage so
             // Confirmation can read the opt id from it.
-            yield return hs_get;
-            if (string.IsNullOrEmpty(hs_get.error))
+            yield return www;
+            if (string.IsNullOrEmpty(www.error))
             {
-                ReturnMessage = hs_get.text;
+                ReturnMessage = www.text;
                 Debug.Log(ReturnMessage);
                 if (!string.IsNullOrEmpty(ReturnMessage))
                 {
@@ -163,9 +163,9 @@ public class HamrahAval : MonoBehaviour
             else
             {
 				Debug.Log("Error : ");
-				Debug.Log(hs_get.error);
+				Debug.Log(www.error);
                 done.Invoke(false);
-                error.Invoke(hs_get.error);
+                error.Invoke(www.error);
             }
         }
     }
@@ -175,12 +175,12 @@ public class HamrahAval : MonoBehaviour
     {
         Purchaseurl = Purchaseurl + "&sku=" + item;
         Debug.Log(Purchaseurl);
-        using (WWW hs_get = new WWW(Purchaseurl))
+        using (WWW www = new WWW(Purchaseurl))
         {
-            yield return hs_get;
-            if (string.IsNullOrEmpty(hs_get.error))
+            yield return www;
+            if (string.IsNullOrEmpty(www.error))
             {
-                ReturnMessage = hs_get.text;
+                ReturnMessage = www.text;
                 Debug.Log(ReturnMessage);
                 if (!string.IsNullOrEmpty(ReturnMessage))
                 {
@@ -199,9 +199,9 @@ public class HamrahAval : MonoBehaviour
             else
             {
                 Debug.Log("Error : ");
-                Debug.Log(hs_get.error);
+                Debug.Log(www.error);
                 done.Invoke(false);
-                error.Invoke(hs_get.error);
+                error.Invoke(www.error);
             }
         }
     }
@@ -342,9 +342,9 @@ public class HamrahAval : MonoBehaviour
                 Debug.Log(ReturnMessage);
                 if (!string.IsNullOrEmpty(ReturnMessage))
                 {
-                    int pos1 = ReturnMessage.IndexOf("status") + 10;
-                    int pos11 = ReturnMessage.IndexOf(",", pos1) - 1;
-                    string staus = ReturnMessage.Substring(pos1, pos11 - pos1);
+                    int statusStart = ReturnMessage.IndexOf("status") + 10;
+                    int statusEnd = ReturnMessage.IndexOf(",", statusStart) - 1;
+                    string staus = ReturnMessage.Substring(statusStart, statusEnd - statusStart);
                     PuConfirmText.text = string.Empty;
                     // Only "waiting" moves on to consuming; "retry" reopens the code panel; any
                     // other status calls neither callback.
@@ -403,10 +403,10 @@ public class HamrahAval : MonoBehaviour
                 }
                 else
                 {
-                    int pos11 = res.IndexOf("Subscribed");
+                    int subscribedPos = res.IndexOf("Subscribed");
                     // Same fixed-offset read as in Status, expecting True or False.
-                    pos11 = res.IndexOf(":", pos11) + 3;
-                    status = res.Substring(pos11, 4);
+                    subscribedPos = res.IndexOf(":", subscribedPos) + 3;
+                    status = res.Substring(subscribedPos, 4);
                     if (status == "True")
                     {
                         Debug.Log("Confirmed");

@@ -311,7 +311,7 @@ namespace VelmeRel
 
         private void _CancelSubscribtion(Action done, Action<string> error)
         {
-            string URL = string.Concat(GetUrl(), "irancell.php&token={0}&phone={1}");
+            string urlFormat = string.Concat(GetUrl(), "irancell.php&token={0}&phone={1}");
 
             string phone = string.Empty;
             if (string.IsNullOrEmpty(SubscribtionPhoneNumber))
@@ -319,7 +319,7 @@ namespace VelmeRel
             else
                 phone = SubscribtionPhoneNumber;
 
-            string url = string.Format(URL, SubscribtionToken, phone);
+            string url = string.Format(urlFormat, SubscribtionToken, phone);
             StartCoroutine(_CancelSubscribtion(url, done, error));
         }
 
@@ -390,12 +390,12 @@ namespace VelmeRel
                 }
 
                 string result = code.Substring(index + 1, 4);
-                bool true_false = false;
+                bool isSubscribed = false;
                 if (result == "true")
-                    true_false = true;
+                    isSubscribed = true;
                 Debug.Log("Result=" + result);
                 if (OnDone != null)
-                    OnDone(true_false);
+                    OnDone(isSubscribed);
             }
             else if (OnDone != null)
                 OnDone(false);

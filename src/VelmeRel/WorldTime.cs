@@ -59,7 +59,7 @@ namespace VelmeRel
 
         private IEnumerator _FetchUctTime(Action<DateTime> onDone, Action<string> onError)
         {
-            DateTime temp = DateTime.MinValue;
+            DateTime fetchedTime = DateTime.MinValue;
             WWW www = new WWW("https://api.timezonedb.com/v2.1/get-time-zone?key=YOUR_TIMEZONEDB_API_KEY&format=json&by=zone&zone=Asia/Tehran");
             yield return www;
             string html = www.text;
@@ -74,20 +74,20 @@ namespace VelmeRel
             var month = html.Substring(html.IndexOf("formatted") + 17, 2);
             var day = html.Substring(html.IndexOf("formatted") + 20, 2);
             Debug.Log(year + month + day);
-            temp = new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day));
-            lastFetchedTime = temp;
+            fetchedTime = new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day));
+            lastFetchedTime = fetchedTime;
             localFetchingTime = DateTime.Now;
 
             if (Debug.isDebugBuild)
             {
                 TimeSpan u = new TimeSpan(additionalDays, 0, 0, 0);
                 if (onDone != null)
-                    onDone(temp + u);
+                    onDone(fetchedTime + u);
             }
             else
             {
                 if (onDone != null)
-                    onDone(temp);
+                    onDone(fetchedTime);
             }
         }
     }
