@@ -1206,8 +1206,8 @@ public class CoreManager : MonoBehaviour
     public bool CurrentExitPlanRight;
 
     /// <summary>
-    /// _exitPlanShown guards against reactivating the exit plan for the same passenger. It resets for a new
-    /// passenger or on deactivation.
+    /// _exitPlanShown guards against reactivating the exit plan for the same passenger. It resets
+    /// for a new passenger or on deactivation.
     /// </summary>
     private bool _exitPlanShown = false;
     public void ActivePassengerExitPlan(Passenger p)
@@ -1340,8 +1340,8 @@ public class CoreManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks a random end-of-ride gift. The roll is in [0, rollLimit). Below 0.5 gives coins, 0.5 to 0.7
-    /// gives nothing, 0.7 to 0.9 gives a repair part, and 0.9 and up gives a decoration.
+    /// Picks a random end-of-ride gift. The roll is in [0, rollLimit). Below 0.5 gives coins, 0.5 to
+    /// 0.7 gives nothing, 0.7 to 0.9 gives a repair part, and 0.9 and up gives a decoration.
     /// </summary>
     public EasterGift GetEasterGift()
     {

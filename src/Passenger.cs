@@ -403,8 +403,8 @@ public class Passenger : EnvironmentObject
     }
 
     /// <summary>
-    /// _boardingStarted makes this run once per ride; later calls do nothing until Refresh or EnterTheTaxi clears
-    /// it.
+    /// _boardingStarted makes this run once per ride; later calls do nothing until Refresh or
+    /// EnterTheTaxi clears it.
     /// </summary>
     IEnumerator WaitForGoOfogh(float s)
     {
